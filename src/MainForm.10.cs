@@ -17,30 +17,18 @@ using System.Windows.Forms;
 using ActiproSoftware.UIStudio;
 using ActiproSoftware.UIStudio.Dock;
 using Zalvanix;
-using Zalvanix.Guid;
 using Zalvanix.Log;
 using Zalvanix.ZMC.Client.Properties;
 using Zalvanix.ZMC.Global;
 using Zalvanix.ZMC.Graphics;
-using Zalvanix.ZMC.Graphics.DataSetEntities;
 using Zalvanix.ZMC.Server;
-using Zalvanix.ZMC.Testing;
-using Zalvanix.ZMC.Validation;
-using Entities;
-using GFOperations;
-using ImportPDF;
-using LuxTimes;
-using PDFAccess;
 using Application = System.Windows.Forms.Application;
 using Environment = System.Environment;
 using MessageBox = System.Windows.Forms.MessageBox;
-using ObjectStatus = Zalvanix.ZMC.Server.ObjectStatus;
 using StringComparison = System.StringComparison;
 
 namespace Zalvanix.ZMC.Client {
     public partial class MainForm : Form, IDaliGpEditService, IObjectOnDrawingsService {
-        private IDataServer dataServer;
-        private GraphicWindow currentGraphicView;
         public IProjectServer ProjectServer { get; set; }
         /// <summary>
         /// Read-only view of the private field, which the nested helpers also use directly through

@@ -26,20 +26,14 @@ using ActiproSoftware.UIStudio.Dock;
 using ActiproSoftware.UIStudio.TabStrip;
 
 using Timer = System.Timers.Timer;
-using BallastVersion = Zalvanix.ZMC.Server.BallastVersion;
 using System.Collections.Generic;
 using Zalvanix.ZMC.Base;
-using Zalvanix.ZMC.Base.Commands;
 using Zalvanix.ZMC.Graphics;
-using Zalvanix.ZMC.Client.Scene;
 using Zalvanix.ZMC.Server;
 using TextBox = System.Windows.Forms.TextBox;
-using Zalvanix.Data.Utilities;
 using System.Linq;
-using History = Zalvanix.ZMC.Base.History;
 using ActiproSoftware.ComponentModel;
 using Zalvanix.ZMC.Client.Properties;
-using Zalvanix.ZMC.Graphics.Controls;
 using Zalvanix.ZMC.Global;
 using Zalvanix.Log;
 

@@ -15,14 +15,10 @@ using System.Data;
 using System.Windows.Forms;
 using System.Xml.Linq;
 
-using IZMCNetworkEngine;
-using ResourceClient;
 
-using Zalvanix.ZMC.Client.PageControls;
 using Zalvanix.ZMC.Graphics;
 using Zalvanix.ZMC.Global;
-using Zalvanix.ZMC.Tools;
-using Zalvanix.ZMC.Remoting;
+using ActiproSoftware.UIStudio.Dock;
 
 namespace Zalvanix.ZMC.Client
 {
@@ -444,7 +440,7 @@ namespace Zalvanix.ZMC.Client
         /// </summary>
         private void showFrontPage()
         {
-            frontPage = new PageContainer(projectServer);
+            frontPage = new Page(projectServer);
             frontPage.OnShowItemView += new BuildingView.ShowViewHandler(ShowView);
             var DockWin = new DocumentWindow(DockMan, "Start Page", "", 0, (Control)frontPage);
             DockWin.Tag = frontPage;

@@ -16,29 +16,19 @@ namespace Zalvanix.ZMC.Client
 
     using System;
     using System.Data;
-    using System.Data.SqlClient;
     using System.Runtime.Remoting.Channels;
     using System.Runtime.Remoting.Channels.Tcp;
     using System.Windows.Forms;
-    using ActiproSoftware.Shared.UI.ColorPicker.Design;
     using Zalvanix.ZMC.Client;
-    using Zalvanix.ZMC.Log;
     using Zalvanix.Log;
     using Zalvanix.ZMC.Server;
     using Zalvanix.ZMC.Global;
-    using ZMCCommunication;
     using ActiproSoftware.UIStudio.Dock;
-    using ActiproSoftware.Shared;
     using System.IO;
     using System.Collections.Generic;
     using Zalvanix.ZMC.Graphics;
-    using ActiproSoftware.Shared.Configuration;
-    using ZMCVisual;
-    using System.Data.OleDb;
     using Zalvanix.ZMC.Client.Visual;
-    using Zalvanix.ZMC.Client.PageControls;
     using System.Linq;
-    using Zalvanix.ZMC.Client.ViewModels;
     
     #endregion
 
@@ -299,7 +289,7 @@ namespace Zalvanix.ZMC.Client
                 {
                     // Page containers close with no cleanup. Graphica documents are only hidden,
                     // so the window object is kept.
-                    if (DockMan.SelectedDocument.Tag is PageContainer)
+                    if (DockMan.SelectedDocument.Tag is Page)
                     {
                         return;
                     }
@@ -343,7 +333,7 @@ namespace Zalvanix.ZMC.Client
                         {
                             if (DockMan.SelectedDocument.HasChildren)
                             {
-                                if (DockMan.SelectedDocument.Controls[0] is PageContainer)
+                                if (DockMan.SelectedDocument.Controls[0] is Page)
                                 {
                                     if (DockMan.DocumentWindows[i].Tag is DisplayFloorArgs)
                                     {

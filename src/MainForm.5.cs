@@ -9,17 +9,12 @@
  * monitor set.
  */
 using ActiproSoftware.UIStudio;
-using Zalvanix.Data;
 using Zalvanix.Log;
 using Zalvanix.ZMC.Base;
 using Zalvanix.ZMC.Client.ModuleParser;
 using Zalvanix.ZMC.Global;
 using Zalvanix.ZMC.Graphics;
-using Zalvanix.ZMC.NetworkControllers;
-using Zalvanix.ZMC.NetworkControllers.Private;
 using Zalvanix.ZMC.Server;
-using Zalvanix.ZMC.Visual;
-using ResourceClient;
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -36,10 +31,7 @@ using System.Windows.Forms;
 using TaskStatus = System.Threading.Tasks.TaskStatus;
 using System.Xml.Schema;
 using System.Collections.Specialized;
-using Zalvanix.ZMC.Libs.Authorization;
-using Lightscape.Server;
 using LightscapeDbAggregator.Aggregator;
-using LightscapeDbAggregator.Repositories;
 
 namespace Zalvanix.ZMC.Client
 {

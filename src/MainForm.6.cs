@@ -3,18 +3,9 @@
  * toolbars, the menu bar, a status strip and two timers, and it wires their events to the form's
  * handlers.
  */
-using Zalvanix.Common;
 using Zalvanix.ZMC.Client.Visual;
 using Zalvanix.ZMC.Graphics;
 using Zalvanix.ZMC.Server;
-using Lightscape.Client;
-using Lightscape.Client.Forms;
-using Lightscape.Client.Forms.SnaggingForms;
-using Lightscape.Client.OpenZetaBULicenseServiceReference;
-using Lightscape.Client.OpenZETALicenseServiceReference;
-using Lightscape.Client.Resource;
-using Lightscape.Client.SnaggingServiceReference;
-using ResourceClient.Forms;
 using System;
 using System.Data;
 using System.Drawing;
@@ -24,10 +15,6 @@ using System.Net.Mail;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Windows.Forms;
-using ZMCDeviceMappingSchedule;
-using ZMCForms;
-using ZMCTools;
-using ZMCVisual;
 
 namespace Zalvanix.ZMC.Client
 {

@@ -9,18 +9,13 @@
  * holds it.
  */
 using ActiproSoftware.UIStudio.Dock;
-using Zalvanix.Framework;
 using Zalvanix.Log;
 using Zalvanix.ZMC.Base;
-using Zalvanix.ZMC.Base.Logs;
 using Zalvanix.ZMC.Client.Properties;
 using Zalvanix.ZMC.Global;
 using Zalvanix.ZMC.Graphics;
 using Zalvanix.ZMC.Server;
-using Zalvanix.ZMC.Visual;
 using LightscapeDbAggregator.Aggregator;
-using LightscapeDbAggregator.Data;
-using LightscapeDbAggregator.IEssentials;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -31,45 +26,6 @@ using System.Windows.Forms;
 
 namespace Zalvanix.ZMC.Client {
     public partial class MainForm:Form, IDaliGpEditService, IObjectOnDrawingsService {
-        private ActiproSoftware.UIStudio.Dock.DockManager DockMan;
-        private ZMCNetworkView NetworkView1;
-        /// <summary>
-        /// Project-level key store; it is also used for every licence check in this form.
-        /// </summary>
-        internal IProjectServer projectServer;
-        private INetworkEngine net;
-        private IDataServer dataServer;
-        internal IDbAggregator dbAggregator;
-        EstimationView _estimationView;
-        private System.Windows.Forms.Timer tmrTimeout;
-        private GraphicWindow currentGraphicView;
-        private System.Windows.Forms.ToolStripStatusLabel stastrpChannel;
-        private System.Windows.Forms.ToolStripStatusLabel stastrpTimingOverride;
-        private System.Windows.Forms.ToolStripStatusLabel staStrpLicense;
-        /// <summary>
-        /// Local folder prefix that is joined to drawing keys by plain string concatenation, so any
-        /// path separator must already be present in one of the two parts.
-        /// </summary>
-        private string localPath;
-        private System.Windows.Forms.ToolStripStatusLabel staStrpLampFailureCount;
-        private ShapeCreator shapeCreator;
-        private WaitFormEx _waitForm;
-        /// <summary>
-        /// The one open lamp-failure pop-up, or null when none is shown; MessagePopUp_FormClosing
-        /// sets it back to null.
-        /// </summary>
-        private MessageBoxPopup messagePopUp;
-        /// <summary>
-        /// Open graphic windows; ObjectExistsInDrawings uses their FileDwg values to leave
-        /// already-open floors out of the server search.
-        /// </summary>
-        private System.Collections.ArrayList arrayGraphicWindows;
-        private BuildingView BuildingView1;
-        private AccessRights currentUser;
-        /// <summary>
-        /// Read from CONST_ASCloseDown; zero or less turns tmrTimeout off.
-        /// </summary>
-        private int timeoutValue;
 
         #region Handle events
 

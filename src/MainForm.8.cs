@@ -21,7 +21,6 @@ using Zalvanix.ZMC.Graphics;
 using Zalvanix.ZMC.Global;
 using Zalvanix.ZMC.Server;
 using LightscapeDbAggregator.Aggregator;
-using ZMCForms;
 using System.Collections.Generic;
 
 namespace Zalvanix.ZMC.Client
@@ -457,7 +456,7 @@ namespace Zalvanix.ZMC.Client
             {
                 // Colouring needs exactly one open floor; with none the handler just returns, and
                 // with more than one a check is refused.
-                listOfFloors = closeActiveFloors(highlightFloors: false);
+                listOfFloors = closeActiveFloors(false);
                 if (listOfFloors.Count == 0) return;
 
                 if (listOfFloors.Count > 1)
@@ -492,7 +491,7 @@ namespace Zalvanix.ZMC.Client
                     {
                         // Reopens the floor with highlighting enabled and shows it before group
                         // properties are fetched for it.
-                        listOfFloors = closeActiveFloors(highlightFloors: true);
+                        listOfFloors = closeActiveFloors(true);
                         ShowView(sender, listOfFloors[0]);
                         if (!GraphicWindow.IsThreadActive)
                         {
@@ -548,7 +547,7 @@ namespace Zalvanix.ZMC.Client
                         if (currentGraphicView != null)
                             currentGraphicView.HighlightGroups(false);
 
-                        listOfFloors = closeActiveFloors(highlightFloors: true);
+                        listOfFloors = closeActiveFloors(true);
                         Cursor.Current = Cursors.WaitCursor;
                         waitForm = new WaitForm("Refreshing the view...");
                         waitForm.Show();

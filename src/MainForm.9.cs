@@ -39,17 +39,12 @@ using Zalvanix.ZMC.Global;
 using Zalvanix.ZMC.Server;
 using Zalvanix.ZMC.Graphics;
 
-using Zalvanix.ZMC.Global.Model;
-using Zalvanix.ZMC.SharedObjects;
 
-using Zalvanix.ZMC.Visual;
-using Zalvanix.ZMC.BuildingTool;
 
 using Net=System.Net.Mail;
 
 using Zalvanix.ZMC.Client.Runtime_Dashboard;
 using System.Runtime.Remoting.Messaging;
-using ZalvanixLog;
 
 using Zalvanix.ZMC.Heatmapping;
 

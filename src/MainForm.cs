@@ -14,7 +14,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 
 using Zalvanix.ZMC.Base;
-using Zalvanix.ZMC.Client.PageControls;
 using Zalvanix.ZMC.Client.Visual;
 using Zalvanix.ZMC.Graphics;
 using Zalvanix.ZMC.Heatmapping;
@@ -143,7 +142,7 @@ namespace Zalvanix.ZMC.Client {
 		/// </summary>
 		private System.Windows.Forms.Timer tmrTimeout;
 		private System.Timers.Timer _alarmTimer;
-		private Zalvanix.ZMC.Client.PageControls.PageContainer frontPage;
+		private Page frontPage;
 		private ZMCDebugConsole debugConsole;
 		private ZMCTaskList taskList1;
 		private Zalvanix.ZMC.Graphics.GraphicWindow currentGraphicView;
@@ -216,10 +215,10 @@ namespace Zalvanix.ZMC.Client {
 		private System.Windows.Forms.ToolStripButton tlStrpBtnDemo;
 		private System.Windows.Forms.ToolStripButton tlStrpBtnBlinds;
 		private System.Windows.Forms.ToolStripButton tlStrpBtnOverrideTiming;
-		private System.Windows.Forms.ToolStripButton tlstrpHDBDeliGroups;
-		private System.Windows.Forms.ToolStripButton tlstrpbtnHDBUpdate;
-		private System.Windows.Forms.ToolStripButton tlStrpbtnHDBTempateUpdate;
-		private System.Windows.Forms.ToolStripButton tlstrpbtnThamesPhotoCell;
+		private System.Windows.Forms.ToolStripButton tlstrpSOLRITODeliGroups;
+		private System.Windows.Forms.ToolStripButton tlstrpbtnSOLRITOUpdate;
+		private System.Windows.Forms.ToolStripButton tlStrpbtnSOLRITOTempateUpdate;
+		private System.Windows.Forms.ToolStripButton tlstrpbtnLannerixPhotoCell;
 		private System.Windows.Forms.ToolStripButton tlstrpbtnAction;
 		private System.Windows.Forms.ToolStripButton tlStrpbtnballastFailure;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;

@@ -946,16 +946,16 @@ namespace Zalvanix.ZMC.Client
                     this.ShowTimingOverride();
                     break;
 
-                case "tlstrpHDBDeliGroups":
+                case "tlstrpSOLRITODeliGroups":
                     ZalvanixLogManager.TraceMessage("AssignHDBDeliGroups option selected");
                     this.AssignHDBDeliGroups();
                     break;
 
-                case "tlstrpbtnHDBUpdate":
+                case "tlstrpbtnSOLRITOUpdate":
                     ZalvanixLogManager.TraceMessage("UpdateHDBValues option selected");
                     this.UpdateHDBValues();
                     break;
-                case "tlStrpbtnHDBTempateUpdate":
+                case "tlStrpbtnSOLRITOTempateUpdate":
                     ZalvanixLogManager.TraceMessage("Auto set format types option selected");
                     frmAutoSetFormatTypes frmUpdateSensorTemplate = new frmAutoSetFormatTypes(net);
                     frmUpdateSensorTemplate.ShowDialog();

@@ -1,7 +1,6 @@
 using Zalvanix.ZMC.Base;
 using Zalvanix.ZMC.Client.Actions;
 using Zalvanix.ZMC.Client.TemplateGenerator;
-using MergePreProcess;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,6 +1,4 @@
 using System.Windows.Forms;
-using ZMCForms;
-using ZMCGlobal;
 
 namespace Zalvanix.ZMC.Client
 {

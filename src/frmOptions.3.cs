@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
 using System.Windows.Forms;
-using IProjectServer;
-using System.Data.SqlClient;
 using Microsoft.VisualBasic.PowerPacks;
 
 namespace Zalvanix.ZMC.Client

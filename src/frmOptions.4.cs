@@ -1,8 +1,6 @@
 using Zalvanix.ZMC.Client.Properties;
-using Zalvanix.ZMC.Database;
 using Zalvanix.ZMC.Global;
 using Zalvanix.ZMC.Server;
-using ZalvanixLog;
 using Microsoft.VisualBasic.PowerPacks;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,6 @@ using Zalvanix.ZMC.Base;
 using Zalvanix.ZMC.Client.clientPortal;
 using Zalvanix.ZMC.Global;
 using Zalvanix.ZMC.Server;
-using Zalvanix.ZMC.Visual.XPSummary;
 
 namespace Zalvanix.ZMC.Client
 {

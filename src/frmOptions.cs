@@ -5,11 +5,8 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Zalvanix.ZMC.Forms;
 using Zalvanix.ZMC.Server;
-using Zalvanix.ZMC.Server.Forms;
 using LightscapeDbAggregator.Aggregator;
-using Zalvanix.ZMC.Client.Helpers;
 using Zalvanix.ZMC.Base;
 
 namespace Zalvanix.ZMC.Client
