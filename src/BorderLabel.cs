@@ -149,7 +149,7 @@ namespace Zalvanix.ZMC.Client
             // look.
             if (this.highlight)
             {
-                Graphics g = this.CreateGraphics();
+                System.Drawing.Graphics g = this.CreateGraphics();
                 g.DrawString(this.Text, this.defaultFont, this.highlightBrush, this.ClientRectangle);
                 g.Dispose();
             }
@@ -163,7 +163,7 @@ namespace Zalvanix.ZMC.Client
             // highlight is on.
             if (this.highlight)
             {
-                Graphics g = this.CreateGraphics();
+                System.Drawing.Graphics g = this.CreateGraphics();
                 g.DrawString(this.Text, this.defaultFont, this.defaultBrush, this.ClientRectangle);
                 g.Dispose();
             }

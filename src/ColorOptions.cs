@@ -262,12 +262,12 @@ namespace Zalvanix.ZMC.Client
 
 		private void browseStartColor_Click(object sender, System.EventArgs e)
 		{
-			this.startColor.BackColor = this.colorDialog();
+			this.startColor.BackColor = this.colorDialog(this.startColor.BackColor);
 		}
 
 		private void browseEndColor_Click(object sender, System.EventArgs e)
 		{
-			this.endColor.BackColor = this.colorDialog();
+			this.endColor.BackColor = this.colorDialog(this.endColor.BackColor);
 		}
 
 		private void preview_Click(object sender, System.EventArgs e)
@@ -280,27 +280,32 @@ namespace Zalvanix.ZMC.Client
 
 		private void ok_Click(object sender, System.EventArgs e)
 		{
-			// Every checked area gets the same colour pair, passed as Color.ToString text. With no
+			// Every checked area gets the same colour pair, passed as Color.ToString text, and the
+			// chosen gradient mode. With no
 			// box checked, the dialog closes without changing anything.
 			if(header.Checked)
 			{
 				this.page.ChangeColor("Header", "StartColor", this.startColor.BackColor.ToString());
 				this.page.ChangeColor("Header", "EndColor", this.endColor.BackColor.ToString());
+				this.page.ChangeColor("Header", "Gradient", this.gradientMode.SelectedItem.ToString());
 			}
 			if(separator.Checked)
 			{
 				this.page.ChangeColor("Separator", "StartColor", this.startColor.BackColor.ToString());
 				this.page.ChangeColor("Separator", "EndColor", this.endColor.BackColor.ToString());
+				this.page.ChangeColor("Separator", "Gradient", this.gradientMode.SelectedItem.ToString());
 			}
 			if(navigationBar.Checked)
 			{
 				this.page.ChangeColor("NavBar", "StartColor", this.startColor.BackColor.ToString());
 				this.page.ChangeColor("NavBar", "EndColor", this.endColor.BackColor.ToString());
+				this.page.ChangeColor("NavBar", "Gradient", this.gradientMode.SelectedItem.ToString());
 			}
 			if(mainViewPanel.Checked)
 			{
 				this.page.ChangeColor("MainPanel", "StartColor", this.startColor.BackColor.ToString());
 				this.page.ChangeColor("MainPanel", "EndColor", this.endColor.BackColor.ToString());
+				this.page.ChangeColor("MainPanel", "Gradient", this.gradientMode.SelectedItem.ToString());
 			}
 
 			this.Close();
@@ -311,13 +316,13 @@ namespace Zalvanix.ZMC.Client
 		}
 
 		/// <summary>
-		/// Returns the dialog's Color even when the user cancels. For a new ColorDialog that is
-		/// black.
+		/// Returns the picked colour, or the current one when the user cancels.
 		/// </summary>
-		private Color colorDialog()
+		private Color colorDialog(Color current)
 		{
 			ColorDialog colorDialog = new ColorDialog();
-			colorDialog.ShowDialog();
+			colorDialog.Color = current;
+			if (colorDialog.ShowDialog() != DialogResult.OK) return current;
 
 			return colorDialog.Color;
 		}

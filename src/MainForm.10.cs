@@ -29,7 +29,7 @@ using StringComparison = System.StringComparison;
 
 namespace Zalvanix.ZMC.Client {
     public partial class MainForm : Form, IDaliGpEditService, IObjectOnDrawingsService {
-        public IProjectServer ProjectServer { get; set; }
+        public IProjectServer ProjectServer { get => projectServer; set => projectServer = value; }
         /// <summary>
         /// Read-only view of the private field, which the nested helpers also use directly through
         /// their owner reference.
@@ -482,7 +482,7 @@ namespace Zalvanix.ZMC.Client {
             List<string> floorNames = new List<string>();
             DataTable dtAllowedFloors = dataServer.GetAllowedFloors();
             if(dtAllowedFloors != null && dtAllowedFloors.Rows.Count > 0) {
-                var userAllowedFloors = dtAllowedFloors.Rows.Cast<DataRow>().Where(x => x["username"] != DBNull.Value && x["username"].ToString().Equals(CurrentUser.Name, StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault();
+                var userAllowedFloors = dtAllowedFloors.Rows.Cast<DataRow>().Where(x => x["username"] != DBNull.Value && x["username"].ToString().Equals(currentUser.UserName, StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault();
                 if(userAllowedFloors != null) {
                     // Floors are separated by ';', so "L1;L2" gives two names.
                     floorNames = userAllowedFloors["allowedfloors"].ToString().Split(';').ToList();
@@ -586,9 +586,9 @@ namespace Zalvanix.ZMC.Client {
             }
 
             private (bool visible, bool enabled) getEnergyStatsState(DisplayFloorArgs args) {
-                // The licence and the user's energy statistics right must both hold; the button is
+                // The licence and the user's energy tracking right must both hold; the button is
                 // then shown and enabled together.
-                bool enabled = mainForm.projectServer.IsLicenseValid(LicenseTypes.EnergyMonitoring) && mainForm.currentUser.HasAccessTo(AccessRights.Features.EnergyStatistics);
+                bool enabled = mainForm.projectServer.IsLicenseValid(LicenseTypes.EnergyReporting) && mainForm.currentUser.HasAccessTo(AccessRights.Features.EnergyTracking);
                 return (enabled, enabled);
             }
 

@@ -60,7 +60,7 @@ namespace Zalvanix.ZMC.Client
         /// </summary>
         private bool failedToLoad = false;
         private bool isUserLoggedIn = false;
-        private bool UserLoggedIn = false;
+        private bool UserLoggedIn => isUserLoggedIn;
         public bool demoMode = false;
         private BuildingView BuildingView1 = new BuildingView();
         /// <summary>
@@ -183,6 +183,22 @@ namespace Zalvanix.ZMC.Client
                 return;
             }
             // end of check big blocks
+            startBehindLicence(settings);
+        }
+
+        /// <summary>
+        /// For tests only: builds the form as the public constructor does from the point right
+        /// after its licence block.
+        /// </summary>
+        internal MainForm(bool behindLicence)
+        {
+            InitializeComponent();
+            splash = frmSplash.GetSplashOnOwnThread(splash_EscapeKeyPressed);
+            startBehindLicence(new Settings());
+        }
+
+        private void startBehindLicence(Settings settings)
+        {
             // Initialisation
             splash.Message("Connecting to Remote Server...");
             serverURL = settings.ServerURL;
@@ -208,7 +224,9 @@ namespace Zalvanix.ZMC.Client
                     ExceptionLog.Write(ex);
                     MessageBox.Show(ex.Message);
                     failedToLoad = true;
+                    IsFormClosed = true;
                     splash.Hide();
+                    return;
                 }
 
                 // Loops until every server call succeeds or the user gives up. Each Retry from the
@@ -260,6 +278,7 @@ namespace Zalvanix.ZMC.Client
             // All view setup below runs only when the licence and connection steps succeeded.
             if (failedToLoad)
             {
+                IsFormClosed = true;
             }
             else
             {
@@ -371,8 +390,6 @@ namespace Zalvanix.ZMC.Client
                 // module-usage text.
                 defaultModuleUsageText = _estimationView.PolygonText;
 
-                IsToolWindowTabVisible(false, true);
-
                 if (!this.DesignMode)
                 {
                     try
@@ -417,6 +434,7 @@ namespace Zalvanix.ZMC.Client
                 // before docking and login.
                 if (NetworkView1.ExitForm)
                 {
+                    IsFormClosed = true;
                     this.Close();
                     return;
                 }
@@ -445,6 +463,7 @@ namespace Zalvanix.ZMC.Client
                 twDebugConsole.Size = new Size(100, 20);
                 twDebugConsole.DockTo(DockMan, DockOperationType.DockBottom);
                 twDebugConsole.ToolWindowContainer.Height = 100;
+                IsToolWindowTabVisible(false, true);
 
                 // The front page document cannot be closed by the user.
                 var frontPageWindow = new DocumentWindow(DockMan, "Key1", "Frontpage", 1, this.frontPage);
@@ -516,7 +535,6 @@ namespace Zalvanix.ZMC.Client
                             mnuUsrLogin.Visible = false;
                             mnuUsrLogout.Visible = false;
                             frontPage.Reset();
-                            showFrontPage();
                         }
                         else
                             throw new Exception("Anonymous login is not allowed. Please try logging in");
@@ -673,7 +691,7 @@ namespace Zalvanix.ZMC.Client
                 // Any value other than "COMPLETE" runs the upgrade dialog, then the options dialog
                 // in upgrade mode. The estimation items are reloaded only when that dialog changed
                 // estimation settings.
-                if (!dataServer.GetKeyValue(ProjectSettings.CONST_ASUPGRADETOXML).Equals("COMPLETE"))
+                if (!"COMPLETE".Equals(dataServer.GetKeyValue(ProjectSettings.CONST_ASUPGRADETOXML)))
                 {
                     frmUpgrade pfrmUpgrade = new frmUpgrade(projectServer);
                     pfrmUpgrade.ShowDialog();

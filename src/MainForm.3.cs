@@ -223,7 +223,7 @@ namespace Zalvanix.ZMC.Client
                     // numeric id.
                     if (existTexts)
                     {
-                        if (SelectedObjects.Count != 1)
+                        if (currentGraphicView.SelectedObjects.Count != 1)
                         {                            
                             message = String.Format("Please select ONE note only.\n\n{0} items are selected. Do you want to unselect them?", currentGraphicView.SelectedObjects.Count.ToString());
                         }
@@ -309,7 +309,6 @@ namespace Zalvanix.ZMC.Client
         {
             var serverURL =
                 getCommandLineParams().
-                    Skip(1).
                     Where(p => p.Key.Equals("Server", StringComparison.InvariantCultureIgnoreCase)).
                     Select(p => p.Value).
                     FirstOrDefault();
@@ -325,12 +324,12 @@ namespace Zalvanix.ZMC.Client
         }
 
         /// <summary>
-        /// Turns every process argument, the executable path included, into a key/value pair;
+        /// Turns every process argument after the executable path into a key/value pair;
         /// arguments without a colon are dropped.
         /// </summary>
         private IEnumerable<KeyValuePair<string, string>> getCommandLineParams()
         {
-            return Environment.GetCommandLineArgs().
+            return Environment.GetCommandLineArgs().Skip(1).
                 Select(a => new { i = a, param = parseCommandLineArg(a) }).
                 Where(a => a.param.HasValue).
                 Select(a => a.param.Value);
@@ -394,6 +393,7 @@ namespace Zalvanix.ZMC.Client
                 {
                     DataRow dr = null;
                     DataTable dt = dataServer.GetDbChannels();
+                    if (dt == null) return;
                     if (dt != null)
                     {
                         dr = dt.Rows.Cast<DataRow>().

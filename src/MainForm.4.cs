@@ -185,14 +185,13 @@ namespace Zalvanix.ZMC.Client
 
             foreach (var combinedNames in insertedFuncs)
             {
-                // Example: "M1.F2" splits into m = "M1" and ef = "F2". With more dots, only the
-                // first two parts are passed on, but the key stays the full combined string.
-                var names = combinedNames.Split('.');
-                var m = names[0];
-                var ef = names[1];
+                // Example: "LAB.DS5.F2" splits at the last dot into m = "LAB.DS5" and ef = "F2".
+                var dot = combinedNames.LastIndexOf('.');
+                var m = combinedNames.Substring(0, dot);
+                var ef = combinedNames.Substring(dot + 1);
 
                 // Add cannot meet a duplicate key here, because insertedFuncs is already distinct.
-                retval.Add(combinedNames, hk(m, ef));
+                retval.Add(combinedNames, getObjectEmTestResult(m, ef, results, legacyResults));
             }
             return retval;
         }
@@ -331,10 +330,6 @@ namespace Zalvanix.ZMC.Client
                         // args are not null, so save the graphic
                         for (int i = 0; i < DockMan.DocumentWindows.Count; i++)
                         {
-                            if (DockMan.SelectedDocument.HasChildren)
-                            {
-                                if (DockMan.SelectedDocument.Controls[0] is Page)
-                                {
                                     if (DockMan.DocumentWindows[i].Tag is DisplayFloorArgs)
                                     {
                                         DisplayFloorArgs otherargs = (DisplayFloorArgs)(DockMan.DocumentWindows[i].Tag);
@@ -348,8 +343,6 @@ namespace Zalvanix.ZMC.Client
                                             }
                                         }
                                     }
-                                }
-                            }
                         }
 
                         //if the window was the only one for the monitor set then
@@ -401,11 +394,12 @@ namespace Zalvanix.ZMC.Client
                                 arghsdr["cadlayers"] = args.CadLayers;
                                 arghsdr["graphiclayers"] = args.GraphicLayers;
 
-                                arghsdr.ItemArray[11] = arghsdr.ItemArray[11].ToString().Replace(".dbf", ".xml");
+                                arghsdr[11] = arghsdr[11].ToString().Replace(".dbf", ".xml");
 
-                                // The form-level clip rectangle is saved only when it has exactly
+                                // This floor's clip rectangle is saved only when it has exactly
                                 // four values, in the order x1, y1, x2, y2. Otherwise all four
                                 // columns are set to DBNull, so no old crop is kept.
+                                var cliprect = graphic.IsGraphicCropped() ? graphic.ClipRectangle : null;
                                 if (cliprect != null && cliprect.Length == 4)
                                 {
                                     arghsdr["cliprectangle_x1"] = cliprect[0];
@@ -773,16 +767,16 @@ namespace Zalvanix.ZMC.Client
         }
 
         /// <summary>
-        /// Rebuilds the context menus of the selected document's graphic window and hands it the
+        /// Rebuilds the context menus of every open graphic window and hands each the
         /// current user.
         /// </summary>
         public void MakeGraphicWindowMenus()
         {
-            for (int j = 0; j <= DockMan.DocumentWindows.Count; j++)
+            for (int j = 0; j < DockMan.DocumentWindows.Count; j++)
             {
-                if (DockMan.SelectedDocument.Controls[0] is GraphicWindow)
+                if (DockMan.DocumentWindows[j].Controls[0] is GraphicWindow)
                 {
-                    GraphicWindow graphic = (GraphicWindow)DockMan.SelectedDocument.Controls[0];
+                    GraphicWindow graphic = (GraphicWindow)DockMan.DocumentWindows[j].Controls[0];
                     MakeGraphicWindowMenus(graphic);
                     graphic.Access = currentUser;
                 }

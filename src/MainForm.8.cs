@@ -61,7 +61,6 @@ namespace Zalvanix.ZMC.Client
                               let result = new EmergencyTestResult(dataServer, row.Field<string>("action"))
                               where allDevices.Contains(realModule) && (
                                   !tbEmTestLogs.AsEnumerable().Any(log => log.Field<int>("EventLogID") == id && log.Field<string>("Device").Equals(realModule) && log.Field<string>("FuncBlock").Equals(realFuncBlock))     // log result not exist;
-                                  || tbEmTestLogs.AsEnumerable().Any(log => (log.Field<int>("EventLogID") == id && log.Field<string>("Device").Equals(realModule) && log.Field<string>("FuncBlock").Equals(realFuncBlock)))
                               )
                               select new { Id = id, Device = realModule, FuncBlock = realFuncBlock, Result = result.TestResult };
 
@@ -326,7 +325,7 @@ namespace Zalvanix.ZMC.Client
             // rule, choosing "Dim" leaves one change: B.L2 from "<No Rule>" to "Dim".
             var changes = allSelectedLamps.Distinct(clsSelectedObject.GetEqualityByLamp())
                 .Select(l => new { l, r = getRule(l.modulename, l.funcname) })
-                .Where(a => !string.Equals(a.r, e.SelectedRule, StringComparison.InvariantCultureIgnoreCase))
+                .Where(a => !string.Equals(a.r, e.SelectedRule ?? "<No Rule>", StringComparison.InvariantCultureIgnoreCase))
                 .OrderBy(a => a.l.modulename).ThenBy(a => a.l.funcname)
                 .Select(a => new OutputRuleFBChange
                 {

@@ -197,12 +197,11 @@ namespace Zalvanix.ZMC.Client
                         waitdlg.Show();
                         waitdlg.Refresh();                        
 
-                        // The PORTINGS layer is reset before hs fills it, so its contents come
+                        // The PORTINGS layer is reset before insertPortingsLayers fills it, so its contents come
                         // only from the current floor.
                         currentGraphicView.GetNewGraphics.RemovePortingsLayerInfo(true, "PORTINGS");
 
-                        hs(false, ref waitdlg);
-                        hs(true, ref waitdlg);                                        
+                        insertPortingsLayers(waitdlg);
 
                         setPortingsLayer();
 
@@ -345,7 +344,7 @@ namespace Zalvanix.ZMC.Client
                         // would never be found and scene-set switches would be left out.
                         if (layersEnabled.Contains("SCENCESETSWITCH"))
                         {
-                            currentGraphicView.GetNewGraphics.InsertItems(GraphicWindow.DeviceTypes.Scenesetswitch, "PORTINGS");
+                            currentGraphicView.GetNewGraphics.InsertItems(GraphicWindow.DeviceTypes.ScenesetSwitches, "PORTINGS");
                             waitdlg.Refresh();
                         }
 
@@ -440,7 +439,7 @@ namespace Zalvanix.ZMC.Client
         /// the feature is available for the module and the EM test controller reports it enabled. A
         /// null controller makes the == true comparison false, so no exception is thrown.
         /// </summary>
-        private (string channel, bool isEnhancedEmergenciesFeatureAvailableForModule, bool isEnhancedEmergenciesFeatureEnabledForModule) getModuleTemplateDetails(string moduleName)
+        private (string templateName, bool isEnhancedEmergenciesFeatureAvailableForModule, bool isEnhancedEmergenciesFeatureEnabledForModule) getModuleTemplateDetails(string moduleName)
         {
             var channel = net.GetDeviceTemplateName(moduleName);
             var isEnhancedEmergenciesFeatureAvailableForModule = ApbFeature.Default.AvailableFor(moduleName, "ENHANCED_EMERGENCIES");
@@ -501,7 +500,7 @@ namespace Zalvanix.ZMC.Client
         /// </summary>
         private void AddEmergencySummaryAlarmZoneModules(int zoneId)
         {
-            var result = dataServer.GetEmergencyDeviceByType(EmergencyDeviceType.LAMP);
+            var result = dataServer.GetEmergencyDeviceByType(EmergencyDeviceType.Lamp);
             
             var lampsByModule = result.Rows.Cast<DataRow>()
                 .GroupBy(row => row.Field<string>("module"));
@@ -716,6 +715,7 @@ namespace Zalvanix.ZMC.Client
                 if (heatmapPanels.ContainsKey(DockMan.SelectedDocument.Key)) return;
             }
 
+            if (DockMan.SelectedDocument == null) return;
             var heatmapCoordinator = new HeatmapCoordinator(this, currentGraphicView, heatmapParameters);
 
             heatmapCoordinator.Init();

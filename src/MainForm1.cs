@@ -447,11 +447,12 @@ namespace Zalvanix.ZMC.Client
 
                                         // On facade modules a level of 0 or 1 is sent as "2.0 1",
                                         // the value the Off command uses for these modules.
-                                        if (nFinalResult == "0.0 0" || nFinalResult == "1.0 1")
+                                        string facadeResult = nFinalResult;
+                                        if (facadeResult == "0.0 0" || facadeResult == "1.0 1")
                                         {
-                                            nFinalResult = "2.0 1";
+                                            facadeResult = "2.0 1";
                                         }
-                                        net.SetNetworkVariable(so2.modulename, "", lamp, nFinalResult);
+                                        net.SetNetworkVariable(so2.modulename, "", lamp, facadeResult);
                                     }
                                     else if (isBuswireLamp(programmeID, so2.funcname))
                                     {
@@ -564,7 +565,7 @@ namespace Zalvanix.ZMC.Client
                                                         string[] tempAllData = CCTData.Split(',');
                                                         ZalvanixLogManager.TraceMessage("Get network variable value", "Module,Funcblock,Nvname,Nvvalue", string.Join(",", so2.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim26to50, string.Join(";", tempAllData)));
                                                         dataServer.UpdateCeilingLevels(so2.modulename, nvData + "," + CCTData);
-                                                        ZalvanixLogManager.TraceMessage("Update ceiling levels", "Module,CeilingLevels", string.Join(",", so2.modulename, string.Join(";", tempAllData)));
+                                                        ZalvanixLogManager.TraceMessage("Update ceiling levels", "Module,CeilingLevels", string.Join(",", so2.modulename, nvData + "," + CCTData));
                                                     }
                                                     else
                                                     {
@@ -578,7 +579,7 @@ namespace Zalvanix.ZMC.Client
                                                         // so it goes second, after the freshly read first
                                                         // half.
                                                         dataServer.UpdateCeilingLevels(so2.modulename, CCTData + "," + nvData);
-                                                        ZalvanixLogManager.TraceMessage("Update ceiling levels", "Module,CeilingLevels", string.Join(",", so2.modulename, string.Join(";", tempAllData)));
+                                                        ZalvanixLogManager.TraceMessage("Update ceiling levels", "Module,CeilingLevels", string.Join(",", so2.modulename, CCTData + "," + nvData));
                                                     }
                                                 }
                                             }
@@ -725,6 +726,7 @@ namespace Zalvanix.ZMC.Client
                         // open floor.
                         if (version == 2)
                         {
+                            if (this.lampMapping == null || this.currentGraphicView == null) return;
                             // The first row of dtInsert gives the floor number the mapping belongs
                             // to; with no rows the floor check is skipped.
                             var row = this.lampMapping.Tables["dtInsert"].Rows.Cast<DataRow>().FirstOrDefault();
@@ -894,6 +896,7 @@ namespace Zalvanix.ZMC.Client
                                 ZalvanixLogManager.TraceMessage("Exception", "ErrorMessage", "Duplicate name exists for :" + licname);
                                 throw new Exception("Duplicate name exists for :" + licname);
                             }
+                            if (drEnts.Count == 0) continue;
 
                             ZalvanixLogManager.TraceMessage("License removed", "License", licname);
 
@@ -937,6 +940,8 @@ namespace Zalvanix.ZMC.Client
                             {
                                 nFinalResult = "0.0 0";
                             }
+                            foreach (Zalvanix.ZMC.Graphics.clsSelectedObject so in this.currentGraphicView.GetUniqueSelectedObjects())
+                                net.SetNetworkVariable(so.modulename, so.funcname, "", nFinalResult);
                         }
                     }
                     break;

@@ -21,7 +21,7 @@ namespace Zalvanix.ZMC.Client
         /// Matches arguments like "server:host1:8080" and captures "8080". At most five digits are
         /// allowed, so int.Parse gets no more than 99999 and cannot overflow.
         /// </summary>
-        private static Regex regex = new Regex("^server:\\S+:(\\d{1,5})$");
+        private static Regex regex = new Regex("^server:\\S+:(\\d{1,5})$", RegexOptions.IgnoreCase);
 
         /// <summary>
         /// Holds a named system mutex for the whole of Main, so a second client started for the
@@ -31,6 +31,7 @@ namespace Zalvanix.ZMC.Client
         {
             public bool HasPrevInstance { get; private set; }
             private Mutex mx;
+            private bool gotit;
 
             public procGuard()
             {
@@ -41,7 +42,6 @@ namespace Zalvanix.ZMC.Client
                 if (portNo.HasValue) name += " - " + portNo.Value.ToString();
                 mx = new Mutex(false, name);
 
-                bool gotit;
                 // Waits only one millisecond. An abandoned mutex, left by an owner that exited
                 // without releasing it, counts as acquired.
                 try { gotit = mx.WaitOne(1); } catch (AbandonedMutexException) { gotit = true; }
@@ -64,7 +64,7 @@ namespace Zalvanix.ZMC.Client
 
             public void Dispose()
             {
-                if (mx != null) { mx.ReleaseMutex(); mx.Dispose(); }
+                if (mx != null) { if (gotit) mx.ReleaseMutex(); mx.Dispose(); }
             }
         }
 

@@ -148,7 +148,7 @@ namespace Zalvanix.ZMC.Client {
 
             // SCPT names must be block.property; the block part is looked up like an NV's block.
             if (parts.Length != 2)
-                throw new Exception("Invalid SCPT specification " + scpt);
+                throw new Exception("Invalid SCPT specification " + scpt.Scpt);
 
             List<string> fbs = new List<string>();
             fbs = specifiedBlocks[parts[0]].ToList();

@@ -383,7 +383,7 @@ namespace Zalvanix.ZMC.Client
         {
             chartEnergyUsage.Visible = visible;
             chartEnergyLegend.Visible = visible;
-            energyUsageLabel.Visible = visible;
+            energyUsageLabel.Visible = visible && _args.RuntimeDashboardStyle != RuntimeDashboardStyle.Retro;
 
             // Shrinking keeps the runtime chart plus a 50 px margin.
             if (visible)

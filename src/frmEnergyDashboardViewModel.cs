@@ -79,7 +79,7 @@ namespace Zalvanix.ZMC.Client
             chartSetup.Select(rcs => new RuntimePercentanges
             {
                 PercentageOfLifetime = rcs.Item1,
-                PercentageOfLamps =  (double)lampRuntimesinZone.Count(l => l.Percentage >= rcs.Item2 && l.Percentage < rcs.Item3) / lampRuntimesinZone.Count() * 100
+                PercentageOfLamps = lampRuntimesinZone.Any() ? (double)lampRuntimesinZone.Count(l => l.Percentage >= rcs.Item2 && l.Percentage < rcs.Item3) / lampRuntimesinZone.Count() * 100 : 0
                 }).ToList().ForEach(b => RuntimePercentages.Add(b));
 
             SetRuntimeRanges(lampRuntimesinZone);

@@ -120,6 +120,7 @@ namespace Zalvanix.ZMC.Client
             if (string.IsNullOrEmpty(_viewModel.MergeFilename))
             {
                 MessageBox.Show("No merge file loaded");
+                return;
             }
 
             var merge = new Merge(_viewModel.MergeFilename);

@@ -437,6 +437,7 @@ namespace Zalvanix.ZMC.Client {
         {
             this.navItems.Clear();
             this.navPanel.Controls.Clear();
+            this.itemRows.Clear();
         }
 
         /// <summary>
@@ -816,10 +817,10 @@ namespace Zalvanix.ZMC.Client {
                 imageCenterY - picHeight / 2, picWidth, picHeight);
              e.Graphics.DrawImage(picture, pictureLocation);
 
-             e.Graphics.DrawString(this.companyName, companyName, companyColor, pictureLocation.Location.X-6,
+             e.Graphics.DrawString(Company.Name, companyName, companyColor, pictureLocation.Location.X-6,
                  pictureLocation.Location.Y + pictureLocation.Height);
 
-             e.Graphics.DrawString(this.subTitle, subTitle, Brushes.Black, pictureLocation.Location.X-2,
+             e.Graphics.DrawString(Company.SubTitle, subTitle, Brushes.Black, pictureLocation.Location.X-2,
                                     pictureLocation.Location.Y + pictureLocation.Height + 22);
         }
 

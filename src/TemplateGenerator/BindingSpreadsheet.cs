@@ -50,6 +50,7 @@ namespace Zalvanix.ZMC.Client.TemplateGenerator
             if (String.IsNullOrEmpty(TemplateName))
             {
                 workbook.Close();
+                excel.Quit();
                 return false;
             }
 
@@ -64,6 +65,7 @@ namespace Zalvanix.ZMC.Client.TemplateGenerator
                 DeviceToNameMap[_spreadsheetIo.ReadCellText(2, i)] = name;
             }
             workbook.Close();
+            excel.Quit();
             return true;
         }
     }

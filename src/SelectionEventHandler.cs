@@ -1,0 +1,4 @@
+namespace Zalvanix.ZMC.Client
+{
+    public delegate void SelectionEventHandler(object sender, SelectionEventArgs e);
+}

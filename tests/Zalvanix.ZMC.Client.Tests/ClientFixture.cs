@@ -1,0 +1,101 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+using Zalvanix.ZMC.Client.Properties;
+
+namespace Zalvanix.ZMC.Client.Tests
+{
+    /// <summary>
+    /// Starts the project-server stand-in on its own port and points the client's settings at it.
+    /// </summary>
+    public sealed class ServerFixture : IDisposable
+    {
+        public const int Port = 18085;
+        private readonly Process server;
+
+        public ServerFixture()
+        {
+            var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ProjectServer.exe");
+            server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + Port) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true });
+            server.StandardOutput.ReadLine();
+            Settings.Default.ServerURL = "tcp://127.0.0.1:" + Port;
+            Settings.Default.Save();
+        }
+
+        public void Dispose()
+        {
+            server.Kill();
+            server.WaitForExit();
+        }
+    }
+
+    [CollectionDefinition("client")]
+    public class ClientCollection : ICollectionFixture<ServerFixture> { }
+
+    /// <summary>
+    /// Reaches the form's designer items, and answers the modal dialogs a command opens.
+    /// </summary>
+    public static class Ui
+    {
+        public static T Get<T>(object owner, string name)
+        {
+            for (var t = owner.GetType(); t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null) return (T)f.GetValue(owner);
+                var p = t.GetProperty(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+                if (p != null) return (T)p.GetValue(owner);
+            }
+            throw new MissingMemberException(owner.GetType().Name, name);
+        }
+
+        public static object Call(object owner, string method, params object[] args)
+        {
+            var m = owner.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).First(x => x.Name == method && x.GetParameters().Length == args.Length);
+            try { return m.Invoke(owner, args); }
+            catch (TargetInvocationException ex) { throw ex.InnerException; }
+        }
+
+        /// <summary>
+        /// Runs act on each modal form that opens while run executes (act closes it), and
+        /// returns the captions of the forms seen.
+        /// </summary>
+        public static System.Collections.Generic.List<string> Answer(Action run, Action<Form> act)
+        {
+            var seen = new System.Collections.Generic.List<string>();
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (!f.Modal || f.Tag as string == "answered") continue;
+                    f.Tag = "answered";
+                    seen.Add(f.Text + "|" + string.Join("|", AllText(f)));
+                    act(f);
+                }
+            };
+            timer.Start();
+            try { run(); }
+            finally { timer.Stop(); timer.Dispose(); }
+            return seen;
+        }
+
+        public static System.Collections.Generic.IEnumerable<string> AllText(Control c)
+        {
+            foreach (Control child in c.Controls)
+            {
+                if (!string.IsNullOrEmpty(child.Text)) yield return child.Text;
+                foreach (var t in AllText(child)) yield return t;
+            }
+        }
+
+        public static void Close(Form f, DialogResult result)
+        {
+            f.DialogResult = result;
+        }
+    }
+}
