@@ -20,6 +20,7 @@ namespace Zalvanix.ZMC.Client
             InitializeComponent();
             schedule = dataServer.GetTimingSchedule();
             grdSchedule.DataSource = schedule;
+            grdSchedule.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
         }
 
         private void InitializeComponent()
@@ -30,7 +31,6 @@ namespace Zalvanix.ZMC.Client
             ((System.ComponentModel.ISupportInitialize)(this.grdSchedule)).BeginInit();
             this.SuspendLayout();
             this.grdSchedule.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            this.grdSchedule.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
             this.grdSchedule.Location = new Point(12, 12);
             this.grdSchedule.Name = "grdSchedule";
             this.grdSchedule.Size = new Size(600, 320);

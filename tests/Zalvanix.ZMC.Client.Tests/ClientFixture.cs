@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 using Zalvanix.ZMC.Client.Properties;
@@ -10,12 +11,16 @@ using Zalvanix.ZMC.Client.Properties;
 namespace Zalvanix.ZMC.Client.Tests
 {
     /// <summary>
-    /// Starts the project-server stand-in on its own port and points the client's settings at it.
+    /// Starts the project-server stand-in on its own port, points the client's settings at it and
+    /// builds the one main form a client process holds (right behind its licence block) on a UI
+    /// thread of its own.
     /// </summary>
     public sealed class ServerFixture : IDisposable
     {
         public const int Port = 18085;
         private readonly Process server;
+        private readonly Thread uiThread;
+        public MainForm Form { get; private set; }
 
         public ServerFixture()
         {
@@ -24,10 +29,32 @@ namespace Zalvanix.ZMC.Client.Tests
             server.StandardOutput.ReadLine();
             Settings.Default.ServerURL = "tcp://127.0.0.1:" + Port;
             Settings.Default.Save();
+            var ready = new ManualResetEvent(false);
+            uiThread = new Thread(() =>
+            {
+                Form = new MainForm(true);
+                Form.Load += (s, e) => ready.Set();
+                Application.Run(Form);
+            });
+            uiThread.SetApartmentState(ApartmentState.STA);
+            uiThread.IsBackground = true;
+            uiThread.Start();
+            ready.WaitOne(60000);
+        }
+
+        /// <summary>
+        /// Runs the action on the form's UI thread and waits for it.
+        /// </summary>
+        public void Ui(Action<MainForm> action)
+        {
+            Exception error = null;
+            Form.Invoke(new Action(() => { try { action(Form); } catch (Exception ex) { error = ex; } }));
+            if (error != null) throw new AggregateException(error);
         }
 
         public void Dispose()
         {
+            try { Form.Invoke(new Action(() => Form.Close())); } catch { }
             server.Kill();
             server.WaitForExit();
         }
@@ -67,14 +94,15 @@ namespace Zalvanix.ZMC.Client.Tests
         public static System.Collections.Generic.List<string> Answer(Action run, Action<Form> act)
         {
             var seen = new System.Collections.Generic.List<string>();
-            var timer = new Timer { Interval = 200 };
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 {
                     if (!f.Modal || f.Tag as string == "answered") continue;
                     f.Tag = "answered";
-                    seen.Add(f.Text + "|" + string.Join("|", AllText(f)));
+                    var message = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(f);
+                    seen.Add(f.Text + "|" + message + "|" + string.Join("|", AllText(f)));
                     act(f);
                 }
             };

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Windows.Forms;
 using ActiproSoftware.UIStudio.Dock;
 using Xunit;
 
@@ -8,10 +7,13 @@ namespace Zalvanix.ZMC.Client.Tests
     [Collection("client")]
     public class StartTests
     {
+        private readonly ServerFixture fx;
+        public StartTests(ServerFixture fx) { this.fx = fx; }
+
         [Fact]
         public void StartBehindLicenceConnectsAndDocksTheViews()
         {
-            using (var form = new MainForm(true))
+            fx.Ui(form =>
             {
                 Assert.False(form.IsFormClosed);
                 Assert.Equal("Demo Building", form.ProjectServer.GetProjectName());
@@ -21,7 +23,7 @@ namespace Zalvanix.ZMC.Client.Tests
                 Assert.Contains("dtNetwork", keys);
                 Assert.Contains("dtConsole", keys);
                 Assert.Contains(dock.DocumentWindows.Cast<DocumentWindow>(), d => d.Tag is Page);
-            }
+            });
         }
     }
 }
