@@ -258,6 +258,7 @@ namespace Zalvanix.ZMC.Client
             var graphic = new GraphicWindow();
             graphic.Dock = DockStyle.Fill;
             graphic.ShapeCreator = shapeCreator;
+            graphic.FloorName = args.FloorName;
             graphic.OpenDrawing(rootpath + args.Dwg, rootpath + lampXml, rootpath + groupXml);
             if (!string.IsNullOrEmpty(args.CadLayers)) graphic.VisibleCadLayers = args.CadLayers;
             if (!string.IsNullOrEmpty(args.GraphicLayers)) graphic.VisibleGraphicalLayers = args.GraphicLayers;
@@ -567,6 +568,11 @@ namespace Zalvanix.ZMC.Client
                     }
                     break;
                 case "tlbtnWebPublish":
+                    if (string.IsNullOrEmpty(webPath))
+                    {
+                        MessageBox.Show("No web path is set for this project.", "Web publish");
+                        break;
+                    }
                     Directory.CreateDirectory(webPath);
                     using (var bmp = new Bitmap(currentGraphicView.Width, currentGraphicView.Height))
                     {
@@ -745,12 +751,10 @@ namespace Zalvanix.ZMC.Client
         private void mnuToVisualBuilder_Click(object sender, EventArgs e)
         {
             if (graphica == null || graphica.IsDisposed)
-            {
                 graphica = new Zalvanix.ZMC.Client.Visual.Graphica(projectServer, net);
-                var doc = new DocumentWindow(DockMan, "dtVisualBuilder", "Visual Builder", 1, graphica);
-                doc.Tag = graphica;
-            }
-            DockMan.DocumentWindows.Cast<DocumentWindow>().First(d => d.Tag == graphica).Activate();
+            var doc = DockMan.DocumentWindows.Cast<DocumentWindow>().FirstOrDefault(d => d.Tag == graphica)
+                      ?? new DocumentWindow(DockMan, "dtVisualBuilder", "Visual Builder", 1, graphica) { Tag = graphica };
+            doc.Activate();
         }
 
         private void mnuToEventLog_Click(object sender, EventArgs e)
@@ -833,7 +837,10 @@ namespace Zalvanix.ZMC.Client
         private void mnuHeRequestTechnicalSupport_Click(object sender, EventArgs e)
         {
             projectServer.SendNSSSystemPing(true);
-            MessageBox.Show("A support request was sent to the online support service.", "Technical Support");
+            if (string.IsNullOrEmpty(projectServer.NSSWebsiteAddress))
+                MessageBox.Show("No online support address is configured. Use Help > Configure Online Support.", "Technical Support");
+            else
+                MessageBox.Show("A support request was sent to the online support service.", "Technical Support");
         }
 
         private void mnuHeConfigureOnlineSupport_Click(object sender, EventArgs e)

@@ -895,7 +895,7 @@ namespace Zalvanix.ZMC.Client
                     var obj = lights[2];
                     if (dbname == deviceName)
                     {
-                        if (func == "" || func.StartsWith("DaliGp") || func.StartsWith("lamp"))
+                        if (func == "" || func.StartsWith("DaliGp") || func.StartsWith("lamp", StringComparison.OrdinalIgnoreCase))
                         {
                             currentGraphicView.SelectObject(obj);
                             isExisting = true;

@@ -436,6 +436,7 @@ namespace Zalvanix.ZMC.Client
                         // records whether any graphic window is still open.
                         this.arrayGraphicWindows.Remove(graphic);
                         graphic.Dispose();
+                        if (currentGraphicView == graphic) currentGraphicView = null;
                         Utility.IsGraphicOpened = arrayGraphicWindows.Count > 0;
 
                         if (this.arrayGraphicWindows.Count == 0) tlStrpBtnExport.Visible = false;
@@ -448,9 +449,9 @@ namespace Zalvanix.ZMC.Client
 
                         if (DockMan.DocumentWindows.Count == 0) { IsToolWindowTabVisible(false, false); }
 
-                        // Both status bars fall back to "<None>" when fewer than two document
-                        // windows remain.
-                        if (DockMan.DocumentWindows.Count < 2)
+                        // Both status bars fall back to "<None>" when no other floor document
+                        // remains.
+                        if (DockMan.DocumentWindows.Cast<DocumentWindow>().Count(x => x.Tag is DisplayFloorArgs) < 2)
                         {
                             this.statusBarPanel1.Text = "Floor : <None>";
                             this.stastrpPanel1.Text = "Floor : <None>";

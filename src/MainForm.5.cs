@@ -390,6 +390,7 @@ namespace Zalvanix.ZMC.Client
                                         if (updateEmergencyDevices(groupName, hubFullPath, lampmodulename, lampobject))
                                         {
                                             win.ConvertToEmergencyFitting(lampmodulename, lampobject);
+                                            AddEmergencyFitting(lampmodulename, lampobject);
                                             win.AllowOverLapping = true;
                                             win.InsertObject(e.DraggedObjects, e.X, e.Y);
                                             win.AllowOverLapping = false;
@@ -435,6 +436,7 @@ namespace Zalvanix.ZMC.Client
                                             // may rewrite belongs to the row just updated.
                                             UpdateEmSensorDescription(groupName, hubFullPath);
                                             win.ConvertToEmergencyFitting(lampmodulename, lampobject);
+                                            AddEmergencyFitting(lampmodulename, lampobject);
                                         }
                                         // Runs whether or not a battery row was found, placing the
                                         // sensor over the chosen lamp.

@@ -352,8 +352,10 @@ namespace Zalvanix.ZMC.Client {
                     var emDevice = new EmergencyDevice(this.dataServer, modName, fbName);
                     // An id of zero or less means no matching device record was found, so nothing
                     // is deleted.
-                    if(emDevice.EmDeviceId > 0)
+                    if(emDevice.EmDeviceId > 0) {
                         EmergencyDevice.DeleteFromDB(this.dataServer, emDevice.EmDeviceId);
+                        RemoveEmergencyFitting(emDevice.AssociatedLampModule, emDevice.AssociatedLampName);
+                    }
                 }
             }
         }

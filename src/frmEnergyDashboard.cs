@@ -174,9 +174,9 @@ namespace Zalvanix.ZMC.Client
                     int lampTypeId = runtime.Field<int>("lamptype_id");
 
                     DataRow lampType = args.LampTypes.FirstOrDefault(l => l.Field<int>("lamptype_id") == lampTypeId);
-                    // An ILookup returns an empty sequence for a missing key, so lamp types with
+                    // An ILookup returns an empty sequence for a missing key, so runtimes with
                     // no ext rows still produce one entry each.
-                    IEnumerable<DataRow> exts = args.ExtLookup[lampTypeId];
+                    IEnumerable<DataRow> exts = args.ExtLookup[runtime.Field<int>("runtime_id")];
 
                     addRuntimes(lampRuntimes, runtime, lampType, exts, args.ZoneLookup);
                     // Progress is reported once every 1000 rows. Example: after 2000 rows the text
@@ -251,6 +251,8 @@ namespace Zalvanix.ZMC.Client
             maxLabel.DataBindings.Add("Text", _viewModel, "MaxRuntime");
             averageLabel.DataBindings.Add("Text", _viewModel, "AverageRuntime");
             dropDownRoundedLabel.DataBindings.Add("Text", _viewModel, "CurrentZone");
+            // Mono's simple bindings do not follow PropertyChanged, so each change re-reads them.
+            _viewModel.PropertyChanged += (s, e) => { foreach (Control c in new Control[] { minLabel, maxLabel, averageLabel, dropDownRoundedLabel, dropDownButton }) foreach (Binding b in c.DataBindings) b.ReadValue(); };
         }
 
         private void RedrawAnnotations()

@@ -77,6 +77,8 @@ namespace Zalvanix.ZMC.Client
             btnGenerateSpreadsheet.DataBindings.Add("Enabled", _viewModel, "CanGenerateSpreadsheet");
             btnGenerateTemplate.DataBindings.Add("Enabled", _viewModel, "CanGenerateTemplate");
             btnOk.DataBindings.Add("Enabled", _viewModel, "CanOk");
+            // Mono's simple bindings do not follow PropertyChanged, so each change re-reads them.
+            _viewModel.PropertyChanged += (s, e) => { foreach (Control c in new Control[] { txtSpreadsheetFile, txtTemplateFile, txtMergeFile, btnGenerateSpreadsheet, btnGenerateTemplate, btnOk }) foreach (System.Windows.Forms.Binding b in c.DataBindings) b.ReadValue(); };
         }
 
         private void btnGenerateMerge_Click(object sender, EventArgs e)

@@ -109,10 +109,10 @@ namespace Zalvanix.ZMC.Client
                         projectServer.SetKeyValue(ProjectSettings.CONST_ASRepeatDelay, "0");
                     }
                     long repeatDealy = Convert.ToInt64(projectServer.GetKeyValue(ProjectSettings.CONST_ASRepeatDelay));
-                    // Values outside 1 to 10000, including the stored default of 0, are shown as
+                    // Values outside 1 to 100000, including the stored default of 0, are shown as
                     // 1; only the control is changed, and the stored value stays as it was until
                     // the form saves it.
-                    if (repeatDealy < 1 || repeatDealy > 10000) repeatDealy = 1;
+                    if (repeatDealy < 1 || repeatDealy > 100000) repeatDealy = 1;
                     numRepeatDelay.Value = repeatDealy;
 
                     if (projectServer.GetKeyValue(ProjectSettings.CONST_ASShowCorridoorFixButton) == null)
@@ -349,6 +349,7 @@ namespace Zalvanix.ZMC.Client
                         _graphicStyle = projectServer.GetKeyValue(ProjectSettings.CONST_GraphicStyle);
                         if (string.IsNullOrEmpty(_graphicStyle))
                         {
+                            _graphicStyle = "0";
                             projectServer.SetKeyValue(ProjectSettings.CONST_GraphicStyle, _graphicStyle);
                         }
                         // Keys are compared as strings against the stored text, so a stored "2"
@@ -367,6 +368,7 @@ namespace Zalvanix.ZMC.Client
                         _graphicStyle = projectServer.GetKeyValue(ProjectSettings.CONST_GraphicStyle);
                         if (string.IsNullOrEmpty(_graphicStyle))
                         {
+                            _graphicStyle = "0";
                             projectServer.SetKeyValue(ProjectSettings.CONST_GraphicStyle, _graphicStyle);
                         }
                         cmbGraphicStyle.SelectedIndex = s_GraphicStyles.Keys.ToList().FindIndex(k => k.ToString().Equals(_graphicStyle));

@@ -332,6 +332,8 @@ namespace Zalvanix.ZMC.Client
 			this.btnGotoAddress.Name = "btnGotoAddress";
 			this.btnGotoAddress.Size = new System.Drawing.Size(24, 21);
 			this.btnGotoAddress.TabIndex = 5;
+			this.btnGotoAddress.Text = "Go";
+			this.btnGotoAddress.Click += new System.EventHandler(this.btnGotoAddress_Click);
 			// 
 			// txtWebAddress
 			// 

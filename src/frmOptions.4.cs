@@ -91,7 +91,8 @@ namespace Zalvanix.ZMC.Client
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ShowLampTypeInFailures, this.ShowLampTypeCheckBox.Checked ? "TRUE" : "FALSE");
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_EnableAutoCommissioning, this.EnableAutoCommissioningCheckBox.Checked ? "TRUE" : "FALSE");
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_BackupCommandTimeOut, this.numBackupCommandTimeOut.Value.ToString());
-                    this.projectServer.SetKeyValue(ProjectSettings.CONST_UsePDRangeShape, this.UsePDRangeShapeCheckBox.Checked.ToString());
+                    if (projectServer.IsLicenseValid(LicenseTypes.AdvancedPDRanges))
+                        this.projectServer.SetKeyValue(ProjectSettings.CONST_UsePDRangeShape, this.UsePDRangeShapeCheckBox.Checked.ToString());
                     // The failure-alert keys are written only when at least one failure checkbox
                     // is ticked. If none are ticked, the stored values stay as they were. If the
                     // e-mail settings are incomplete, all four are stored as -1, which is the same
@@ -173,11 +174,8 @@ namespace Zalvanix.ZMC.Client
                                     Device = getrow["appdevice"].ToString();
                                     Pointset = getrow["lonmarkobject"].ToString() + "-" + lamp_no.ToString();
                                     runtime_ids_to_delete.Add(entry_id);
+                                    _dataServer.LogOffsetUpdate(floor_id, Device, Pointset, -1, -1);
                                 }
-                                // This is called once, after the loop, so it receives only the
-                                // floor, device and point set of the last matched row. When no row
-                                // matched, it receives the initial values 0 and two empty strings.
-                                _dataServer.LogOffsetUpdate(floor_id, Device, Pointset, -1, -1);
                                 _dataServer.DeleteRuntimeDataExt(runtime_ids_to_delete);
                                 MessageBox.Show("Please close any floor plans that are already opened to reflect the correct Runtime version", "Information");
                             }
@@ -205,22 +203,28 @@ namespace Zalvanix.ZMC.Client
                     // emergency-test description is checked. A failed check therefore leaves the
                     // dialog open with those changes already stored.
                     this.saveTrigger.Save();
-                    if (cmbGraphicStyle.Visible)
+                    if (cmbGraphicStyle.SelectedValue != null)
                     {
                         _graphicStyle = cmbGraphicStyle.SelectedValue.ToString();
                         this.projectServer.SetKeyValue(ProjectSettings.CONST_GraphicStyle, _graphicStyle);
                     }
                     // SMTP settings are written only if the e-mail tab was visited (which loads
                     // them) and a field was edited afterwards. This stops blank, never-loaded
-                    // fields from overwriting the stored settings. int.Parse throws when the port
-                    // text is not a whole number.
+                    // fields from overwriting the stored settings.
                     if (this.emailSettingsLoaded && this.emailSettingsChanged)
                     {
+                        int smtpPort;
+                        if (!int.TryParse(this.txtSmtpPort.Text, out smtpPort))
+                        {
+                            this.DialogResult = System.Windows.Forms.DialogResult.None;
+                            MessageBox.Show("The SMTP port must be a whole number.", "E-Mail Settings", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            return;
+                        }
                         EMailSettings EMailSettings = new EMailSettings
                         {
                             From = this.txtEMailSender.Text,
                             Host = this.txtSmtpHost.Text,
-                            Port = int.Parse(this.txtSmtpPort.Text),
+                            Port = smtpPort,
                             UserName = this.txtSmtpUserName.Text,
                             Password = this.txtSmtpPassword.Text,
                             EnableSsl = this.chkEmlSSL.Checked
@@ -234,7 +238,7 @@ namespace Zalvanix.ZMC.Client
 
                     // The failure description must be non-blank, and it must not collide with text
                     // used for other emergency test statuses. Otherwise the method returns here
-                    // without setting DialogResult, so the dialog stays open and the project
+                    // with DialogResult None, so the dialog stays open and the project
                     // management info below is not saved.
                     if (string.IsNullOrWhiteSpace(txbEMTestFailDesc.Text))
                         msg = "EM Test Failure Description field can not be empty.";
@@ -249,6 +253,7 @@ namespace Zalvanix.ZMC.Client
 
                         txbEMTestFailDesc.Focus();
 
+                        this.DialogResult = System.Windows.Forms.DialogResult.None;
                         MessageBox.Show(msg, "EM Test Failure Description", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return;
                     }
@@ -403,6 +408,18 @@ namespace Zalvanix.ZMC.Client
         {
             projectServer.SendNSSSystemPing(true);
         }
+        private void btnGotoAddress_Click(object sender, EventArgs e)
+        {
+            if (string.IsNullOrWhiteSpace(txtWebAddress.Text)) return;
+            try
+            {
+                System.Diagnostics.Process.Start(txtWebAddress.Text.Trim());
+            }
+            catch (System.ComponentModel.Win32Exception ex)
+            {
+                MessageBox.Show("Cannot open " + txtWebAddress.Text.Trim() + ": " + ex.Message, "Web Address");
+            }
+        }
         private void txttelephoneVersion_TextChanged(object sender, EventArgs e)
         {
             if (this.txttelephoneVersion.Text != null)
@@ -456,10 +473,7 @@ namespace Zalvanix.ZMC.Client
         }
         private void tabControl1_Selecting(object sender, TabControlCancelEventArgs e)
         {
-            // This checks the tab that is currently selected, not e.TabPage, the tab being
-            // switched to. The prompt therefore appears when the user is leaving the engineer tab,
-            // and Cancel keeps them on it.
-            if (this.tabOptions.SelectedTab.Name == tbEngineerSettings.Name)
+            if (e.TabPage != null && e.TabPage.Name == tbEngineerSettings.Name)
             {
                 if (MessageBox.Show("You need to be a Zalvanix Engineer to change these Settings," + Environment.NewLine + "If so Press OK, else Cancel", "Warning", MessageBoxButtons.OKCancel) == System.Windows.Forms.DialogResult.Cancel)
                     e.Cancel = true;

@@ -332,7 +332,7 @@ namespace Zalvanix.ZMC.Client
             // The Estimation tab is kept only when a project server exists, the Estimation licence
             // is valid and the shared estimation-items folder is not in use. Otherwise both the
             // Engineer and Estimation tabs are removed.
-            if (projectServer != null && projectServer.IsLicenseValid((Zalvanix.ZMC.Global.LicenseTypes)ZalvanixLicenceFeatures.Estimation) && !IsUseCommonEstItemFolder)
+            if (projectServer != null && projectServer.IsLicenseValid(Zalvanix.ZMC.Global.LicenseTypes.Estimation) && !IsUseCommonEstItemFolder)
                 _EstimationItemFolderPath = txbEstFolderPath.Text = EstimationView.Estimation_Item_Folder_Path;
             
             else
@@ -495,7 +495,7 @@ namespace Zalvanix.ZMC.Client
         {
             // Without the ProjectManagement licence, or without a project server, the Project
             // Management tab is removed instead of being filled.
-            if (projectServer != null && projectServer.IsLicenseValid((Zalvanix.ZMC.Global.LicenseTypes)ZalvanixLicenceFeatures.ProjectManagement))
+            if (projectServer != null && projectServer.IsLicenseValid(Zalvanix.ZMC.Global.LicenseTypes.ProjectManagement))
             {
                 projectManagementDs = _dataServer.GetProjectManagementInfo();
                 if (projectManagementDs != null)

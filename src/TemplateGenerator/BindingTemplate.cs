@@ -17,10 +17,10 @@ namespace Zalvanix.ZMC.Client.TemplateGenerator
         public BindingTemplate(BindingSpreadsheet spreadsheet, Merge merge)
         {
             Name = spreadsheet.TemplateName;
-            Blocks = spreadsheet.Blocks.Where(b => !string.IsNullOrEmpty(b.Name)).ToList();
+            Blocks = spreadsheet.Blocks.Where(b => !string.IsNullOrEmpty(b.Name)).Select(b => new Block { Name = blockName(b.Name), Cols = b.Cols }).ToList();
             deviceToName = new Dictionary<string, string>(StringComparer.InvariantCultureIgnoreCase);
             foreach (var pair in spreadsheet.DeviceToNameMap.Where(p => !string.IsNullOrEmpty(p.Key)))
-                deviceToName[pair.Key.Trim()] = pair.Value;
+                deviceToName[pair.Key.Trim()] = blockName(pair.Value);
 
             AutoBlocks = new List<XElement>();
             Bindings = new List<Binding>();
@@ -64,6 +64,12 @@ namespace Zalvanix.ZMC.Client.TemplateGenerator
                     new XAttribute("FuncBlockType", fb.TrimEnd("0123456789".ToCharArray()))));
             }
             return true;
+        }
+
+        // The binder splits "block.NV" at its one dot, so a block name keeps none.
+        private static string blockName(string name)
+        {
+            return name.Replace('.', '_');
         }
 
         private static string moduleOf(string deviceName)

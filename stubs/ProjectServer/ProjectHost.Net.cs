@@ -222,7 +222,21 @@ namespace ProjectServer
 
         public void SetConfigProperty(string module, string funcBlock, string cp, string value) => Write(module, funcBlock, cp, "cp", value);
 
-        public void SetConfigPropertyEx(string module, string funcBlock, string nv, string cp, string value) => Write(module, funcBlock, cp, "cp", value);
+        public void SetConfigPropertyEx(string module, string funcBlock, string nv, string cp, string value)
+        {
+            if (!string.IsNullOrEmpty(funcBlock)) FunctionBlock(module, funcBlock);
+            CheckFormat(module, funcBlock, cp, value);
+            Write(module, funcBlock, cp, "cp", value);
+        }
+
+        // A switch-typed property takes "<level> <0|1>"; other text is refused as LNS #40.
+        private void CheckFormat(string module, string funcBlock, string cp, string value)
+        {
+            string type = Variable(module, funcBlock, cp) is DataRow r ? S(r, "nvtype") : "";
+            string[] parts = (value ?? "").Split(' ');
+            if ((type == "SCPTdefOutput" || type == "SNVT_switch") && !(parts.Length == 2 && double.TryParse(parts[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out _) && (parts[1] == "0" || parts[1] == "1")))
+                throw new LnsException("LNS", 40, "Invalid value format " + value);
+        }
 
         public void SetCPArray(string module, string funcBlock, string cp, StringCollection values, int[] indexes)
         {
