@@ -48,7 +48,9 @@ namespace Zalvanix.ZMC.Base
 
         public void DisableEscape() => escapeEnabled = false;
 
-        public new void Hide() => onUi(() => base.Hide());
+        // A hidden splash is not shown again, so hiding ends its thread's message loop: Mono freezes
+        // when a second thread keeps a message loop while a window scrolls.
+        public new void Hide() => onUi(() => base.Close());
 
         public new void Show() => onUi(() => base.Show());
 
