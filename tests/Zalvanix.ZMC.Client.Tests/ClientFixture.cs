@@ -17,7 +17,7 @@ namespace Zalvanix.ZMC.Client.Tests
     /// </summary>
     public sealed class ServerFixture : IDisposable
     {
-        public const int Port = 18085;
+        public static readonly int Port = FreePort();
         private readonly Process server;
         private readonly Thread uiThread;
         public MainForm Form { get; private set; }
@@ -40,6 +40,15 @@ namespace Zalvanix.ZMC.Client.Tests
             uiThread.IsBackground = true;
             uiThread.Start();
             ready.WaitOne(60000);
+        }
+
+        private static int FreePort()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
 
         /// <summary>
