@@ -65,8 +65,8 @@ namespace Zalvanix.ZMC.Client.Properties
 
         /// <summary>
         /// The folder the client keeps its local files under, ending with a separator, as file
-        /// names are appended to it directly. Empty in the configuration means the user's home
-        /// folder.
+        /// names are appended to it directly. Empty in the configuration means the drive the
+        /// resource folder lies on, where the floor drawings are fetched to.
         /// </summary>
         [ApplicationScopedSetting]
         [DefaultSettingValue("")]
@@ -76,7 +76,7 @@ namespace Zalvanix.ZMC.Client.Properties
             {
                 string drive = (string)this["ClientDefaultDrive"];
                 if (string.IsNullOrEmpty(drive))
-                    drive = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
+                    drive = Zalvanix.ZMC.Global.ResourceInterface.DefaultDrive;
                 if (!drive.EndsWith(Path.DirectorySeparatorChar.ToString()) && !drive.EndsWith("\\"))
                     drive += Path.DirectorySeparatorChar;
                 return drive;

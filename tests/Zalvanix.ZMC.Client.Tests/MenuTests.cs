@@ -368,6 +368,38 @@ namespace Zalvanix.ZMC.Client.Tests
         }
 
         [Fact]
+        public void MN25_DeviceReportCountsTheObjectsOfEveryFloor()
+        {
+            fx.Ui(form =>
+            {
+                var seen = Click(form, "mnuDeviceReport", Later(f => f.Close()));
+                Assert.Contains(seen, s => s.StartsWith("Device Report||2 floors, "));
+            });
+        }
+
+        [Fact]
+        public void MN36_AddressingChangesFileHoldsOnlyRowsChangedSinceTheBaseline()
+        {
+            string file = Path.Combine(Dir, "mn36.xml");
+            Directory.CreateDirectory(Dir);
+            fx.Ui(form =>
+            {
+                var table = Data(form).GetAddressing();
+                table.TableName = "Addressing";
+                table.WriteXml(file, XmlWriteMode.WriteSchema);
+                var seen = Click(form, "mnuCreateAddressingDelta", Pick(file, Later(f => f.Close())));
+                Assert.True(Has(seen, "0 changed rows since " + file));
+                OnFloor(form, g => Assert.True(Has(Click(form, "mnuCreateAddressingDelta"), "Please close all floor plans before using this function.")));
+            });
+        }
+
+        [Fact]
+        public void MN52_AboutNamesTheServer()
+        {
+            fx.Ui(form => Assert.True(Has(Click(form, "mnuHeAbout"), "Server: tcp://127.0.0.1:" + ServerFixture.Port)));
+        }
+
+        [Fact]
         public void MN37_AddressingChangesFileIsApplied()
         {
             string file = Path.Combine(Dir, "mn37.xml");

@@ -58,7 +58,13 @@ namespace Zalvanix.ZMC.Base
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && Modal && Visible && DialogResult == DialogResult.None) DialogResult = DialogResult.Cancel;
+            // Mono's modal loop never ends on a form disposed while it shows, so such a form only
+            // ends its ShowDialog and is left to the collector.
+            if (disposing && Modal && Visible)
+            {
+                DialogResult = DialogResult.Cancel;
+                return;
+            }
             base.Dispose(disposing);
         }
 
