@@ -775,7 +775,7 @@ namespace Zalvanix.ZMC.Client
         {
             for (int j = 0; j < DockMan.DocumentWindows.Count; j++)
             {
-                if (DockMan.DocumentWindows[j].Controls[0] is GraphicWindow)
+                if (DockMan.DocumentWindows[j].Controls.Count > 0 && DockMan.DocumentWindows[j].Controls[0] is GraphicWindow)
                 {
                     GraphicWindow graphic = (GraphicWindow)DockMan.DocumentWindows[j].Controls[0];
                     MakeGraphicWindowMenus(graphic);
