@@ -89,7 +89,7 @@ namespace ProjectServer
         private DataRow Find(string table, Func<DataRow, bool> where)
         {
             lock (ds)
-                return T(table).Rows.Cast<DataRow>().FirstOrDefault(where);
+                return T(table).Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted).FirstOrDefault(where);
         }
 
         // Keys: one table behind IProjectServer.GetKeyValue and IDataServer.GetKeyValue.

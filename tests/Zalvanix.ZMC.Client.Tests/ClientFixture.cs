@@ -130,6 +130,19 @@ namespace Zalvanix.ZMC.Client.Tests
             }
         }
 
+        /// <summary>Undoes a binding a test made: "device.block.nv" names, the nv left out where the binding has none.</summary>
+        public static void Unbind(Zalvanix.ZMC.Server.INetworkEngine net, string hub, params string[] targets)
+        {
+            var bs = new Zalvanix.ZMC.Server.BindStructure { Unbind = true };
+            foreach (var (name, isHub) in new[] { (hub, true) }.Concat(targets.Select(t => (t, false))))
+            {
+                var p = name.Split('.');
+                var nv = new Zalvanix.ZMC.Server.NetworkVariable { DeviceName = p[0], FbName = p[1], NvName = p.Length > 2 ? p[2] : null };
+                if (isHub) bs.AddNvHub(nv); else bs.AddNvTarget(nv);
+            }
+            net.Bind(bs);
+        }
+
         public static void Close(Form f, DialogResult result)
         {
             f.DialogResult = result;

@@ -369,9 +369,13 @@ namespace Zalvanix.ZMC.Client.Tests
                 Assert.Contains(seen, s => s.Contains("This input device is already being used to control a different group."));
                 Assert.Equal(9, g.InsertedObjects.Rows.Count);
                 Select(g, "Lamp3", "Lamp4");
-                Drop(form, g, new Point(5, 5), Drag("SWITCH", "GF-SW1", "SW2", "nvoSwitch"), f => f.Close());
-                Assert.True(net.IsBound("GF-SW1", "SW2", "nvoSwitch"));
-                Assert.Contains(g.InsertedObjects, r => r.ModName == "GF-SW1" && r.FuncName == "SW2");
+                try
+                {
+                    Drop(form, g, new Point(5, 5), Drag("SWITCH", "GF-SW1", "SW2", "nvoSwitch"), f => f.Close());
+                    Assert.True(net.IsBound("GF-SW1", "SW2", "nvoSwitch"));
+                    Assert.Contains(g.InsertedObjects, r => r.ModName == "GF-SW1" && r.FuncName == "SW2");
+                }
+                finally { Ui.Unbind(net, "GF-SW1.SW2.nvoSwitch", "GF-DALI1.Lamp3", "GF-DALI1.Lamp4"); }
             });
         }
 
