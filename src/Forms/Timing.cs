@@ -20,7 +20,8 @@ namespace Zalvanix.ZMC.Client
             InitializeComponent();
             schedule = dataServer.GetTimingSchedule();
             grdSchedule.DataSource = schedule;
-            grdSchedule.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
+            // Mono's grid throws sizing the columns it binds when the handle is made, so size them once shown.
+            Shown += (s, e) => grdSchedule.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
         }
 
         private void InitializeComponent()

@@ -113,6 +113,12 @@ namespace ActiproSoftware.UIStudio.Dock
             {
                 return;
             }
+            // Mono's TabControl reads its old selected index while moving the focus out of a
+            // removed last tab, so the selection moves to the tab before it first.
+            if (documentTabs.SelectedTab == page && documentTabs.SelectedIndex == documentTabs.TabCount - 1 && documentTabs.TabCount > 1)
+            {
+                documentTabs.SelectedIndex--;
+            }
             documentTabs.TabPages.Remove(page);
             page.Controls.Remove(window);
             page.Dispose();
