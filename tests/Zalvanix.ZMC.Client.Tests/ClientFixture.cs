@@ -130,6 +130,17 @@ namespace Zalvanix.ZMC.Client.Tests
             }
         }
 
+        public static System.Collections.Generic.IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+
+        /// <summary>Opens a floor as a user does: select it in the building view, "Open floor".</summary>
+        public static Zalvanix.ZMC.Graphics.GraphicWindow OpenFloor(MainForm form, string floor)
+        {
+            var bv = Get<BuildingView>(form, "BuildingView1");
+            bv.Tree.SelectedNode = Nodes(bv.Tree.Nodes).First(n => (n.Tag as DisplayFloorArgs)?.FloorName == floor);
+            Answer(() => Get<MenuItem>(bv, "mnuOpenFloor").PerformClick(), f => f.Close());
+            return Get<Zalvanix.ZMC.Graphics.GraphicWindow>(form, "currentGraphicView");
+        }
+
         /// <summary>Undoes a binding a test made: "device.block.nv" names, the nv left out where the binding has none.</summary>
         public static void Unbind(Zalvanix.ZMC.Server.INetworkEngine net, string hub, params string[] targets)
         {

@@ -17,17 +17,6 @@ namespace Zalvanix.ZMC.Client.Tests
         private readonly ServerFixture fx;
         public FloorTests(ServerFixture fx) { this.fx = fx; }
 
-        private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
-
-        /// <summary>Opens a floor as a user does: select it in the building view, "Open floor".</summary>
-        private static GraphicWindow Open(MainForm form, string floor)
-        {
-            var bv = Ui.Get<BuildingView>(form, "BuildingView1");
-            bv.Tree.SelectedNode = Nodes(bv.Tree.Nodes).First(n => (n.Tag as DisplayFloorArgs)?.FloorName == floor);
-            Ui.Answer(() => Ui.Get<MenuItem>(bv, "mnuOpenFloor").PerformClick(), f => f.Close());
-            return Ui.Get<GraphicWindow>(form, "currentGraphicView");
-        }
-
         /// <summary>Closes every floor through the docking close; unsaved test edits are dropped.</summary>
         private static List<string> CloseAll(MainForm form, bool keepChanges = false)
         {
@@ -44,7 +33,7 @@ namespace Zalvanix.ZMC.Client.Tests
         {
             fx.Ui(form =>
             {
-                try { act(form, Open(form, floor)); }
+                try { act(form, Ui.OpenFloor(form, floor)); }
                 finally { CloseAll(form); }
             });
         }
@@ -96,7 +85,7 @@ namespace Zalvanix.ZMC.Client.Tests
                 Assert.True(g.contextMenuEmergencyDevice.MenuItems.Count > 0);
                 Assert.Contains("GF-DALI1.Lamp1", g.EmTestResults.Keys);
                 Assert.Equal("Floor : Ground Floor", Ui.Get<ToolStripStatusLabel>(form, "stastrpPanel1").Text);
-                Assert.Same(g, Open(form, "Ground Floor"));
+                Assert.Same(g, Ui.OpenFloor(form, "Ground Floor"));
                 Assert.Single(Ui.Get<DockManager>(form, "DockMan").DocumentWindows.Cast<DocumentWindow>(), w => w.Tag is DisplayFloorArgs);
             });
         }
@@ -109,7 +98,7 @@ namespace Zalvanix.ZMC.Client.Tests
                 Func<DataRow> row = () => Data(form).GetProjectNodeChildren(Data(form).GetProjectRoot()).AsEnumerable().First(r => r["name"].ToString() == "Ground Floor");
                 Func<int> version = () => form.ProjectServer.GetResourceDetails().AsEnumerable().Where(r => r["name"].ToString() == "Ground.xml").Select(r => Convert.ToInt32(r["version"])).First();
                 int before = version();
-                var g = Open(form, "Ground Floor");
+                var g = Ui.OpenFloor(form, "Ground Floor");
                 g.ClipRectangle = new double[] { 10, 20, 3000, 2000 };
                 g.LayerOff("TEXT");
                 g.IsDirty = true;
@@ -122,7 +111,7 @@ namespace Zalvanix.ZMC.Client.Tests
                 Assert.Null(Ui.Get<object>(form, "currentGraphicView"));
                 Assert.False(Ui.Get<ToolStrip>(form, "tlStripLighting").Items[10].Visible);
                 // reopened with the saved crop and layers, then restored
-                g = Open(form, "Ground Floor");
+                g = Ui.OpenFloor(form, "Ground Floor");
                 Assert.True(g.IsGraphicCropped());
                 Assert.False(g.Layers["TEXT"].State);
                 g.ClipRectangle = null;
@@ -139,8 +128,8 @@ namespace Zalvanix.ZMC.Client.Tests
             {
                 try
                 {
-                    var ground = Open(form, "Ground Floor");
-                    var first = Open(form, "First Floor");
+                    var ground = Ui.OpenFloor(form, "Ground Floor");
+                    var first = Ui.OpenFloor(form, "First Floor");
                     Assert.Equal("Floor : First Floor", Ui.Get<ToolStripStatusLabel>(form, "stastrpPanel1").Text);
                     ground.ClipRectangle = new double[] { 0, 0, 10, 10 };
                     Ui.Get<DockManager>(form, "DockMan").DocumentWindows.Cast<DocumentWindow>().First(w => w.Tag is DisplayFloorArgs && w.Controls[0] == ground).Activate();

@@ -18,16 +18,6 @@ namespace Zalvanix.ZMC.Client.Tests
         /// <summary>A failed test leaves no floor open for the next.</summary>
         public void Dispose() => fx.Ui(CloseAll);
 
-        private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
-
-        private static GraphicWindow Open(MainForm form, string floor)
-        {
-            var bv = Ui.Get<BuildingView>(form, "BuildingView1");
-            bv.Tree.SelectedNode = Nodes(bv.Tree.Nodes).First(n => (n.Tag as DisplayFloorArgs)?.FloorName == floor);
-            Ui.Answer(() => Ui.Get<MenuItem>(bv, "mnuOpenFloor").PerformClick(), f => f.Close());
-            return Ui.Get<GraphicWindow>(form, "currentGraphicView");
-        }
-
         private static void CloseAll(MainForm form)
         {
             foreach (var w in Ui.Get<DockManager>(form, "DockMan").DocumentWindows.Cast<DocumentWindow>().Where(w => w.Tag is DisplayFloorArgs).ToList())
@@ -46,7 +36,7 @@ namespace Zalvanix.ZMC.Client.Tests
         private static List<string> NetworkMenu(MainForm form, string node, string item)
         {
             var tree = Ui.Get<TreeView>(Nv(form), "treeNetwork");
-            tree.SelectedNode = Nodes(tree.Nodes).First(n => n.Text == node);
+            tree.SelectedNode = Ui.Nodes(tree.Nodes).First(n => n.Text == node);
             return Run(() => Ui.Get<MenuItem>(Nv(form), item).PerformClick());
         }
 
@@ -76,7 +66,7 @@ namespace Zalvanix.ZMC.Client.Tests
         {
             fx.Ui(form =>
             {
-                var g = Open(form, "Ground Floor");
+                var g = Ui.OpenFloor(form, "Ground Floor");
                 var net = Ui.Get<INetworkEngine>(form, "net");
                 var before = net.GetNVValue("GF-DALI1", "Lamp1", "nviLampValue");
                 g.SelectObject("1");
@@ -92,9 +82,9 @@ namespace Zalvanix.ZMC.Client.Tests
         {
             fx.Ui(form =>
             {
-                var g = Open(form, "Ground Floor");
+                var g = Ui.OpenFloor(form, "Ground Floor");
                 var tree = Ui.Get<TreeView>(Nv(form), "treeNetwork");
-                tree.SelectedNode = Nodes(tree.Nodes).First(n => n.Text == "GF-PD1");
+                tree.SelectedNode = Ui.Nodes(tree.Nodes).First(n => n.Text == "GF-PD1");
                 var arg = new RequestSelectedArg();
                 form.OnGraphicRequestSelected(g, arg);
                 Assert.Equal("GF-PD1", arg.SelectedDevice);
@@ -113,7 +103,7 @@ namespace Zalvanix.ZMC.Client.Tests
         {
             fx.Ui(form =>
             {
-                var g = Open(form, "Ground Floor");
+                var g = Ui.OpenFloor(form, "Ground Floor");
                 Assert.Equal(Nv(form).IsAddressingModeActive, g.addressingModeActive());
                 var answer = g.addressingModeAddressDevice("GF-DALI1", null);
                 Assert.True(answer.StartsWith("SA=") || answer.StartsWith("FAULT="), answer);
@@ -126,7 +116,7 @@ namespace Zalvanix.ZMC.Client.Tests
         {
             fx.Ui(form =>
             {
-                var g = Open(form, "Ground Floor");
+                var g = Ui.OpenFloor(form, "Ground Floor");
                 Assert.Equal(Nv(form).ModuleMenu.MenuItems.Count, g.contextMenuDevice.MenuItems.Count);
                 Assert.NotEmpty(g.contextMenuFunctionalBlock.MenuItems);
                 // logging out rebuilds the open floors' menus and passes them the new user
@@ -146,7 +136,7 @@ namespace Zalvanix.ZMC.Client.Tests
                 Func<string> ctl = () => net.GetNVValue("GF-CTRL1", "ZMCControl", "nviControl");
                 var pending = Ui.Get<System.Collections.IList>(Ui.Get<object>(form, "updateMgr"), "pendingFloors");
                 net.SetNetworkVariable("GF-CTRL1", "ZMCControl", "nviControl", "");
-                Open(form, "Ground Floor");
+                Ui.OpenFloor(form, "Ground Floor");
                 // the floor's one round of commands has been sent
                 WaitFor(() => ctl() == "0/8" && pending.Count == 0);
                 Assert.Equal("0/8", ctl());
@@ -161,14 +151,14 @@ namespace Zalvanix.ZMC.Client.Tests
         {
             fx.Ui(form =>
             {
-                var g = Open(form, "Ground Floor");
+                var g = Ui.OpenFloor(form, "Ground Floor");
                 Assert.Contains(g.EmTestResults.Values, r => r != ObjectEmTestResult.Unknown);
                 CloseAll(form);
                 var ps = Ui.Get<IProjectServer>(form, "projectServer");
                 ps.SetKeyValue(ProjectSettings.CONST_ASShowEmergencyFailure, "false");
                 try
                 {
-                    g = Open(form, "Ground Floor");
+                    g = Ui.OpenFloor(form, "Ground Floor");
                     Assert.True(g.EmTestResults == null || g.EmTestResults.Count == 0);
                     CloseAll(form);
                 }
@@ -198,7 +188,7 @@ namespace Zalvanix.ZMC.Client.Tests
             fx.Ui(form =>
             {
                 Assert.True(Has(Run(() => Nv(form).HighlightLampsModule("GF-DALI1")), "Please open the graphic to highlight the lamps"));
-                var g = Open(form, "Ground Floor");
+                var g = Ui.OpenFloor(form, "Ground Floor");
                 Nv(form).HighlightLampsModule("GF-DALI1");
                 Assert.Contains("GF-DALI1.Lamp3", Selected(g));
                 Assert.DoesNotContain(Selected(g), s => !s.StartsWith("GF-DALI1."));
@@ -212,7 +202,7 @@ namespace Zalvanix.ZMC.Client.Tests
             fx.Ui(form =>
             {
                 Assert.True(Has(Run(() => Nv(form).HighlightFuncNames("PRESENCE", "GF-PD1")), "Please open the graphic to highlight"));
-                var g = Open(form, "Ground Floor");
+                var g = Ui.OpenFloor(form, "Ground Floor");
                 Nv(form).HighlightFuncNames("PRESENCE", "gf-pd1 ");
                 Assert.Equal(new[] { "GF-PD1.Occup1" }, Selected(g));
                 Assert.True(g.Layers["PRESENCE"].State);
@@ -226,7 +216,7 @@ namespace Zalvanix.ZMC.Client.Tests
         {
             fx.Ui(form =>
             {
-                Open(form, "First Floor");
+                Ui.OpenFloor(form, "First Floor");
                 Assert.Empty(NetworkMenu(form, "GF-DALI1", "mnuModuleFind"));
                 Assert.Equal("Ground Floor", ((DisplayFloorArgs)Ui.Get<DockManager>(form, "DockMan").SelectedDocument.Tag).FloorName);
                 Assert.Contains("GF-DALI1.", Selected(Ui.Get<GraphicWindow>(form, "currentGraphicView")));
@@ -253,7 +243,7 @@ namespace Zalvanix.ZMC.Client.Tests
                 var bv = Ui.Get<BuildingView>(form, "BuildingView1");
                 CloseAll(form);
                 Assert.True(form.CheckNoFloorPlansOpen());
-                Open(form, "Ground Floor");
+                Ui.OpenFloor(form, "Ground Floor");
                 Assert.False(form.CheckNoFloorPlansOpen());
                 Ui.Call(form, "floorStatusRequested", bv, new BuildingViewEventArgs(2));
                 Assert.True(bv.IsFloorOpen);
@@ -290,7 +280,7 @@ namespace Zalvanix.ZMC.Client.Tests
             {
                 IDaliGpEditService svc = form;
                 Assert.False(svc.Available());
-                var g = Open(form, "Ground Floor");
+                var g = Ui.OpenFloor(form, "Ground Floor");
                 Assert.False(svc.Available());
                 g.SwitchToEditMode();
                 Assert.True(svc.Available());
@@ -312,7 +302,7 @@ namespace Zalvanix.ZMC.Client.Tests
                 var arrow = Ui.Get<CheckBox>(ev, "chkDrawArrow");
                 Assert.True(Has(Run(() => { poly.Checked = !poly.Checked; Ui.Call(ev, "chkDrawPolygon_Click", poly, EventArgs.Empty); }), "Please open a floor drawing first."));
                 Assert.False(poly.Checked);
-                var g = Open(form, "Ground Floor");
+                var g = Ui.OpenFloor(form, "Ground Floor");
                 Assert.True(Has(Run(() => { arrow.Checked = !arrow.Checked; Ui.Call(ev, "chkDrawArrow_Click", arrow, EventArgs.Empty); }), "Please select ONE module."));
                 Assert.False(arrow.Checked);
                 g.SelectObject("5");
@@ -329,13 +319,13 @@ namespace Zalvanix.ZMC.Client.Tests
             fx.Ui(form =>
             {
                 var btn = Ui.Get<ToolStripButton>(form, "tlStrpBtnHighlightGroups");
-                Open(form, "Ground Floor");
+                Ui.OpenFloor(form, "Ground Floor");
                 Run(() => btn.PerformClick());
                 Assert.True(btn.Checked);
                 Assert.Single(Ui.Get<DockManager>(form, "DockMan").DocumentWindows.Cast<DocumentWindow>(), w => w.Tag is DisplayFloorArgs);
                 Run(() => btn.PerformClick());
                 Assert.False(btn.Checked);
-                Open(form, "First Floor");
+                Ui.OpenFloor(form, "First Floor");
                 Assert.True(Has(Run(() => btn.PerformClick()), "Only one floor should be opened for Groups Pattern"));
                 Assert.False(btn.Checked);
                 CloseAll(form);
@@ -349,7 +339,7 @@ namespace Zalvanix.ZMC.Client.Tests
             {
                 var porting = Ui.Get<ToolStripMenuItem>(form, "tlStrpBtnPortingDrawings");
                 var shortAddr = Ui.Get<ToolStripMenuItem>(form, "tlStrpBtnShortAddresses");
-                var g = Open(form, "Ground Floor");
+                var g = Ui.OpenFloor(form, "Ground Floor");
                 var seen = Ui.Answer(() => porting.PerformClick(), f => { if (f is frmSelectLayers) Ui.Get<Button>(f, "OkButton").PerformClick(); else f.Close(); });
                 Assert.True(Has(seen, "This view is only for reference purposes"), string.Join(";", seen));
                 Assert.True(porting.Checked && g.Layers["PORTINGS"].State && !g.Layers["LIGHTS"].State);
@@ -361,7 +351,7 @@ namespace Zalvanix.ZMC.Client.Tests
                 Assert.True(Has(Run(() => porting.PerformClick()), "Please uncheck Short Addresses"));
                 Run(() => Ui.Get<ToolStripMenuItem>(form, "tlStrpBtnNormalView").PerformClick());
                 Assert.True(!shortAddr.Checked && g.Layers["LIGHTS"].State);
-                Open(form, "First Floor");
+                Ui.OpenFloor(form, "First Floor");
                 Assert.True(Has(Run(() => shortAddr.PerformClick()), "Only one floor should be opened for this operation"));
                 Assert.False(shortAddr.Checked);
                 CloseAll(form);
@@ -397,7 +387,7 @@ namespace Zalvanix.ZMC.Client.Tests
         {
             fx.Ui(form =>
             {
-                Open(form, "Ground Floor");
+                Ui.OpenFloor(form, "Ground Floor");
                 CloseAll(form);
                 var btn = Ui.Get<ToolStripButton>(form, "tlStrpBtnExportXmlFloorInfo");
                 Assert.True(btn.Available);
@@ -413,7 +403,7 @@ namespace Zalvanix.ZMC.Client.Tests
             {
                 var btn = Ui.Get<ToolStripButton>(form, "tlbtnHeatmap");
                 Assert.False(MainForm.HeatMapping);
-                Open(form, "Ground Floor");
+                Ui.OpenFloor(form, "Ground Floor");
                 Assert.Empty(Run(() => btn.PerformClick()));
                 var prop = typeof(MainForm).GetProperty("HeatMapping");
                 prop.SetValue(null, true);

@@ -50,14 +50,9 @@ namespace Zalvanix.ZMC.Client.Tests
         private static IDataServer Data(MainForm form) => Ui.Get<IDataServer>(form, "dataServer");
         private static bool Has(List<string> seen, string text) => seen.Any(s => s.Contains(text));
 
-        private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
-
         private static void OnFloor(MainForm form, Action<GraphicWindow> act)
         {
-            var bv = Ui.Get<BuildingView>(form, "BuildingView1");
-            bv.Tree.SelectedNode = Nodes(bv.Tree.Nodes).First(n => (n.Tag as DisplayFloorArgs)?.FloorName == "Ground Floor");
-            Ui.Answer(() => Ui.Get<MenuItem>(bv, "mnuOpenFloor").PerformClick(), f => f.Close());
-            try { act(Ui.Get<GraphicWindow>(form, "currentGraphicView")); }
+            try { act(Ui.OpenFloor(form, "Ground Floor")); }
             finally
             {
                 foreach (var w in Ui.Get<DockManager>(form, "DockMan").DocumentWindows.Cast<DocumentWindow>().Where(w => w.Tag is DisplayFloorArgs).ToList())
