@@ -373,6 +373,31 @@ namespace Zalvanix.ZMC.Client.Tests
         }
 
         [Fact]
+        public void MN28_RuleComboAsksThenSetsTheRuleOfTheSelectedLamps()
+        {
+            fx.Ui(form => OnFloor(form, g =>
+            {
+                // Lamp3's drawing entry says it is DALI gear, the lamps output rules apply to
+                g.InsertedObjects.First(r => r.FuncName == "Lamp3").StatusType = GraphicWindow.StatusTypes.Gear.ToString();
+                g.UnSelectEverything();
+                g.SelectObject("GF-DALI1", "Lamp3");
+                var combo = Ui.Get<ToolStripComboBox>(form, "tlStrpcmbRules");
+                int corridor = combo.Items.IndexOf("Corridor hold");
+                Func<string> rule = () => Data(form).GetOutputRulesByModules(new List<string> { "GF-DALI1" }).FirstOrDefault(r => r.Item1 == "GF-DALI1.Lamp3")?.Item2;
+                try
+                {
+                    var seen = Ui.Answer(() => combo.SelectedIndex = corridor, f => Ui.Close(f, DialogResult.No));
+                    Assert.True(Has(seen, "Are you sure you want to update 1 lamp to rule Corridor hold?"));
+                    Assert.Equal("<No Rule>", combo.SelectedItem);
+                    Assert.Null(rule());
+                    Ui.Answer(() => combo.SelectedIndex = corridor, f => Ui.Close(f, f is frmOutputRuleFBChangedReport ? DialogResult.Yes : DialogResult.Cancel));
+                    Assert.Equal("Corridor hold", rule());
+                }
+                finally { Data(form).InsertOrUpdateOutputRuleFB("GF-DALI1", "Lamp3", -1); }
+            }));
+        }
+
+        [Fact]
         public void MN36_AddressingChangesFileHoldsOnlyRowsChangedSinceTheBaseline()
         {
             string file = Path.Combine(Dir, "mn36.xml");
