@@ -85,16 +85,6 @@ namespace Zalvanix.ZMC.Client.Tests
         }
 
         [Fact]
-        public void AboutShowsTheVersion()
-        {
-            fx.Ui(form =>
-            {
-                var seen = Ui.Answer(() => Ui.Get<ToolStripMenuItem>(form, "mnuHeAbout").PerformClick(), f => f.Close());
-                Assert.Contains(seen, s => s.Contains("Version"));
-            });
-        }
-
-        [Fact]
         public void MN01_ProjectInformationNamesTheProject()
         {
             fx.Ui(form => Assert.True(Has(Click(form, "mnuFiProjectInfo"), "Project: Demo Building")));

@@ -52,10 +52,6 @@ namespace Zalvanix.ZMC.Base
         // when a second thread keeps a message loop while a window scrolls.
         public new void Hide() => onUi(() => base.Close());
 
-        public new void Show() => onUi(() => base.Show());
-
-        public new void Close() => onUi(() => base.Close());
-
         private void onUi(Action action)
         {
             if (IsDisposed) return;
