@@ -547,7 +547,8 @@ namespace Zalvanix.ZMC.Client {
                 this.mainForm = mainForm;
                 managedButtons = new List<(ToolStripButton, Func<DisplayFloorArgs, (bool, bool)>)> {
                     (mainForm.tlbtnHeatmap, getHeatmapState),
-                    (mainForm.tsbEnergyStats, getEnergyStatsState)
+                    (mainForm.tsbEnergyStats, getEnergyStatsState),
+                    (mainForm.tlbtnFixCorHold, getCorridorFixState)
                 };
             }
 
@@ -583,6 +584,14 @@ namespace Zalvanix.ZMC.Client {
                     return (false, false);
 
                 return (true, true);                            
+            }
+
+            /// <summary>
+            /// Shown only when the Options dialog's Engineer tab has set "Show Corridoor Fix" to true.
+            /// </summary>
+            private (bool visible, bool enabled) getCorridorFixState(DisplayFloorArgs args) {
+                bool show = mainForm.projectServer.GetKeyValue(ProjectSettings.CONST_ASShowCorridoorFixButton) == "true";
+                return (show, show);
             }
 
             private (bool visible, bool enabled) getEnergyStatsState(DisplayFloorArgs args) {

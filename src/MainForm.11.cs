@@ -258,6 +258,7 @@ namespace Zalvanix.ZMC.Client
             var graphic = new GraphicWindow();
             graphic.Dock = DockStyle.Fill;
             graphic.ShapeCreator = shapeCreator;
+            if (GraphicWindow.LampTextToCodeLookup.TryGetValue(currLampSel, out string block)) graphic.SetCurrentBlock = block;
             graphic.FloorName = args.FloorName;
             graphic.OpenDrawing(rootpath + args.Dwg, rootpath + lampXml, rootpath + groupXml);
             if (!string.IsNullOrEmpty(args.CadLayers)) graphic.VisibleCadLayers = args.CadLayers;
@@ -581,6 +582,17 @@ namespace Zalvanix.ZMC.Client
                     }
                     break;
                 case "tlbtntelephoneGroup": ShowClientDialog(1); break;
+                case "tlbtnFixCorHold":
+                    if (!currentGraphicView.IsSelected(true)) break;
+                    // Each corridor controller bound to a selected lamp sends the value it holds
+                    // down its binding again.
+                    foreach (string hub in currentGraphicView.SelectedObjects.Cast<clsSelectedObject>().SelectMany(o => net.ReturnRelatedHubs(o.modulename, o.funcname, "")).Distinct().ToList())
+                    {
+                        string[] p = hub.Split('.');
+                        if (p.Length == 3 && p[1].StartsWith("CorridorCntr"))
+                            net.SetNetworkVariable(p[0], p[1], p[2], net.GetNVValue(p[0], p[1], p[2]));
+                    }
+                    break;
                 case "tlstrpbtnPrint": currentGraphicView.Print(); break;
                 case "tlStrpBtnCropPDF":
                     currentGraphicView.ClipRectangle = currentGraphicView.IsGraphicCropped() ? null : currentGraphicView.ViewRectangle;
@@ -633,7 +645,7 @@ namespace Zalvanix.ZMC.Client
         private void mnuAcShpRectangle_Click(object sender, EventArgs e) => clickGraphicItem(tlbtnLampShapeRect);
         private void mnuAcShpSquare_Click(object sender, EventArgs e) => clickGraphicItem(tlbtnLampShapeSq);
         private void mnuAcShpEmergSensor_Click(object sender, EventArgs e) => clickGraphicItem(tlbtnLampShapeEmergSensor);
-        private void mnuAcShpModule_Click(object sender, EventArgs e) { }
+        private void mnuAcShpModule_Click(object sender, EventArgs e) => lampClicked(new ToolStripButton("Module", mnuAcShpModule.Image), EventArgs.Empty);
 
         #endregion
 

@@ -55,6 +55,7 @@ namespace Zalvanix.ZMC.Client
         private ContextMenu contextMenuFBlock;
         private ContextMenu contextMenuDaliGP;
         private MenuItem mnuModuleFind;
+        private MenuItem mnuModuleHighlight;
         private MenuItem mnuModuleProperties;
         private MenuItem mnuModuleRefresh;
         private MenuItem mnuRouterRefresh;
@@ -95,6 +96,7 @@ namespace Zalvanix.ZMC.Client
             this.contextMenuFBlock = new ContextMenu();
             this.contextMenuDaliGP = new ContextMenu();
             this.mnuModuleFind = new MenuItem();
+            this.mnuModuleHighlight = new MenuItem();
             this.mnuModuleProperties = new MenuItem();
             this.mnuModuleRefresh = new MenuItem();
             this.mnuRouterRefresh = new MenuItem();
@@ -147,11 +149,13 @@ namespace Zalvanix.ZMC.Client
             // 
             this.mnuModuleFind.Text = "Find on drawing";
             this.mnuModuleFind.Click += new EventHandler(this.mnuFind_Click);
+            this.mnuModuleHighlight.Text = "Highlight on drawing";
+            this.mnuModuleHighlight.Click += new EventHandler(this.mnuModuleHighlight_Click);
             this.mnuModuleProperties.Text = "Properties...";
             this.mnuModuleProperties.Click += new EventHandler(this.mnuModuleProperties_Click);
             this.mnuModuleRefresh.Text = "Refresh";
             this.mnuModuleRefresh.Click += new EventHandler(this.mnuRefresh_Click);
-            this.contextMenuModule.MenuItems.AddRange(new MenuItem[] { this.mnuModuleFind, this.mnuModuleProperties, this.mnuModuleRefresh });
+            this.contextMenuModule.MenuItems.AddRange(new MenuItem[] { this.mnuModuleFind, this.mnuModuleHighlight, this.mnuModuleProperties, this.mnuModuleRefresh });
             this.mnuRouterRefresh.Text = "Refresh";
             this.mnuRouterRefresh.Click += new EventHandler(this.mnuRefresh_Click);
             this.contextMenuRouter.MenuItems.AddRange(new MenuItem[] { this.mnuRouterRefresh });
@@ -507,6 +511,7 @@ namespace Zalvanix.ZMC.Client
             if (menu == null) return;
             foreach (MenuItem item in menu.MenuItems) item.Tag = null;
             mnuDaliGpEdit.Enabled = DaliGpEditService != null && DaliGpEditService.Available();
+            mnuModuleHighlight.Visible = info.Kind == NodeKind.Device && highlightSource(info.Device) != null;
             menu.Show(treeNetwork, e.Location);
         }
 
@@ -577,6 +582,29 @@ namespace Zalvanix.ZMC.Client
                 return;
             }
             OnFindOnDrawingEvent?.Invoke(target.device, target.funcBlock ?? "");
+        }
+
+        private void mnuModuleHighlight_Click(object sender, EventArgs e)
+        {
+            var target = menuTarget(sender);
+            string source = target.device == null ? null : highlightSource(target.device);
+            if (source != null) HighlightFuncNames?.Invoke(source, target.device);
+        }
+
+        /// <summary>
+        /// The kind of a sensor, switch or PD module, from its function blocks, as the highlight
+        /// names it; null for any other device.
+        /// </summary>
+        private string highlightSource(string device)
+        {
+            if (netEngine == null) return null;
+            foreach (string fb in netEngine.GetFuncBlocks(device))
+            {
+                if (fb.StartsWith("Emergency Sensor ", StringComparison.OrdinalIgnoreCase)) return "EMSENSORS";
+                if (fb.StartsWith("SW", StringComparison.OrdinalIgnoreCase)) return "SWITCHES";
+                if (fb.StartsWith("OC", StringComparison.OrdinalIgnoreCase)) return "PRESENCE";
+            }
+            return null;
         }
 
         private void mnuDaliGpFind_Click(object sender, EventArgs e)

@@ -195,6 +195,8 @@ namespace Zalvanix.ZMC.Graphics
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);
+            // Until it is shown, a window keeps its drawing fitted to each size its dock gives it.
+            if (!IsHandleCreated) fitted = false;
             if (!fitted && Width > 0 && Height > 0) ZoomExtents();
             Invalidate();
         }

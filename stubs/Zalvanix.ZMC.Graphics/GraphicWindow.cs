@@ -31,7 +31,7 @@ namespace Zalvanix.ZMC.Graphics
             { "Emergency Lamp", "EMLAMP" }, { "Semi Round Lamp", "LAMP_SEMIRD" }, { "Pole Lamp", "LAMP_POLE" },
             { "Exit Lamp (1 way)", "EXIT_1WAY" }, { "Exit Lamp(2 way)", "EXIT_2WAY" }, { "Strip Light", "LAMP_STRIP" },
             { "Small Rectangle Lamp", "LAMP_SMRECT" }, { "Medium Rectangle Lamp", "LAMP_MDRECT" }, { "RaftLight Lamp", "LAMP_RAFT" },
-            { "Tiny Square Lamp", "LAMP_TINYSQ" }, { "Tiny Circle Lamp", "LAMP_TINYRD" },
+            { "Tiny Square Lamp", "LAMP_TINYSQ" }, { "Tiny Circle Lamp", "LAMP_TINYRD" }, { "Module", "DEVICE" },
         };
 
         private static readonly string[] graphicalLayerNames = { "LIGHTS", "DEVICES", "SWITCHES", "PRESENCE", "EMERGENCYSENSOR", "BLINDS", "TEXT", "DETAILTEXT", "PORTINGS" };

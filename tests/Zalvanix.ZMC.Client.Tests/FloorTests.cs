@@ -196,17 +196,28 @@ namespace Zalvanix.ZMC.Client.Tests
         {
             Floor(fx, "Ground Floor", (form, g) =>
             {
-                Shape(form, "Round Lamp");
-                Assert.Equal("LAMP_RD", g.CurrentBlock);
-                Ui.Get<ToolStripMenuItem>(form, "mnuAcShpEmergSensor").PerformClick();
-                Assert.Equal("EMLAMP", g.CurrentBlock);
-                Assert.Equal("Emergency Lamp", Ui.Get<string>(form, "currLampSel"));
-                // Check: an unknown caption changes only the icon
-                var unknown = new ToolStripButton(" Unknown", new Bitmap(4, 4));
-                Ui.Call(form, "lampClicked", unknown, EventArgs.Empty);
-                Assert.Same(unknown.Image, Ui.Get<ToolStripItem>(form, "tlStrpDropDownBtnShapes").Image);
-                Assert.Equal("Emergency Lamp", Ui.Get<string>(form, "currLampSel"));
-                Shape(form, "Square Lamp");
+                try
+                {
+                    Ui.Get<ToolStripMenuItem>(form, "mnuAcShpModule").PerformClick();
+                    Assert.Equal("DEVICE", g.CurrentBlock);
+                    Ui.Get<ToolStripMenuItem>(form, "mnuAcShpEmergSensor").PerformClick();
+                    Assert.Equal("EMLAMP", g.CurrentBlock);
+                    Assert.Equal("Emergency Lamp", Ui.Get<string>(form, "currLampSel"));
+                    // Check: an unknown caption changes only the icon
+                    var unknown = new ToolStripButton(" Unknown", new Bitmap(4, 4));
+                    Ui.Call(form, "lampClicked", unknown, EventArgs.Empty);
+                    Assert.Same(unknown.Image, Ui.Get<ToolStripItem>(form, "tlStrpDropDownBtnShapes").Image);
+                    Assert.Equal("Emergency Lamp", Ui.Get<string>(form, "currLampSel"));
+                    // the shape chosen draws the lamps dropped on a floor opened after it
+                    Shape(form, "Round Lamp");
+                    CloseAll(form);
+                    g = Ui.OpenFloor(form, "Ground Floor");
+                    var at = g.PointToScreen(new Point(g.Width * 3 / 4, g.Height * 3 / 4));
+                    var data = new DataObject(typeof(DraggedObject[]).FullName, new[] { Drag("LIGHT", "FF-DALI2", "Lamp1") });
+                    Ui.Call(g, "OnDragDrop", new DragEventArgs(data, 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+                    Assert.Equal("LAMP_RD", g.InsertedObjects.Single(r => r.ModName == "FF-DALI2").BlckName);
+                }
+                finally { Shape(form, "Square Lamp"); }
             });
         }
 
@@ -304,6 +315,47 @@ namespace Zalvanix.ZMC.Client.Tests
             {
                 var seen = Ui.Answer(() => Click(form, "tlbtntelephoneGroup"), f => f.Close());
                 Assert.Contains(seen, s => s.StartsWith("Telephone"));
+            });
+        }
+
+        [Fact]
+        public void FL15_FixCorridorHoldResendsTheControllersValue()
+        {
+            fx.Ui(form =>
+            {
+                var net = Net(form);
+                var button = Ui.Get<ToolStripItem>(form, "tlbtnFixCorHold");
+                string key = form.ProjectServer.GetKeyValue(ProjectSettings.CONST_ASShowCorridoorFixButton);
+                Func<string, string> lamp = l => net.GetNVValue("GF-DALI1", l, "nviLampValue");
+                string hub = net.GetNVValue("GF-CTRL1", "CorridorCntr1", "nvoGroupValue"), lamp1 = lamp("Lamp1"), lamp3 = lamp("Lamp3"), lamp4 = lamp("Lamp4");
+                try
+                {
+                    Ui.OpenFloor(form, "Ground Floor");
+                    Assert.False(button.Available);
+                    CloseAll(form);
+                    form.ProjectServer.SetKeyValue(ProjectSettings.CONST_ASShowCorridoorFixButton, "true");
+                    var g = Ui.OpenFloor(form, "Ground Floor");
+                    Assert.True(button.Available);
+                    // Check: nothing selected
+                    Assert.Contains(Ui.Answer(() => Click(form, "tlbtnFixCorHold"), f => f.Close()), s => s.Contains("Please select one or more objects"));
+                    net.SetNetworkVariable("GF-CTRL1", "CorridorCntr1", "nvoGroupValue", "40.0 1");
+                    net.SetNetworkVariable("GF-DALI1", "Lamp3", "nviLampValue", "0.0 0");
+                    net.SetNetworkVariable("GF-DALI1", "Lamp1", "nviLampValue", "20.0 1");
+                    // Lamp3 hangs off the corridor controller, Lamp1 off a switch
+                    Select(g, "Lamp1", "Lamp3");
+                    Click(form, "tlbtnFixCorHold");
+                    Assert.Equal("40.0 1", lamp("Lamp3"));
+                    Assert.Equal("20.0 1", lamp("Lamp1"));
+                }
+                finally
+                {
+                    form.ProjectServer.SetKeyValue(ProjectSettings.CONST_ASShowCorridoorFixButton, key);
+                    net.SetNetworkVariable("GF-CTRL1", "CorridorCntr1", "nvoGroupValue", hub);
+                    net.SetNetworkVariable("GF-DALI1", "Lamp1", "nviLampValue", lamp1);
+                    net.SetNetworkVariable("GF-DALI1", "Lamp3", "nviLampValue", lamp3);
+                    net.SetNetworkVariable("GF-DALI1", "Lamp4", "nviLampValue", lamp4);
+                    CloseAll(form);
+                }
             });
         }
 

@@ -201,11 +201,14 @@ namespace Zalvanix.ZMC.Client.Tests
         {
             fx.Ui(form =>
             {
-                Assert.True(Has(Run(() => Nv(form).HighlightFuncNames("PRESENCE", "GF-PD1")), "Please open the graphic to highlight"));
+                Assert.True(Has(NetworkMenu(form, "GF-PD1", "mnuModuleHighlight"), "Please open the graphic to highlight"));
                 var g = Ui.OpenFloor(form, "Ground Floor");
-                Nv(form).HighlightFuncNames("PRESENCE", "gf-pd1 ");
+                NetworkMenu(form, "GF-PD1", "mnuModuleHighlight");
                 Assert.Equal(new[] { "GF-PD1.Occup1" }, Selected(g));
-                Assert.True(g.Layers["PRESENCE"].State);
+                g.LayerOff("SWITCHES");
+                NetworkMenu(form, "GF-SW1", "mnuModuleHighlight");
+                Assert.Equal(new[] { "GF-SW1.SW1" }, Selected(g));
+                Assert.True(g.Layers["SWITCHES"].State);
                 Assert.True(Has(Run(() => Nv(form).HighlightFuncNames("SWITCHES", "GF-PD1")), "Unable to find selected items for this module"));
                 CloseAll(form);
             });
