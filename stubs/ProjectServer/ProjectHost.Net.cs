@@ -201,15 +201,23 @@ namespace ProjectServer
             }
         }
 
-        // A value written to a bound hub reaches every target bound to it; an input echoes to the block's matching output.
+        // A value written to a bound hub reaches every target bound to it, a target bound as a whole block on its
+        // input of the hub variable's type; an input echoes to the block's matching output.
         public void SetNetworkVariable(string module, string funcBlock, string nv, string value)
         {
             lock (ds)
             {
                 WriteInput(module, funcBlock, nv, value);
+                string type = S(Variable(module, funcBlock, nv), "nvtype");
                 foreach (DataRow b in Copy("bindings", r => Same(r["hub_device"], module) && Same(r["hub_fb"], funcBlock) && Same(r["hub_nv"], nv)).Rows)
-                    if (!string.IsNullOrEmpty(S(b, "target_nv")) && Variable(S(b, "target_device"), S(b, "target_fb"), S(b, "target_nv")) != null)
-                        WriteInput(S(b, "target_device"), S(b, "target_fb"), S(b, "target_nv"), value);
+                {
+                    string target = S(b, "target_nv");
+                    if (string.IsNullOrEmpty(target))
+                        target = Find("nvs", r => Same(r["appdevice"], S(b, "target_device")) && Same(r["lonmarkobject"], S(b, "target_fb"))
+                            && S(r, "name").StartsWith("nvi", StringComparison.OrdinalIgnoreCase) && Same(r["nvtype"], type))?["name"] as string;
+                    if (!string.IsNullOrEmpty(target) && Variable(S(b, "target_device"), S(b, "target_fb"), target) != null)
+                        WriteInput(S(b, "target_device"), S(b, "target_fb"), target, value);
+                }
             }
         }
 

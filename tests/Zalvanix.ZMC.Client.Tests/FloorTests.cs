@@ -326,34 +326,41 @@ namespace Zalvanix.ZMC.Client.Tests
                 var net = Net(form);
                 var button = Ui.Get<ToolStripItem>(form, "tlbtnFixCorHold");
                 string key = form.ProjectServer.GetKeyValue(ProjectSettings.CONST_ASShowCorridoorFixButton);
-                Func<string, string> lamp = l => net.GetNVValue("GF-DALI1", l, "nviLampValue");
-                string hub = net.GetNVValue("GF-CTRL1", "CorridorCntr1", "nvoGroupValue"), lamp1 = lamp("Lamp1"), lamp3 = lamp("Lamp3"), lamp4 = lamp("Lamp4");
+                Func<string, string> lamp = l => net.GetNVValue("FF-DALI2", l, "nviLampValue");
+                Action<string, string> set = (l, v) => net.SetNetworkVariable("FF-DALI2", l, "nviLampValue", v);
+                Action<GraphicWindow, string[]> select = (g, lamps) => { g.UnSelectEverything(); foreach (var l in lamps) g.SelectObject("FF-DALI2", l); };
+                string hub = net.GetNVValue("FF-CTRL1", "CorridorCntr1", "nvoGroupValue"), lamp1 = lamp("Lamp1"), lamp2 = lamp("Lamp2"), lamp3 = lamp("Lamp3");
                 try
                 {
-                    Ui.OpenFloor(form, "Ground Floor");
+                    Ui.OpenFloor(form, "First Floor");
                     Assert.False(button.Available);
                     CloseAll(form);
                     form.ProjectServer.SetKeyValue(ProjectSettings.CONST_ASShowCorridoorFixButton, "true");
-                    var g = Ui.OpenFloor(form, "Ground Floor");
+                    var g = Ui.OpenFloor(form, "First Floor");
                     Assert.True(button.Available);
                     // Check: nothing selected
                     Assert.Contains(Ui.Answer(() => Click(form, "tlbtnFixCorHold"), f => f.Close()), s => s.Contains("Please select one or more objects"));
-                    net.SetNetworkVariable("GF-CTRL1", "CorridorCntr1", "nvoGroupValue", "40.0 1");
-                    net.SetNetworkVariable("GF-DALI1", "Lamp3", "nviLampValue", "0.0 0");
-                    net.SetNetworkVariable("GF-DALI1", "Lamp1", "nviLampValue", "20.0 1");
-                    // Lamp3 hangs off the corridor controller, Lamp1 off a switch
-                    Select(g, "Lamp1", "Lamp3");
+                    // Lamp1 and Lamp2 are bound to the corridor controller by its drop (FL20); Lamp3 is not
+                    select(g, new[] { "Lamp1", "Lamp2" });
+                    Drop(form, g, new Point(5, 5), Drag("CONTROLLER", "FF-CTRL1", "CorridorCntr1", "nvoGroupValue"), f => f.Close());
+                    var corridor = Application.OpenForms.Cast<Form>().Single(f => f.Text == "Corridor Control - First Floor");
+                    Ui.Answer(() => Ui.Get<Button>(corridor, "btnBind").PerformClick(), f => f.Close());
+                    net.SetNetworkVariable("FF-CTRL1", "CorridorCntr1", "nvoGroupValue", "40.0 1");
+                    set("Lamp1", "0.0 0");
+                    set("Lamp2", "0.0 0");
+                    set("Lamp3", "20.0 1");
+                    select(g, new[] { "Lamp1", "Lamp2", "Lamp3" });
                     Click(form, "tlbtnFixCorHold");
-                    Assert.Equal("40.0 1", lamp("Lamp3"));
-                    Assert.Equal("20.0 1", lamp("Lamp1"));
+                    Assert.Equal(new[] { "40.0 1", "40.0 1", "20.0 1" }, new[] { lamp("Lamp1"), lamp("Lamp2"), lamp("Lamp3") });
                 }
                 finally
                 {
                     form.ProjectServer.SetKeyValue(ProjectSettings.CONST_ASShowCorridoorFixButton, key);
-                    net.SetNetworkVariable("GF-CTRL1", "CorridorCntr1", "nvoGroupValue", hub);
-                    net.SetNetworkVariable("GF-DALI1", "Lamp1", "nviLampValue", lamp1);
-                    net.SetNetworkVariable("GF-DALI1", "Lamp3", "nviLampValue", lamp3);
-                    net.SetNetworkVariable("GF-DALI1", "Lamp4", "nviLampValue", lamp4);
+                    Ui.Unbind(net, "FF-CTRL1.CorridorCntr1.nvoGroupValue", "FF-DALI2.Lamp1", "FF-DALI2.Lamp2");
+                    net.SetNetworkVariable("FF-CTRL1", "CorridorCntr1", "nvoGroupValue", hub);
+                    set("Lamp1", lamp1);
+                    set("Lamp2", lamp2);
+                    set("Lamp3", lamp3);
                     CloseAll(form);
                 }
             });
