@@ -196,17 +196,28 @@ namespace Zalvanix.ZMC.Client.Tests
         {
             Floor(fx, "Ground Floor", (form, g) =>
             {
-                Shape(form, "Round Lamp");
-                Assert.Equal("LAMP_RD", g.CurrentBlock);
-                Ui.Get<ToolStripMenuItem>(form, "mnuAcShpEmergSensor").PerformClick();
-                Assert.Equal("EMLAMP", g.CurrentBlock);
-                Assert.Equal("Emergency Lamp", Ui.Get<string>(form, "currLampSel"));
-                // Check: an unknown caption changes only the icon
-                var unknown = new ToolStripButton(" Unknown", new Bitmap(4, 4));
-                Ui.Call(form, "lampClicked", unknown, EventArgs.Empty);
-                Assert.Same(unknown.Image, Ui.Get<ToolStripItem>(form, "tlStrpDropDownBtnShapes").Image);
-                Assert.Equal("Emergency Lamp", Ui.Get<string>(form, "currLampSel"));
-                Shape(form, "Square Lamp");
+                try
+                {
+                    Ui.Get<ToolStripMenuItem>(form, "mnuAcShpModule").PerformClick();
+                    Assert.Equal("DEVICE", g.CurrentBlock);
+                    Ui.Get<ToolStripMenuItem>(form, "mnuAcShpEmergSensor").PerformClick();
+                    Assert.Equal("EMLAMP", g.CurrentBlock);
+                    Assert.Equal("Emergency Lamp", Ui.Get<string>(form, "currLampSel"));
+                    // Check: an unknown caption changes only the icon
+                    var unknown = new ToolStripButton(" Unknown", new Bitmap(4, 4));
+                    Ui.Call(form, "lampClicked", unknown, EventArgs.Empty);
+                    Assert.Same(unknown.Image, Ui.Get<ToolStripItem>(form, "tlStrpDropDownBtnShapes").Image);
+                    Assert.Equal("Emergency Lamp", Ui.Get<string>(form, "currLampSel"));
+                    // the shape chosen draws the lamps dropped on a floor opened after it
+                    Shape(form, "Round Lamp");
+                    CloseAll(form);
+                    g = Ui.OpenFloor(form, "Ground Floor");
+                    var at = g.PointToScreen(new Point(g.Width * 3 / 4, g.Height * 3 / 4));
+                    var data = new DataObject(typeof(DraggedObject[]).FullName, new[] { Drag("LIGHT", "FF-DALI2", "Lamp1") });
+                    Ui.Call(g, "OnDragDrop", new DragEventArgs(data, 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+                    Assert.Equal("LAMP_RD", g.InsertedObjects.Single(r => r.ModName == "FF-DALI2").BlckName);
+                }
+                finally { Shape(form, "Square Lamp"); }
             });
         }
 
@@ -304,6 +315,54 @@ namespace Zalvanix.ZMC.Client.Tests
             {
                 var seen = Ui.Answer(() => Click(form, "tlbtntelephoneGroup"), f => f.Close());
                 Assert.Contains(seen, s => s.StartsWith("Telephone"));
+            });
+        }
+
+        [Fact]
+        public void FL15_FixCorridorHoldResendsTheControllersValue()
+        {
+            fx.Ui(form =>
+            {
+                var net = Net(form);
+                var button = Ui.Get<ToolStripItem>(form, "tlbtnFixCorHold");
+                string key = form.ProjectServer.GetKeyValue(ProjectSettings.CONST_ASShowCorridoorFixButton);
+                Func<string, string> lamp = l => net.GetNVValue("FF-DALI2", l, "nviLampValue");
+                Action<string, string> set = (l, v) => net.SetNetworkVariable("FF-DALI2", l, "nviLampValue", v);
+                Action<GraphicWindow, string[]> select = (g, lamps) => { g.UnSelectEverything(); foreach (var l in lamps) g.SelectObject("FF-DALI2", l); };
+                string hub = net.GetNVValue("FF-CTRL1", "CorridorCntr1", "nvoGroupValue"), lamp1 = lamp("Lamp1"), lamp2 = lamp("Lamp2"), lamp3 = lamp("Lamp3");
+                try
+                {
+                    Ui.OpenFloor(form, "First Floor");
+                    Assert.False(button.Available);
+                    CloseAll(form);
+                    form.ProjectServer.SetKeyValue(ProjectSettings.CONST_ASShowCorridoorFixButton, "true");
+                    var g = Ui.OpenFloor(form, "First Floor");
+                    Assert.True(button.Available);
+                    // Check: nothing selected
+                    Assert.Contains(Ui.Answer(() => Click(form, "tlbtnFixCorHold"), f => f.Close()), s => s.Contains("Please select one or more objects"));
+                    // Lamp1 and Lamp2 are bound to the corridor controller by its drop (FL20); Lamp3 is not
+                    select(g, new[] { "Lamp1", "Lamp2" });
+                    Drop(form, g, new Point(5, 5), Drag("CONTROLLER", "FF-CTRL1", "CorridorCntr1", "nvoGroupValue"), f => f.Close());
+                    var corridor = Application.OpenForms.Cast<Form>().Single(f => f.Text == "Corridor Control - First Floor");
+                    Ui.Answer(() => Ui.Get<Button>(corridor, "btnBind").PerformClick(), f => f.Close());
+                    net.SetNetworkVariable("FF-CTRL1", "CorridorCntr1", "nvoGroupValue", "40.0 1");
+                    set("Lamp1", "0.0 0");
+                    set("Lamp2", "0.0 0");
+                    set("Lamp3", "20.0 1");
+                    select(g, new[] { "Lamp1", "Lamp2", "Lamp3" });
+                    Click(form, "tlbtnFixCorHold");
+                    Assert.Equal(new[] { "40.0 1", "40.0 1", "20.0 1" }, new[] { lamp("Lamp1"), lamp("Lamp2"), lamp("Lamp3") });
+                }
+                finally
+                {
+                    form.ProjectServer.SetKeyValue(ProjectSettings.CONST_ASShowCorridoorFixButton, key);
+                    Ui.Unbind(net, "FF-CTRL1.CorridorCntr1.nvoGroupValue", "FF-DALI2.Lamp1", "FF-DALI2.Lamp2");
+                    net.SetNetworkVariable("FF-CTRL1", "CorridorCntr1", "nvoGroupValue", hub);
+                    set("Lamp1", lamp1);
+                    set("Lamp2", lamp2);
+                    set("Lamp3", lamp3);
+                    CloseAll(form);
+                }
             });
         }
 
