@@ -18,6 +18,8 @@ namespace Zalvanix.ZMC.Client
         public frmGridDialog()
         {
             InitializeComponent();
+            // Mono's grid throws auto-sizing the columns of a bound grid that offers a new row before it shows, so size them once shown.
+            Shown += (s, e) => grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
         }
 
         protected void SetEditable(bool editable)
@@ -83,7 +85,6 @@ namespace Zalvanix.ZMC.Client
             this.grid.AllowUserToAddRows = false;
             this.grid.AllowUserToDeleteRows = false;
             this.grid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            this.grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
             this.grid.Location = new Point(12, 42);
             this.grid.ReadOnly = true;
             this.grid.Size = new Size(600, 340);

@@ -314,6 +314,59 @@ namespace Zalvanix.ZMC.Client.Tests
             });
         }
 
+        /// <summary>
+        /// Opens a grid dialog through its handler, types the handler's name into column of the new
+        /// row and saves; asserts the stored row was shown with its column sized to the cells, the
+        /// new row reads back from the server and the main form stays open. The rows are restored.
+        /// </summary>
+        private static void GridTakesANewRow(MainForm form, string handler, string column, string stored, Func<IDataServer, DataTable> read, Action<IDataServer, DataTable> write)
+        {
+            var before = read(Data(form));
+            var shown = new List<string>();
+            bool sized = false;
+            try
+            {
+                Call(form, handler, f =>
+                {
+                    if (!(f is frmGridDialog)) { f.Close(); return; }
+                    f.BeginInvoke(new Action(() =>
+                    {
+                        var grid = Ui.Get<DataGridView>(f, "grid");
+                        shown.AddRange(grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[column].Value)));
+                        sized = grid.Columns[column].Width == grid.Rows.Cast<DataGridViewRow>().Max(r => r.Cells[column].PreferredSize.Width);
+                        grid.CurrentCell = grid[column, grid.NewRowIndex];
+                        grid.BeginEdit(true);
+                        grid.EditingControl.Text = handler;
+                        Press(f, "Save");
+                        f.Close();
+                    }));
+                });
+                Assert.Contains(stored, shown);
+                Assert.True(sized);
+                Assert.Contains(read(Data(form)).AsEnumerable(), r => Convert.ToString(r[column]) == handler);
+                Assert.Contains(form, Application.OpenForms.Cast<Form>());
+            }
+            finally { write(Data(form), before); }
+        }
+
+        [Fact]
+        public void MN31_MileStonesTakeANewRow()
+        {
+            fx.Ui(form => GridTakesANewRow(form, "mnuMileStones_Click", "name", "First fix complete", d => d.GetMileStones(), (d, t) => d.SaveMileStones(t)));
+        }
+
+        [Fact]
+        public void MN32_SnaggingTakesANewRow()
+        {
+            fx.Ui(form => GridTakesANewRow(form, "mnuSnagging_Click", "description", "Lamp3 flickers", d => d.GetSnags(), (d, t) => d.SaveSnags(t)));
+        }
+
+        [Fact]
+        public void MN40_LuxConversionTypesTakeANewRow()
+        {
+            fx.Ui(form => GridTakesANewRow(form, "mnuLuxSensorTypes_Click", "name", "Ceiling photocell", d => d.GetLuxSensorTypes(), (d, t) => d.SaveLuxSensorTypes(t)));
+        }
+
         [Fact]
         public void MN33_ModulesFromSpreadsheetOpensTheLoader()
         {
