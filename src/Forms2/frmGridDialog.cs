@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -36,9 +37,23 @@ namespace Zalvanix.ZMC.Client
 
         private void btnSave_Click(object sender, EventArgs e)
         {
-            grid.EndEdit();
+            if (!grid.EndEdit())
+                grid.CancelEdit();
             BindingContext[grid.DataSource ?? new object()].EndCurrentEdit();
+            if (grid.AllowUserToAddRows)
+            {
+                // A row the user stepped into (see Grid) and left blank is not saved.
+                grid.CurrentCell = null;
+                var table = ((DataView)((CurrencyManager)BindingContext[grid.DataSource]).List).Table;
+                foreach (var row in table.Select("", "", DataViewRowState.Added).Where(r => table.Columns.Cast<DataColumn>().All(c => Equals(r[c], c.DefaultValue))))
+                    row.Delete();
+            }
+            // SaveData may rebind the grid, which Mono can't do while auto-sizing (see the constructor); size the columns after.
+            grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
             SaveData();
+            grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
+            // Mono leaves the grid without the focus after a Save click that ended an edit, so the next row typed went nowhere.
+            grid.Focus();
         }
 
         private void btnExport_Click(object sender, EventArgs e)
@@ -63,10 +78,27 @@ namespace Zalvanix.ZMC.Client
             return value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0 ? "\"" + value.Replace("\"", "\"\"") + "\"" : value;
         }
 
+        /// <summary>
+        /// Mono's grid starts a new row (AddNew) by removing its placeholder row while that row holds the current
+        /// cell; the move this forces counts as leaving the new row, so the typed row is cancelled (an index
+        /// exception follows) or a second AddNew commits the first as a blank row, and the DataView's second notice
+        /// of a committed AddNew row leaves the grid a row too many. Here stepping into the new row adds a plain row
+        /// to the bound table and makes it current.
+        /// </summary>
+        private class Grid : DataGridView
+        {
+            protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
+            {
+                var table = ((DataView)((CurrencyManager)BindingContext[DataSource]).List).Table;
+                table.Rows.Add(table.NewRow());
+                CurrentCell = this[CurrentCell.ColumnIndex, NewRowIndex - 1];
+            }
+        }
+
         private void InitializeComponent()
         {
             this.lblInfo = new Label();
-            this.grid = new DataGridView();
+            this.grid = new Grid();
             this.btnExport = new Button();
             this.btnSave = new Button();
             this.btnOk = new Button();

@@ -315,15 +315,23 @@ namespace Zalvanix.ZMC.Client.Tests
         }
 
         /// <summary>
-        /// Opens a grid dialog through its handler, types the handler's name into column of the new
-        /// row and saves; asserts the stored row was shown with its column sized to the cells, the
-        /// new row reads back from the server and the main form stays open. The rows are restored.
+        /// Stores three rows, opens a grid dialog through its handler and adds a row as a user does: into the
+        /// new row, type the handler's name into column, on into the next new row (Enter), Save. Asserts no
+        /// exception, the server holds the three rows and the typed one only (no blank row), the dialog shows
+        /// those rows after Save with column sized to its cells before and after, and the main form stays open.
+        /// The rows are restored.
         /// </summary>
-        private static void GridTakesANewRow(MainForm form, string handler, string column, string stored, Func<IDataServer, DataTable> read, Action<IDataServer, DataTable> write)
+        private static void GridTakesANewRow(MainForm form, string handler, string column, Func<IDataServer, DataTable> read, Action<IDataServer, DataTable> write)
         {
             var before = read(Data(form));
-            var shown = new List<string>();
-            bool sized = false;
+            var three = before.Copy();
+            three.ImportRow(before.Rows[0]);
+            three.ImportRow(before.Rows[0]);
+            write(Data(form), three);
+            var expected = three.AsEnumerable().Select(r => Convert.ToString(r[column])).Concat(new[] { handler }).ToList();
+            List<string> shown = null, saved = null;
+            bool sized = true;
+            Exception error = null;
             try
             {
                 Call(form, handler, f =>
@@ -332,18 +340,30 @@ namespace Zalvanix.ZMC.Client.Tests
                     f.BeginInvoke(new Action(() =>
                     {
                         var grid = Ui.Get<DataGridView>(f, "grid");
-                        shown.AddRange(grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[column].Value)));
-                        sized = grid.Columns[column].Width == grid.Rows.Cast<DataGridViewRow>().Max(r => r.Cells[column].PreferredSize.Width);
-                        grid.CurrentCell = grid[column, grid.NewRowIndex];
-                        grid.BeginEdit(true);
-                        grid.EditingControl.Text = handler;
-                        Press(f, "Save");
+                        Func<List<string>> rows = () =>
+                        {
+                            sized &= grid.Columns[column].Width == grid.Rows.Cast<DataGridViewRow>().Max(r => r.Cells[column].PreferredSize.Width);
+                            return grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => Convert.ToString(r.Cells[column].Value)).ToList();
+                        };
+                        try
+                        {
+                            shown = rows();
+                            grid.CurrentCell = grid[column, grid.NewRowIndex];
+                            grid.BeginEdit(true);
+                            grid.EditingControl.Text = handler;
+                            grid.CurrentCell = grid[column, grid.NewRowIndex];
+                            Press(f, "Save");
+                            saved = rows();
+                        }
+                        catch (Exception ex) { error = ex; }
                         f.Close();
                     }));
                 });
-                Assert.Contains(stored, shown);
+                Assert.Null(error);
+                Assert.Equal(expected.Take(3), shown);
+                Assert.Equal(expected, read(Data(form)).AsEnumerable().Select(r => Convert.ToString(r[column])));
+                Assert.Equal(expected, saved);
                 Assert.True(sized);
-                Assert.Contains(read(Data(form)).AsEnumerable(), r => Convert.ToString(r[column]) == handler);
                 Assert.Contains(form, Application.OpenForms.Cast<Form>());
             }
             finally { write(Data(form), before); }
@@ -352,19 +372,19 @@ namespace Zalvanix.ZMC.Client.Tests
         [Fact]
         public void MN31_MileStonesTakeANewRow()
         {
-            fx.Ui(form => GridTakesANewRow(form, "mnuMileStones_Click", "name", "First fix complete", d => d.GetMileStones(), (d, t) => d.SaveMileStones(t)));
+            fx.Ui(form => GridTakesANewRow(form, "mnuMileStones_Click", "name", d => d.GetMileStones(), (d, t) => d.SaveMileStones(t)));
         }
 
         [Fact]
         public void MN32_SnaggingTakesANewRow()
         {
-            fx.Ui(form => GridTakesANewRow(form, "mnuSnagging_Click", "description", "Lamp3 flickers", d => d.GetSnags(), (d, t) => d.SaveSnags(t)));
+            fx.Ui(form => GridTakesANewRow(form, "mnuSnagging_Click", "description", d => d.GetSnags(), (d, t) => d.SaveSnags(t)));
         }
 
         [Fact]
         public void MN40_LuxConversionTypesTakeANewRow()
         {
-            fx.Ui(form => GridTakesANewRow(form, "mnuLuxSensorTypes_Click", "name", "Ceiling photocell", d => d.GetLuxSensorTypes(), (d, t) => d.SaveLuxSensorTypes(t)));
+            fx.Ui(form => GridTakesANewRow(form, "mnuLuxSensorTypes_Click", "name", d => d.GetLuxSensorTypes(), (d, t) => d.SaveLuxSensorTypes(t)));
         }
 
         [Fact]
