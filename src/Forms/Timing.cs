@@ -26,7 +26,7 @@ namespace Zalvanix.ZMC.Client
 
         private void InitializeComponent()
         {
-            this.grdSchedule = new DataGridView();
+            this.grdSchedule = new frmGridDialog.Grid();
             this.btnSave = new Button();
             this.btnClose = new Button();
             ((System.ComponentModel.ISupportInitialize)(this.grdSchedule)).BeginInit();
@@ -58,6 +58,7 @@ namespace Zalvanix.ZMC.Client
         private void btnSave_Click(object sender, EventArgs e)
         {
             grdSchedule.EndEdit();
+            ((frmGridDialog.Grid)grdSchedule).DropBlankRows();
             dataServer.SetTimingSchedule(schedule);
             schedule.AcceptChanges();
         }

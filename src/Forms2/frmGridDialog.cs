@@ -41,13 +41,7 @@ namespace Zalvanix.ZMC.Client
                 grid.CancelEdit();
             BindingContext[grid.DataSource ?? new object()].EndCurrentEdit();
             if (grid.AllowUserToAddRows)
-            {
-                // A row the user stepped into (see Grid) and left blank is not saved.
-                grid.CurrentCell = null;
-                var table = ((DataView)((CurrencyManager)BindingContext[grid.DataSource]).List).Table;
-                foreach (var row in table.Select("", "", DataViewRowState.Added).Where(r => table.Columns.Cast<DataColumn>().All(c => Equals(r[c], c.DefaultValue))))
-                    row.Delete();
-            }
+                ((Grid)grid).DropBlankRows();
             // SaveData may rebind the grid, which Mono can't do while auto-sizing (see the constructor); size the columns after.
             grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
             SaveData();
@@ -85,13 +79,24 @@ namespace Zalvanix.ZMC.Client
         /// of a committed AddNew row leaves the grid a row too many. Here stepping into the new row adds a plain row
         /// to the bound table and makes it current.
         /// </summary>
-        private class Grid : DataGridView
+        internal class Grid : DataGridView
         {
+            private DataTable table => ((DataView)((CurrencyManager)BindingContext[DataSource]).List).Table;
+
             protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
             {
-                var table = ((DataView)((CurrencyManager)BindingContext[DataSource]).List).Table;
                 table.Rows.Add(table.NewRow());
                 CurrentCell = this[CurrentCell.ColumnIndex, NewRowIndex - 1];
+            }
+
+            /// <summary>
+            /// A row the user stepped into and left blank is not saved.
+            /// </summary>
+            internal void DropBlankRows()
+            {
+                CurrentCell = null;
+                foreach (var row in table.Select("", "", DataViewRowState.Added).Where(r => table.Columns.Cast<DataColumn>().All(c => Equals(r[c], c.DefaultValue))))
+                    row.Delete();
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using ActiproSoftware.UIStudio.Dock;
@@ -185,7 +186,28 @@ namespace Zalvanix.ZMC.Client.Tests
         {
             fx.Ui(form =>
             {
-                Assert.StartsWith("Timing Schedule", Assert.Single(Click(form, "tlStrpTiming")));
+                // A schedule row typed into the new row as a user does is saved alone, with no blank row.
+                var data = Ui.Get<IDataServer>(form, "dataServer");
+                var before = data.GetTimingSchedule();
+                Exception error = null;
+                Assert.StartsWith("Timing Schedule", Assert.Single(Click(form, "tlStrpTiming", f => f.BeginInvoke(new Action(() =>
+                {
+                    try
+                    {
+                        var grid = Ui.Get<DataGridView>(f, "grdSchedule");
+                        grid.CurrentCell = grid["name", grid.NewRowIndex];
+                        grid.BeginEdit(true);
+                        grid.EditingControl.Text = "Night off";
+                        grid.CurrentCell = grid["name", grid.NewRowIndex];
+                        Ui.Get<Button>(f, "btnSave").PerformClick();
+                    }
+                    catch (Exception ex) { error = ex; }
+                    f.Close();
+                })))));
+                var saved = data.GetTimingSchedule().AsEnumerable().Select(r => r["name"].ToString()).ToList();
+                data.SetTimingSchedule(before);
+                Assert.Null(error);
+                Assert.Equal(before.AsEnumerable().Select(r => r["name"].ToString()).Concat(new[] { "Night off" }), saved);
                 var ps = form.ProjectServer;
                 var old = ps.TimingOverride;
                 Click(form, "stastrpTimingOverride", f =>
