@@ -74,6 +74,8 @@ namespace ProjectServer
                     DataRow n = dst.NewRow();
                     foreach (DataColumn c in dst.Columns)
                         if (rows.Columns.Contains(c.ColumnName)) n[c] = r[c.ColumnName];
+                    // A new row gets the next key, as the database gives it.
+                    if (dst.Columns.Contains("id") && n.IsNull("id")) n["id"] = NextId(name, "id");
                     dst.Rows.Add(n);
                 }
                 dst.AcceptChanges();

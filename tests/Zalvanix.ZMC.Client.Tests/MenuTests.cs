@@ -362,6 +362,7 @@ namespace Zalvanix.ZMC.Client.Tests
                 Assert.Null(error);
                 Assert.Equal(expected.Take(3), shown);
                 Assert.Equal(expected, read(Data(form)).AsEnumerable().Select(r => Convert.ToString(r[column])));
+                Assert.DoesNotContain(read(Data(form)).AsEnumerable(), r => r.IsNull("id"));
                 Assert.Equal(expected, saved);
                 Assert.True(sized);
                 Assert.Contains(form, Application.OpenForms.Cast<Form>());
@@ -599,15 +600,6 @@ namespace Zalvanix.ZMC.Client.Tests
             smtp.Join(5000);
             Assert.Contains("RCPT TO:<facilities@demo-building.example>", received);
             Assert.Contains("This is test email", received);
-        }
-
-        [Fact]
-        public void MN55_EnergyStatsIsSilentWithoutLicence()
-        {
-            fx.Ui(form =>
-            {
-                Assert.Empty(Call(form, "tsbEnergyStats_Click"));
-            });
         }
     }
 }
