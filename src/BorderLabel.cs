@@ -108,6 +108,8 @@ namespace Zalvanix.ZMC.Client
         public void ResetDefault()
         {
             this.highlight = true;
+            this.pen?.Dispose();
+            this.hoverPen?.Dispose();
             this.pen = new Pen(this.bColor, (float)this.width);
             this.hoverPen = new Pen(this.hColor, (float)this.width);
             this.pen.Alignment = PenAlignment.Inset;
@@ -121,22 +123,24 @@ namespace Zalvanix.ZMC.Client
             base.OnPaint(e);
             // Bounds is in parent coordinates. Only its width and height are used below.
             Rectangle rect = this.Bounds;
-            LinearGradientBrush brush = new LinearGradientBrush(this.ClientRectangle, NavBar.StartColor, NavBar.EndColor, NavBar.GradientMode);
-          
-            e.Graphics.FillRectangle(brush, 0, 0, this.Width, this.Height);
+            using (LinearGradientBrush brush = new LinearGradientBrush(this.ClientRectangle, NavBar.StartColor, NavBar.EndColor, NavBar.GradientMode))
+                e.Graphics.FillRectangle(brush, 0, 0, this.Width, this.Height);
             e.Graphics.DrawString(this.Text, this.defaultFont, this.defaultBrush, this.ClientRectangle);
 
             if (picture != null)
             {
                 Rectangle r = new Rectangle(12, 5, 20, this.Height);
-                e.Graphics.DrawImage(picture, this.Location.X + 2, this.Location.Y + 2);
+                e.Graphics.DrawImage(picture, 2, 2);
             }
+
+            if (this.pen != null)
+                e.Graphics.DrawRectangle(this.pen, 0, 0, this.Width - 1, this.Height - 1);
 
             // The clicked state paints white over the gradient and the text, then redraws the text
             // in black. It must stay last so nothing is drawn over it.
             if (this.isClicked)
             {
-                e.Graphics.FillRectangle(new SolidBrush(Color.White), 0, 0, rect.Width, rect.Height);
+                e.Graphics.FillRectangle(Brushes.White, 0, 0, rect.Width, rect.Height);
                 e.Graphics.DrawString(this.Text, this.defaultFont, this.highlightBrush, this.ClientRectangle);
             }
         }

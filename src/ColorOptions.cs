@@ -320,11 +320,13 @@ namespace Zalvanix.ZMC.Client
 		/// </summary>
 		private Color colorDialog(Color current)
 		{
-			ColorDialog colorDialog = new ColorDialog();
-			colorDialog.Color = current;
-			if (colorDialog.ShowDialog() != DialogResult.OK) return current;
+			using (ColorDialog colorDialog = new ColorDialog())
+			{
+				colorDialog.Color = current;
+				if (colorDialog.ShowDialog() != DialogResult.OK) return current;
 
-			return colorDialog.Color;
+				return colorDialog.Color;
+			}
 		}
 
 		private void label4_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
@@ -336,6 +338,8 @@ namespace Zalvanix.ZMC.Client
 			Brush brush = new LinearGradientBrush(this.label4.ClientRectangle, this.startColor.BackColor, this.endColor.BackColor, (LinearGradientMode)Enum.Parse(typeof(LinearGradientMode), this.gradientMode.SelectedItem.ToString()) );
 
             e.Graphics.FillRegion(brush, region);
+			brush.Dispose();
+			region.Dispose();
 			// Clears the flag so the next ordinary repaint draws no gradient until Preview is
 			// pressed again.
 			this.isNewColor = false;

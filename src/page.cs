@@ -256,6 +256,7 @@ namespace Zalvanix.ZMC.Client {
             custom.Read(pixels, 0, (int)custom.Length);
             custom.Close();
             MemoryStream ms = new MemoryStream(pixels, 0, pixels.Length);
+            picture?.Dispose();
             picture = Image.FromStream(ms);
         }
 
@@ -263,6 +264,7 @@ namespace Zalvanix.ZMC.Client {
         {
             ResourceManager image = new ResourceManager("Zalvanix.ZMC.Client.Img", Assembly.GetExecutingAssembly());
             Bitmap result = (Bitmap)image.GetObject("zalvanix_bulb");
+            picture?.Dispose();
             picture = result;
             result = null;
             result = (Bitmap)image.GetObject("up_level");
@@ -775,12 +777,15 @@ namespace Zalvanix.ZMC.Client {
             Brush foreColor = new SolidBrush(Header.ForeColor);
             LinearGradientBrush backColor = new LinearGradientBrush(this.ClientRectangle, Header.StartColor, Header.EndColor, Header.GradientMode);
             e.Graphics.FillRectangle(backColor, -2, 0, this.Width, Header.Height);
-            e.Graphics.DrawString(projectName, new Font("MS Sans Serif", 18), foreColor, 2, Header.Height / 7);
+            using (Font titleFont = new Font("MS Sans Serif", 18))
+                e.Graphics.DrawString(projectName, titleFont, foreColor, 2, Header.Height / 7);
             // The selection is drawn as a sub-heading only when it differs from the project name.
             if (currentSelection != projectName)
-                e.Graphics.DrawString(currentSelection, new Font("MS Sans Serif", 12, FontStyle.Italic), foreColor, 18, Header.Height - 20);
+                using (Font selectionFont = new Font("MS Sans Serif", 12, FontStyle.Italic))
+                    e.Graphics.DrawString(currentSelection, selectionFont, foreColor, 18, Header.Height - 20);
             upOneLevel.Location = new Point(5, Header.Height - 20);
             backColor.Dispose();
+            foreColor.Dispose();
         }
 
         void mainViewPanel_Paint(object sender, PaintEventArgs e)
@@ -794,6 +799,8 @@ namespace Zalvanix.ZMC.Client {
             Region backgroundRegion = new Region(backgroundRect);
             Brush bkColor = new LinearGradientBrush(backgroundRect, MainPanel.StartColor, MainPanel.EndColor, MainPanel.GradientMode);
             e.Graphics.FillRegion(bkColor, backgroundRegion);
+            bkColor.Dispose();
+            backgroundRegion.Dispose();
 
             // With defaults and a 504-wide panel, the centre X is (504 - 100) / 2 = 202, and the
             // picture width is set to that centre X for landscape images.
@@ -822,6 +829,9 @@ namespace Zalvanix.ZMC.Client {
 
              e.Graphics.DrawString(Company.SubTitle, subTitle, Brushes.Black, pictureLocation.Location.X-2,
                                     pictureLocation.Location.Y + pictureLocation.Height + 22);
+             companyColor.Dispose();
+             companyName.Dispose();
+             subTitle.Dispose();
         }
 
         void navPanel_Paint(object sender, PaintEventArgs e)
@@ -830,6 +840,8 @@ namespace Zalvanix.ZMC.Client {
             Region navRegion = new Region(navRect);
             LinearGradientBrush navBrush = new LinearGradientBrush(navRect, NavBar.StartColor, NavBar.EndColor, NavBar.GradientMode);
             e.Graphics.FillRegion(navBrush, navRegion);
+            navBrush.Dispose();
+            navRegion.Dispose();
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -839,7 +851,7 @@ namespace Zalvanix.ZMC.Client {
             // The separator band is painted on the page itself, just below the header height.
             e.Graphics.FillRectangle(separatorBrush, -2, Header.Height, this.Width, Separator.Height);
             separatorBrush.Dispose();
-            e.Graphics.Dispose();
+            separatorColor.Dispose();
             base.OnPaint(e);
         }
 

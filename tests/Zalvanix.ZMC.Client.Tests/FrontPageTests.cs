@@ -39,6 +39,24 @@ namespace Zalvanix.ZMC.Client.Tests
                 Ui.Call(form, "buildingViewItemUpdate", form, EventArgs.Empty);
                 Assert.Equal(new[] { "Ground Floor", "First Floor" }, Nav(page));
                 Assert.Equal(2, Ui.Get<System.Collections.ArrayList>(page, "itemRows").Count);
+                // A nav item draws its picture inside itself, and the page's Paint handlers get a
+                // live Graphics.
+                var item = Item(page, "Ground Floor");
+                using (var pic = new Bitmap(8, 8))
+                using (var shot = new Bitmap(item.Width, item.Height))
+                {
+                    using (var g = System.Drawing.Graphics.FromImage(pic)) g.Clear(Color.Blue);
+                    item.Picture = pic;
+                    item.DrawToBitmap(shot, new Rectangle(Point.Empty, item.Size));
+                    item.Picture = null;
+                    Assert.Equal(Color.Blue.ToArgb(), shot.GetPixel(4, 4).ToArgb());
+                }
+                Exception paintError = null;
+                PaintEventHandler paint = (s, e) => { try { e.Graphics.FillRectangle(Brushes.White, 0, 0, 1, 1); } catch (Exception ex) { paintError = ex; } };
+                page.Paint += paint;
+                page.Refresh();
+                page.Paint -= paint;
+                Assert.Null(paintError);
             });
         }
 
@@ -65,6 +83,7 @@ namespace Zalvanix.ZMC.Client.Tests
                     Assert.Equal("Ground Floor", page.CurrentSelection);
                     Ui.Call(Ui.Get<PictureBox>(page, "upOneLevel"), "OnClick", EventArgs.Empty);
                     Assert.Equal(new[] { "Ground Floor", "First Floor" }, Nav(page));
+                    Assert.Equal(2, Ui.Get<System.Collections.ArrayList>(page, "itemRows").Count);
                     Assert.Equal("Demo Building", page.CurrentSelection);
                 }
                 finally
