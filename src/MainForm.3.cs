@@ -393,7 +393,12 @@ namespace Zalvanix.ZMC.Client
                 {
                     DataRow dr = null;
                     DataTable dt = dataServer.GetDbChannels();
-                    if (dt == null) return;
+                    if (dt == null)
+                    {
+                        dt = new DataTable("dbchannels");
+                        dt.Columns.Add("dbname");
+                        dt.Columns.Add("dbchannel");
+                    }
                     if (dt != null)
                     {
                         dr = dt.Rows.Cast<DataRow>().

@@ -426,9 +426,9 @@ namespace Zalvanix.ZMC.Client
                         }
                         catch (Exception ex)
                         {
-                            // A failure while saving layers is only written to the console; the
-                            // close carries on to dispose the window.
-                            Console.WriteLine(ex.Message);
+                            // A failure while saving layers is shown to the user; the close carries
+                            // on to dispose the window.
+                            MessageBox.Show(ex.Message, "Warning");
                         }
                         // detach references and remove the graphic from the arraylist
                         graphic.CloseReference();

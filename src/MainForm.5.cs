@@ -264,7 +264,7 @@ namespace Zalvanix.ZMC.Client
             }
             // Runs on both the success and the failure path, since the catch above does not
             // return.
-            wf.Hide();
+            wf.Close();
             Cursor = Cursors.Default;
         }
 
@@ -434,7 +434,7 @@ namespace Zalvanix.ZMC.Client
                                             if (modTable.Rows.Count > 0) dataServer.SetBatteryFailure(modTable);
                                             // Runs after the save, so the description it reads and
                                             // may rewrite belongs to the row just updated.
-                                            UpdateEmSensorDescription(groupName, hubFullPath);
+                                            UpdateEmSensorDescription(groupName, hubFullPath, frmSelObjects.Selected);
                                             win.ConvertToEmergencyFitting(lampmodulename, lampobject);
                                             AddEmergencyFitting(lampmodulename, lampobject);
                                         }
@@ -685,21 +685,22 @@ namespace Zalvanix.ZMC.Client
 
         /// <summary>
         /// Rewrites and lets the user edit the battery-failure description of an emergency sensor.
-        /// It reads SelectedObjects[0] of the current view, so at least one object must be selected
-        /// when it is called.
+        /// Without a lamp it reads SelectedObjects[0] of the current view, so at least one object
+        /// must be selected when it is called.
         /// </summary>
-        private void UpdateEmSensorDescription(string module, string funcBlock)
+        private void UpdateEmSensorDescription(string module, string funcBlock, clsSelectedObject lamp = null)
         {
             var desc = dataServer.GetBatteryFailureDescription(module, funcBlock);
-            // GetDaliShort is given the first selected object's function name and id; a null
-            // result leaves the description as read.
-            var lampNo = currentGraphicView.GetDaliShort(module, currentGraphicView.SelectedObjects[0].funcname, currentGraphicView.SelectedObjects[0].id);
+            lamp = lamp ?? currentGraphicView.SelectedObjects[0];
+            // GetDaliShort is given the lamp's function name and id; a null result leaves the
+            // description as read.
+            var lampNo = currentGraphicView.GetDaliShort(module, lamp.funcname, lamp.id);
             if (lampNo != null)
             {
                 // Swaps the lamp's function name in the text for its number, e.g. with function
                 // "LampA" and number 3, "Sensor LampA" becomes "Sensor lamp3". The result is saved
                 // at once, before the dialog.
-                desc = desc.Replace(currentGraphicView.SelectedObjects[0].funcname, "lamp" + lampNo);
+                desc = desc.Replace(lamp.funcname, "lamp" + lampNo);
                 dataServer.UpdateDescInBatteryFailure(module, funcBlock, desc);
             }
             using (var frm = new frmEmergDeviceDescription(module + "." + funcBlock, desc))

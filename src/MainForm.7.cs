@@ -37,8 +37,8 @@ namespace Zalvanix.ZMC.Client {
         {
             if (e.ClickedItem == this.staStrpLicense)
             {
-                frmCredits frm = new frmCredits(this.net);
-                frm.ShowDialog();
+                using (frmCredits frm = new frmCredits(this.net))
+                    frm.ShowDialog();
             }
             else if (e.ClickedItem == this.stastrpTimingOverride)
             {

@@ -304,7 +304,7 @@ namespace Zalvanix.ZMC.Client
         private void outputRules_RuleSelected(object sender, outputRuleList.RuleSelectedArgs e)
         {
             // Rule changes apply only while a floor drawing is the selected document.
-            if (!(DockMan.SelectedDocument.Tag is DisplayFloorArgs)
+            if (!(DockMan.SelectedDocument?.Tag is DisplayFloorArgs)
                 || !(DockMan.SelectedDocument.Controls[0] is GraphicWindow)) return;
 
             // Only selected objects of the Gear status type count as lamps.
@@ -437,6 +437,7 @@ namespace Zalvanix.ZMC.Client
                     maxWidth = itemWidth;
                 }
             }
+            g.Dispose();
 
             cb.DropDownWidth = maxWidth;
         }

@@ -68,13 +68,15 @@ namespace Zalvanix.ZMC.Client
             //experimental-since heatmap was getting lost
             bool originalValHighLight = tlStrpBtnHighlightGroups.Checked;
 
-            for (int i = 0; i < DockMan.DocumentWindows.Count; i++)
+            // Closing removes a window from DocumentWindows, so the loop walks a copy of it.
+            var documentWindows = DockMan.DocumentWindows.Cast<DocumentWindow>().ToList();
+            for (int i = 0; i < documentWindows.Count; i++)
             {
                 // Only document windows tagged with DisplayFloorArgs count as floors; other
                 // document windows are skipped and never closed.
-                if ((DockMan.DocumentWindows[i].Tag is DisplayFloorArgs))
+                if ((documentWindows[i].Tag is DisplayFloorArgs))
                 {
-                    DisplayFloorArgs dpia = (DockMan.DocumentWindows[i].Tag as DisplayFloorArgs);
+                    DisplayFloorArgs dpia = (documentWindows[i].Tag as DisplayFloorArgs);
                     //just to prevent duplicate floors displayed.
                     int count = newDisplayFloorBgjs.Where(x => x.ProjectNodeID == dpia.ProjectNodeID).Count();
                     if (count == 0)
@@ -83,7 +85,7 @@ namespace Zalvanix.ZMC.Client
 
                         if (closeActiveFloors)
                         {
-                            DockMan.DocumentWindows[i].Close();
+                            documentWindows[i].Close();
                         }                        
                     }                   
                 }

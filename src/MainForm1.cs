@@ -672,7 +672,7 @@ namespace Zalvanix.ZMC.Client
                     {
                         // Runs even if the constructor throws, so the busy dialog never stays on
                         // screen.
-                        d.Hide();
+                        d.Close();
                     }
                     DialogResult result = frmEmergTest.ShowDialog(this);
 
@@ -689,6 +689,7 @@ namespace Zalvanix.ZMC.Client
                             currentGraphicView.PanToSelected("");
                         }
                     }
+                    frmEmergTest.Dispose();
                     break;
 
                 case "tlStrpTiming":
@@ -698,10 +699,10 @@ namespace Zalvanix.ZMC.Client
                     d1.Show();
                     d1.Refresh();
                     // The using block disposes the Timing screen after it closes; the busy dialog
-                    // is hidden just before the modal call.
+                    // is closed just before the modal call.
                     using (Timing frmTtnRun = new Timing(this.projectServer, this.net, this.dataServer, Properties.Settings.Default.ClientDefaultDrive))
                     {
-                        d1.Hide();
+                        d1.Close();
                         frmTtnRun.ShowDialog();
                     }
                     break;
@@ -745,7 +746,7 @@ namespace Zalvanix.ZMC.Client
                                 }
                                 // On a mismatch, or after a lamp deletion below, the user is asked
                                 // to reopen the floor plan. The return still runs the finally
-                                // block, which hides the busy dialog and restores the cursor.
+                                // block, which closes the busy dialog and restores the cursor.
                                 if (floorNumber != CurrentFloorID)
                                 {
                                     MessageBox.Show("Please reopen floor plan(s) before continuing", "Information");
@@ -792,7 +793,7 @@ namespace Zalvanix.ZMC.Client
                     }
                     finally
                     {
-                        d2.Hide();
+                        d2.Close();
                         System.Windows.Forms.Cursor.Current = Cursors.Default;
                     }
                     break;

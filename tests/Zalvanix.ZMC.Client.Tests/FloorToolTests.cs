@@ -143,6 +143,25 @@ namespace Zalvanix.ZMC.Client.Tests
                 CloseAll(form);
                 WaitFor(() => ctl() == "0/18");
                 Assert.Equal("0/18", ctl());
+                // A floor closed while another open floor uses its monitor set leaves the set on.
+                var console = Ui.Get<TextBox>(Ui.Get<Control>(form, "debugConsole"), "txtConsole");
+                Ui.OpenFloor(form, "Ground Floor");
+                Ui.OpenFloor(form, "First Floor");
+                var floors = Ui.Get<DockManager>(form, "DockMan").DocumentWindows.Cast<DocumentWindow>().Where(w => w.Tag is DisplayFloorArgs).ToList();
+                var ground = floors.Single(w => ((DisplayFloorArgs)w.Tag).FloorName == "Ground Floor");
+                var first = (DisplayFloorArgs)floors.Single(w => w != ground).Tag;
+                string ownSet = first.Monitorset;
+                first.Monitorset = "GF_STATUS";
+                try
+                {
+                    console.Clear();
+                    ground.Activate();
+                    Run(() => ground.Close(TabbedMdiWindowCloseReason.User));
+                    Assert.DoesNotContain("Disabling: GF_STATUS", console.Text);
+                }
+                finally { first.Monitorset = ownSet; }
+                CloseAll(form);
+                net.DisableMonitorSet("GF_STATUS");
             });
         }
 
@@ -328,6 +347,12 @@ namespace Zalvanix.ZMC.Client.Tests
                 Assert.Single(Ui.Get<DockManager>(form, "DockMan").DocumentWindows.Cast<DocumentWindow>(), w => w.Tag is DisplayFloorArgs);
                 Run(() => btn.PerformClick());
                 Assert.False(btn.Checked);
+                // Off with two floors open: every floor closes and the first one reopens.
+                Run(() => btn.PerformClick());
+                Ui.OpenFloor(form, "First Floor");
+                Run(() => btn.PerformClick());
+                Assert.False(btn.Checked);
+                Assert.Equal(new[] { "Ground Floor" }, Ui.Get<DockManager>(form, "DockMan").DocumentWindows.Cast<DocumentWindow>().Select(w => (w.Tag as DisplayFloorArgs)?.FloorName).Where(n => n != null));
                 Ui.OpenFloor(form, "First Floor");
                 Assert.True(Has(Run(() => btn.PerformClick()), "Only one floor should be opened for Groups Pattern"));
                 Assert.False(btn.Checked);
@@ -423,6 +448,11 @@ namespace Zalvanix.ZMC.Client.Tests
                 }
                 finally { prop.SetValue(null, false); }
                 CloseAll(form);
+                // Fewer slices than asked for, or none: the take ends early and later takes are empty.
+                var query = new Heatmapping.SeriesQueryResult(new[] { new Heatmapping.SensorSlice { StartTime = DateTime.UtcNow } }, () => new Heatmapping.SensorSlice[0]);
+                Assert.Single(query.TakeDatapoints(2));
+                Assert.Empty(query.TakeDatapoints(2));
+                Assert.Empty(new Heatmapping.SeriesQueryResult(new Heatmapping.SensorSlice[0], () => null).TakeDatapoints(1));
             });
         }
 

@@ -107,9 +107,9 @@ namespace Zalvanix.ZMC.Heatmapping
 
 		public void StopAnimation()
 		{
-			if (timer != null)
-				timer.Dispose();
-			timer = null;
+			var stopped = Interlocked.Exchange(ref timer, null);
+			if (stopped != null)
+				stopped.Dispose();
 		}
 
 		#endregion
@@ -544,9 +544,11 @@ namespace Zalvanix.ZMC.Heatmapping
 		{
 			// All takes share one cursor across calls. Example: with blocks of 10, three takes of
 			// 4 yield 0–3, 4–7, then 8, 9 and the first two of the next block. A null or empty
-			// next block ends the current take early.
+			// block ends the current take early, and every later take yields nothing.
 			while (takeCount-- > 0)
 			{
+				if (currentPos >= (currentBlock?.Length ?? 0))
+					yield break;
 				yield return currentBlock[currentPos++];
 				if (currentBlock != null && currentPos >= currentBlock.Length)
 				{
