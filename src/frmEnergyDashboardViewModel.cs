@@ -88,9 +88,14 @@ namespace Zalvanix.ZMC.Client
         private void SetRuntimeRanges(IEnumerable<LampRuntime> lampRuntimes)
         {
             // Min and Max throw on an empty sequence. With no lamps, the three runtime figures
-            // keep the previous zone's values.
+            // are 0.
             if (!lampRuntimes.Any())
+            {
+                MinRuntime = 0;
+                MaxRuntime = 0;
+                AverageRuntime = 0;
                 return;
+            }
 
             MinRuntime = lampRuntimes.Min(l => l.Runtime);
             MaxRuntime = lampRuntimes.Max(l => l.Runtime);

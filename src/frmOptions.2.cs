@@ -19,8 +19,8 @@ namespace Zalvanix.ZMC.Client
         /// </summary>
         private void LoadSettingsFromDB()
         {
-            // Any exception ends loading at that point: the fields after it keep their designer
-            // values and the handler subscription below is skipped.
+            // Any exception ends loading at that point and is shown: the fields after it keep
+            // their designer values. The handler subscription below is made either way.
             try
             {
                 // With no project server, no field is filled and no default is written.
@@ -374,12 +374,18 @@ namespace Zalvanix.ZMC.Client
                         cmbGraphicStyle.SelectedIndex = s_GraphicStyles.Keys.ToList().FindIndex(k => k.ToString().Equals(_graphicStyle));
                     }
                 }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("The stored settings could not all be loaded: " + ex.Message, "Settings", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+            finally
+            {
                 // The handler is attached only after the checkbox has been filled from the server,
                 // so setting Checked during loading does not raise it; it is attached even when
                 // projectServer is null.
                 EnableAutoCommissioningCheckBox.CheckedChanged += EnableAutoCommissioningCheckBox_CheckedChanged;
             }
-            catch (Exception ) { }
         }
         #endregion
 

@@ -93,26 +93,22 @@ namespace Zalvanix.ZMC.Client
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_BackupCommandTimeOut, this.numBackupCommandTimeOut.Value.ToString());
                     if (projectServer.IsLicenseValid(LicenseTypes.AdvancedPDRanges))
                         this.projectServer.SetKeyValue(ProjectSettings.CONST_UsePDRangeShape, this.UsePDRangeShapeCheckBox.Checked.ToString());
-                    // The failure-alert keys are written only when at least one failure checkbox
-                    // is ticked. If none are ticked, the stored values stay as they were. If the
-                    // e-mail settings are incomplete, all four are stored as -1, which is the same
-                    // value an unticked box puts in its delay.
-                    if (!((!this.LampFailureCheckBox.Checked && !this.BallastFailureCheckBox.Checked && !this.DeviceFailureCheckBox.Checked) && !this.LocalControlFailureCheckBox.Checked))
+                    // When no failure checkbox is ticked, or the e-mail settings are incomplete, all
+                    // four failure-alert keys are stored as -1, which is the same value an unticked
+                    // box puts in its delay, so every alert is off.
+                    if (((!this.LampFailureCheckBox.Checked && !this.BallastFailureCheckBox.Checked && !this.DeviceFailureCheckBox.Checked) && !this.LocalControlFailureCheckBox.Checked) || !this.checkEmailSettings())
                     {
-                        if (!this.checkEmailSettings())
-                        {
-                            this.projectServer.SetKeyValue(ProjectSettings.CONST_EmailLampFailure, "-1");
-                            this.projectServer.SetKeyValue(ProjectSettings.CONST_EmailBallastFailure, "-1");
-                            this.projectServer.SetKeyValue(ProjectSettings.CONST_EmailDeviceFailure, "-1");
-                            this.projectServer.SetKeyValue(ProjectSettings.CONST_EmailLocalControlFailure, "-1");
-                        }
-                        else
-                        {
-                            this.projectServer.SetKeyValue(ProjectSettings.CONST_EmailLampFailure, this.LampFailureTimeDiffNumericUpDown.Value.ToString());
-                            this.projectServer.SetKeyValue(ProjectSettings.CONST_EmailBallastFailure, this.BallastFailureTimeDiffNumericUpDown.Value.ToString());
-                            this.projectServer.SetKeyValue(ProjectSettings.CONST_EmailDeviceFailure, this.DeviceFailureTimeDiffNumericUpDown.Value.ToString());
-                            this.projectServer.SetKeyValue(ProjectSettings.CONST_EmailLocalControlFailure, this.LocalControlFailureTimeDiffNumericUpDown.Value.ToString());
-                        }
+                        this.projectServer.SetKeyValue(ProjectSettings.CONST_EmailLampFailure, "-1");
+                        this.projectServer.SetKeyValue(ProjectSettings.CONST_EmailBallastFailure, "-1");
+                        this.projectServer.SetKeyValue(ProjectSettings.CONST_EmailDeviceFailure, "-1");
+                        this.projectServer.SetKeyValue(ProjectSettings.CONST_EmailLocalControlFailure, "-1");
+                    }
+                    else
+                    {
+                        this.projectServer.SetKeyValue(ProjectSettings.CONST_EmailLampFailure, this.LampFailureTimeDiffNumericUpDown.Value.ToString());
+                        this.projectServer.SetKeyValue(ProjectSettings.CONST_EmailBallastFailure, this.BallastFailureTimeDiffNumericUpDown.Value.ToString());
+                        this.projectServer.SetKeyValue(ProjectSettings.CONST_EmailDeviceFailure, this.DeviceFailureTimeDiffNumericUpDown.Value.ToString());
+                        this.projectServer.SetKeyValue(ProjectSettings.CONST_EmailLocalControlFailure, this.LocalControlFailureTimeDiffNumericUpDown.Value.ToString());
                     }
                     if (this.EnableEmergencyReportsEmailCheckBox.Checked)
                     {

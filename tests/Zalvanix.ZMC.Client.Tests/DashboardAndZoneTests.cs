@@ -118,10 +118,10 @@ namespace Zalvanix.ZMC.Client.Tests
                 SelectZone(d, "First floor runtime");
                 Assert.Equal(Bands((0.5, 50), (4.5, 25), (15.5, 25)), Bands(d));
                 Assert.Equal(new[] { "2000", "11000", "31000" }, Runtimes(d));
-                // Check: a zone without lamps shows no bands and keeps the figures.
+                // Check: a zone without lamps shows no bands and no runtimes of another zone.
                 SelectZone(d, "Entrance detectors");
                 Assert.All(Bands(d), b => Assert.Equal(0, b));
-                Assert.Equal(new[] { "2000", "11000", "31000" }, Runtimes(d));
+                Assert.Equal(new[] { "0", "0", "0" }, Runtimes(d));
             }));
         }
 

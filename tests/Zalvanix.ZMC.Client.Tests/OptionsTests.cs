@@ -316,6 +316,18 @@ namespace Zalvanix.ZMC.Client.Tests
                 Assert.False(ticked);
                 Assert.Equal("FALSE", form.ProjectServer.GetKeyValue(ProjectSettings.CONST_EnableAutoCommissioning) ?? "FALSE");
             });
+            // A stored setting that cannot be loaded is reported, and the box still asks.
+            fx.Ui(form => Keep(form, () =>
+            {
+                form.ProjectServer.SetKeyValue(ProjectSettings.CONST_ASStatusTimer, "-5");
+                var seen = Settings(form, o =>
+                {
+                    Get<CheckBox>(o, "EnableAutoCommissioningCheckBox").Checked = true;
+                    Click(o, "btnCancel");
+                }, DialogResult.No);
+                Assert.Contains(seen, s => s.Contains("The stored settings could not all be loaded"));
+                Assert.Contains(seen, s => s.Contains("Enabling auto commissioning will close the client. Do you want to continue?"));
+            }, ProjectSettings.CONST_ASStatusTimer));
         }
 
         [Fact]
@@ -417,6 +429,16 @@ namespace Zalvanix.ZMC.Client.Tests
                 Assert.Equal("15", ps.GetKeyValue(ProjectSettings.CONST_EmailLampFailure));
                 Assert.Equal("0", ps.GetKeyValue(ProjectSettings.CONST_EmailDeviceFailure));
                 Assert.Equal("-1", ps.GetKeyValue(ProjectSettings.CONST_EmailBallastFailure));
+                // Nothing ticked: every alert is stored off.
+                Settings(form, o =>
+                {
+                    Tab(o, "tbTrackEmailFailureSettings");
+                    Get<CheckBox>(o, "LampFailureCheckBox").Checked = false;
+                    Get<CheckBox>(o, "DeviceFailureCheckBox").Checked = false;
+                    Click(o, "btnSave");
+                });
+                Assert.Equal("-1", ps.GetKeyValue(ProjectSettings.CONST_EmailLampFailure));
+                Assert.Equal("-1", ps.GetKeyValue(ProjectSettings.CONST_EmailDeviceFailure));
             }, ProjectSettings.CONST_EmailLampFailure, ProjectSettings.CONST_EmailDeviceFailure, ProjectSettings.CONST_EmailBallastFailure,
                ProjectSettings.CONST_EmailLocalControlFailure));
         }
