@@ -111,7 +111,7 @@ namespace Zalvanix.ZMC.Client
                 {
                     if (net.ManagementModeOnNet)
                     {
-                        var frompresetdiag = net.GetDbAggregatorList();
+                        net.GetDbAggregatorList();
 
                         var aggregator = net.GetDbAggregator;
                         // In management mode with no aggregator, a running auto-commissioning
