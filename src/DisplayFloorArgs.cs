@@ -22,7 +22,7 @@ namespace Zalvanix.ZMC.Client
         public bool PollMonitorset { get; set; }
         public string ScaleRatio { get; set; }
         public int Repeats { get; set; } = 1;
-        public Controllers Cntrlers { get; } = new Controllers();
+        public Controllers Controllers { get; } = new Controllers();
         public string CadLayers { get; set; }
         public string GraphicLayers { get; set; }
         public DataRow DataRow { get; set; }

@@ -348,7 +348,7 @@ namespace Zalvanix.ZMC.Client
                         //if the window was the only one for the monitor set then
                         //disable the monitorset and change the network views state of floor
                         if (!monitorsetUsedElsewhere)
-                            DisableStatus(args.FloorName, args.Monitorset, args.Cntrlers);
+                            DisableStatus(args.FloorName, args.Monitorset, args.Controllers);
 
                         // The first child control is taken to be the GraphicWindow; the cast
                         // throws otherwise.
@@ -890,10 +890,10 @@ namespace Zalvanix.ZMC.Client
                 net.EnableMonitorSet(args.Monitorset, args.PollMonitorset);
 
                 // Only floors with no controllers go through the special monitor-set processing.
-                if (!args.Cntrlers.Cast<Controller>().Any()) processPossibleLxSpecialMonitorSet(args.Monitorset, graphic);
+                if (!args.Controllers.Cast<Controller>().Any()) processPossibleLxSpecialMonitorSet(args.Monitorset, graphic);
 
                 // Called after the monitor set is enabled; periodMs may be null.
-                updateMgr.StartUpdate(args.FloorName, args.Cntrlers, modulesOnGraphic, periodMs);
+                updateMgr.StartUpdate(args.FloorName, args.Controllers, modulesOnGraphic, periodMs);
             }
             finally
             {

@@ -747,7 +747,7 @@ namespace Zalvanix.ZMC.Client {
                     {
                         // Controller columns 2 to 6 are passed by position, so the column order of
                         // GetProjectControllers must stay fixed.
-                        dArgs.Cntrlers.Add(new Controller(cntrl[2].ToString(), cntrl[3].ToString(),cntrl[4].ToString(),
+                        dArgs.Controllers.Add(new Controller(cntrl[2].ToString(), cntrl[3].ToString(),cntrl[4].ToString(),
                             cntrl[5].ToString(), Convert.ToBoolean(cntrl[6])));
                     }
                     dArgs.CadLayers = row["cadlayers"].ToString();

@@ -188,7 +188,7 @@ namespace Zalvanix.ZMC.Client
             DataTable controllers = dataServer.GetProjectControllers(args.ProjectNodeID);
             foreach (DataRow cntrl in controllers.Rows)
             {
-                args.Cntrlers.Add(new Controller(cntrl[2].ToString(), cntrl[3].ToString(), cntrl[4].ToString(),
+                args.Controllers.Add(new Controller(cntrl[2].ToString(), cntrl[3].ToString(), cntrl[4].ToString(),
                     cntrl[5].ToString(), Convert.ToBoolean(cntrl[6])));
             }
             args.CadLayers = row["cadlayers"].ToString();

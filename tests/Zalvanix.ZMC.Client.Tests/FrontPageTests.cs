@@ -77,7 +77,7 @@ namespace Zalvanix.ZMC.Client.Tests
                     Assert.Equal(2, shown.ProjectNodeID);
                     Assert.Equal("Ground.xml", shown.LampDb);
                     Assert.Equal("Ground-GP.xml", shown.GroupDb);
-                    Assert.Equal("GF-CTRL1", ((Controller)shown.Cntrlers[0]).AppDevice);
+                    Assert.Equal("GF-CTRL1", ((Controller)shown.Controllers[0]).AppDevice);
                     Assert.Contains(dock.DocumentWindows.Cast<DocumentWindow>(), d => (d.Tag as DisplayFloorArgs)?.FloorName == "Ground Floor");
                     Assert.Empty(Nav(page));
                     Assert.Equal("Ground Floor", page.CurrentSelection);
