@@ -715,9 +715,9 @@ namespace Zalvanix.ZMC.Client
         /// this session, within the 16 addresses of deviceGroup when one is set. Returns null and
         /// the address, or a fault text.
         /// </summary>
-        public string AddressingViewAssignAddress(string moduleName, int? deviceGroup, out int insa)
+        public string AddressingViewAssignAddress(string moduleName, int? deviceGroup, out int shortAddress)
         {
-            insa = -1;
+            shortAddress = -1;
             if (!IsAddressingModeActive) return "Addressing mode is not active";
             if (netEngine == null || !netEngine.GetAllAppDeviceNames().Cast<string>().Contains(moduleName, StringComparer.InvariantCultureIgnoreCase))
                 return "Unknown module " + moduleName;
@@ -730,7 +730,7 @@ namespace Zalvanix.ZMC.Client
             {
                 if (used.Contains(sa)) continue;
                 used.Add(sa);
-                insa = sa;
+                shortAddress = sa;
                 return null;
             }
             return "No free address on " + moduleName;
