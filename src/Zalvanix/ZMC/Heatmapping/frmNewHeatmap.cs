@@ -46,9 +46,9 @@ namespace Zalvanix.ZMC.Heatmapping
         public frmNewHeatmap()
         {
             InitializeComponent();
-            cmbSubject.Items.AddRange(subjects.Select(s => (object)s.Key).ToArray());
-            cmbRange.Items.AddRange(ranges.Select(s => (object)s.Key).ToArray());
-            cmbPeriod.Items.AddRange(periods.Select(s => (object)s.Key).ToArray());
+            cmbSubject.Items.AddRange(subjects.Select(s => s.Key).ToArray());
+            cmbRange.Items.AddRange(ranges.Select(s => s.Key).ToArray());
+            cmbPeriod.Items.AddRange(periods.Select(s => s.Key).ToArray());
             cmbSubject.SelectedIndex = 0;
             cmbRange.SelectedIndex = 2;
             cmbPeriod.SelectedIndex = 2;
