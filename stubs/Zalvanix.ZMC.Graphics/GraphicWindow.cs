@@ -95,8 +95,6 @@ namespace Zalvanix.ZMC.Graphics
         private bool fitted;
         private Point mouseDown;
         private Point mouseNow;
-        private bool dragging;
-        private bool movingObjects;
         private PointF lastWorld;
         private DataSetEntities.dtInsertRow contextRow;
         private Point contextPoint;
