@@ -371,8 +371,8 @@ namespace Zalvanix.ZMC.Graphics
         private int? DaliLampIndex(DataSetEntities.dtInsertRow r)
         {
             if (r.FuncName == null || !r.FuncName.StartsWith("DaliGp", StringComparison.OrdinalIgnoreCase)) return null;
-            var members = data.dtGroup.Rows.Cast<DataSetEntities.dtGroupRow>().Where(g => g.InsertID == r.ID).Select(g => g.GroupName).FirstOrDefault();
-            return LampNumber(r.Text) ?? LampNumber(members);
+            var groupName = data.dtGroup.Rows.Cast<DataSetEntities.dtGroupRow>().Where(g => g.InsertID == r.ID).Select(g => g.GroupName).FirstOrDefault();
+            return LampNumber(r.Text) ?? LampNumber(groupName);
         }
 
         public List<string> GetCurrentEnabledLightscapeLayers()
@@ -870,10 +870,10 @@ namespace Zalvanix.ZMC.Graphics
                     var bounds = IsGraphicCropped()
                         ? RectangleF.FromLTRB((float)Math.Min(ClipRectangle[0], ClipRectangle[2]), (float)Math.Min(ClipRectangle[1], ClipRectangle[3]), (float)Math.Max(ClipRectangle[0], ClipRectangle[2]), (float)Math.Max(ClipRectangle[1], ClipRectangle[3]))
                         : WorldBounds();
-                    float s2 = Math.Min(e.MarginBounds.Width / bounds.Width, e.MarginBounds.Height / bounds.Height);
+                    float pageScale = Math.Min(e.MarginBounds.Width / bounds.Width, e.MarginBounds.Height / bounds.Height);
                     e.Graphics.TranslateTransform(e.MarginBounds.Left, e.MarginBounds.Top);
-                    e.Graphics.SetClip(new RectangleF(0, 0, bounds.Width * s2, bounds.Height * s2));
-                    DrawContent(e.Graphics, s2, bounds.Location, true);
+                    e.Graphics.SetClip(new RectangleF(0, 0, bounds.Width * pageScale, bounds.Height * pageScale));
+                    DrawContent(e.Graphics, pageScale, bounds.Location, true);
                 };
                 if (dialog.ShowDialog(this) == DialogResult.OK) document.Print();
             }
