@@ -160,7 +160,7 @@ namespace ActiproSoftware.UIStudio.Dock
             }
             else
             {
-                container.Height = size.Height + 20;
+                container.Height = size.Height + ToolWindowContainer.CaptionHeight;
             }
         }
 

@@ -219,7 +219,7 @@ namespace ActiproSoftware.UIStudio.Dock
     /// </summary>
     public class ToolWindowContainer : Panel
     {
-        private const int CaptionHeight = 20;
+        internal const int CaptionHeight = 20;
         private readonly DockManager manager;
         private readonly Panel caption;
         private readonly Label closeButton;
