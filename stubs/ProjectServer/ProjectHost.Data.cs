@@ -35,8 +35,7 @@ namespace ProjectServer
 
         public DataTable GetAllowedFloors()
         {
-            DataTable users = Copy("users");
-            return users.DefaultView.ToTable("allowedfloors", false, "username", "allowedfloors");
+            return Copy("users").DefaultView.ToTable("allowedfloors", false, "username", "allowedfloors");
         }
 
         public void UpdateProjectItem(DataTable items)
