@@ -85,9 +85,9 @@ namespace Zalvanix.ZMC.Client
                             // Everything up to and including the first '.' is dropped before
                             // lookup on the graphic, e.g. "A.B.C" becomes "B.C"; a name without a
                             // dot is used unchanged.
-                            int separatorPostion = mp.IndexOf('.');
-                            if (separatorPostion >= 0)
-                                mp = mp.Substring(separatorPostion + 1);
+                            int separatorPosition = mp.IndexOf('.');
+                            if (separatorPosition >= 0)
+                                mp = mp.Substring(separatorPosition + 1);
 
                             // The value is applied as a Binary status, whatever kind of point it
                             // came from.
@@ -370,7 +370,7 @@ namespace Zalvanix.ZMC.Client
                                     // supports emergency devices.
                                     var tmpltResult = getModuleTemplateDetails(groupName);
                                     string templateName = tmpltResult.Item1;
-                                    bool isEmContoller = tmpltResult.Item2;
+                                    bool isEmController = tmpltResult.Item2;
                                     bool templateSupportsEM = tmpltResult.Item3;
 
 
@@ -382,7 +382,7 @@ namespace Zalvanix.ZMC.Client
                                     dtEmController.TryGetValue(groupName, out count);
                                     //check the number of controller in module summary table and a reference count if there is one em controller
                                     //if no em controller then raise the pop up saying to add em controller
-                                    if (isEmContoller && templateSupportsEM || count > 0)
+                                    if (isEmController && templateSupportsEM || count > 0)
                                     {
                                         // The sensor is inserted only if the emergency-device
                                         // record was written. A refused "already associated"

@@ -158,18 +158,18 @@ namespace Zalvanix.ZMC.Client
 
             // These are the trimmed, distinct module names of all rows that have one. If there are
             // none, the data server is never queried and the map stays empty.
-            var moduleNamesWIthFailedChannels = (
+            var moduleNamesWithFailedChannels = (
                 from r in dtInsertCopy.AsEnumerable()
                 where !r.IsModNameNull()
                 select r.ModName.Trim()
                 ).Distinct().ToArray();
 
-            if (!moduleNamesWIthFailedChannels.Any()) return retval;
+            if (!moduleNamesWithFailedChannels.Any()) return retval;
 
             // Legacy and current test results are each fetched once for all these modules
             // together, rather than once per inserted object.
-            legacyResults = this.dataServer.GetEmergencyTestResultsForModules(moduleNamesWIthFailedChannels).AsEnumerable();
-            results = this.dataServer.GetEMTestResultsForModules(moduleNamesWIthFailedChannels).AsEnumerable();
+            legacyResults = this.dataServer.GetEmergencyTestResultsForModules(moduleNamesWithFailedChannels).AsEnumerable();
+            results = this.dataServer.GetEMTestResultsForModules(moduleNamesWithFailedChannels).AsEnumerable();
 
             // The key joins module and function with a dot. Rows with a null or empty name, or
             // with block name "TEXT", are left out, and Distinct merges a function inserted
@@ -388,13 +388,13 @@ namespace Zalvanix.ZMC.Client
                             args.CadLayers = graphic.VisibleCadLayers;
                             args.GraphicLayers = graphic.VisibleGraphicalLayers;
 
-                            DataRow arghsdr = args.DataRow;
-                            if (arghsdr != null)
+                            DataRow floorRow = args.DataRow;
+                            if (floorRow != null)
                             {
-                                arghsdr["cadlayers"] = args.CadLayers;
-                                arghsdr["graphiclayers"] = args.GraphicLayers;
+                                floorRow["cadlayers"] = args.CadLayers;
+                                floorRow["graphiclayers"] = args.GraphicLayers;
 
-                                arghsdr[11] = arghsdr[11].ToString().Replace(".dbf", ".xml");
+                                floorRow[11] = floorRow[11].ToString().Replace(".dbf", ".xml");
 
                                 // This floor's clip rectangle is saved only when it has exactly
                                 // four values, in the order x1, y1, x2, y2. Otherwise all four
@@ -402,24 +402,24 @@ namespace Zalvanix.ZMC.Client
                                 var cliprect = graphic.IsGraphicCropped() ? graphic.ClipRectangle : null;
                                 if (cliprect != null && cliprect.Length == 4)
                                 {
-                                    arghsdr["cliprectangle_x1"] = cliprect[0];
-                                    arghsdr["cliprectangle_y1"] = cliprect[1];
-                                    arghsdr["cliprectangle_x2"] = cliprect[2];
-                                    arghsdr["cliprectangle_y2"] = cliprect[3];
+                                    floorRow["cliprectangle_x1"] = cliprect[0];
+                                    floorRow["cliprectangle_y1"] = cliprect[1];
+                                    floorRow["cliprectangle_x2"] = cliprect[2];
+                                    floorRow["cliprectangle_y2"] = cliprect[3];
                                 }
                                 else
                                 {
-                                    arghsdr["cliprectangle_x1"] = DBNull.Value;
-                                    arghsdr["cliprectangle_y1"] = DBNull.Value;
-                                    arghsdr["cliprectangle_x2"] = DBNull.Value;
-                                    arghsdr["cliprectangle_y2"] = DBNull.Value;
+                                    floorRow["cliprectangle_x1"] = DBNull.Value;
+                                    floorRow["cliprectangle_y1"] = DBNull.Value;
+                                    floorRow["cliprectangle_x2"] = DBNull.Value;
+                                    floorRow["cliprectangle_y2"] = DBNull.Value;
                                 }
 
                                 // The row is imported into an empty clone of its table, so
                                 // UpdateProjectItem receives just this floor's row.
-                                DataTable artab = arghsdr.Table.Clone();
-                                artab.ImportRow(arghsdr);
-                                this.dataServer.UpdateProjectItem(artab);
+                                DataTable floorTable = floorRow.Table.Clone();
+                                floorTable.ImportRow(floorRow);
+                                this.dataServer.UpdateProjectItem(floorTable);
 
                                 this.tlStrpBtnCropPDF.Text = str_CROP_PDF;
                             }

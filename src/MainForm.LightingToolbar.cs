@@ -761,9 +761,9 @@ namespace Zalvanix.ZMC.Client
 
                             // OnFindOnDrawing is handed to the runtime screen as its
                             // find-on-drawing handler.
-                            ZMCNetworkView.FindOnDrawingHandler findHanadler = new ZMCNetworkView.FindOnDrawingHandler(this.OnFindOnDrawing);
+                            ZMCNetworkView.FindOnDrawingHandler findHandler = new ZMCNetworkView.FindOnDrawingHandler(this.OnFindOnDrawing);
                             using (frmRuntime frmRun = new frmRuntime(Properties.Settings.Default.ClientDefaultDrive, this.net, this.projectServer,
-                                projectID, this.currentGraphicView.StatusDevices, this.lampMapping, findHanadler, this.currentGraphicView))
+                                projectID, this.currentGraphicView.StatusDevices, this.lampMapping, findHandler, this.currentGraphicView))
                             {
                                 d2.Hide();
                                 System.Windows.Forms.Cursor.Current = Cursors.Default;

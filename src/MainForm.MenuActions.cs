@@ -61,9 +61,9 @@ namespace Zalvanix.ZMC.Client
         /// <returns></returns>
         private List<DisplayFloorArgs> closeActiveFloors(bool closeActiveFloors = false)
         {
-            // One entry per ProjectNodeID: if two document windows show the same floor, only the
+            // One entry per ProjectNodeID: if two document windows show the same floorArgs, only the
             // first is added, and only that first window is closed when closing is requested.
-            List<DisplayFloorArgs> newDisplayFloorBgjs = new List<DisplayFloorArgs>();
+            List<DisplayFloorArgs> openFloors = new List<DisplayFloorArgs>();
 
             //experimental-since heatmap was getting lost
             bool originalValHighLight = tlStrpBtnHighlightGroups.Checked;
@@ -76,12 +76,12 @@ namespace Zalvanix.ZMC.Client
                 // document windows are skipped and never closed.
                 if ((documentWindows[i].Tag is DisplayFloorArgs))
                 {
-                    DisplayFloorArgs dpia = (documentWindows[i].Tag as DisplayFloorArgs);
+                    DisplayFloorArgs floorArgs = (documentWindows[i].Tag as DisplayFloorArgs);
                     //just to prevent duplicate floors displayed.
-                    int count = newDisplayFloorBgjs.Where(x => x.ProjectNodeID == dpia.ProjectNodeID).Count();
+                    int count = openFloors.Where(x => x.ProjectNodeID == floorArgs.ProjectNodeID).Count();
                     if (count == 0)
                     {
-                        newDisplayFloorBgjs.Add(dpia);
+                        openFloors.Add(floorArgs);
 
                         if (closeActiveFloors)
                         {
@@ -95,7 +95,7 @@ namespace Zalvanix.ZMC.Client
             // loop leaves it.
             if (originalValHighLight) tlStrpBtnHighlightGroups.Checked = true;
             
-            return newDisplayFloorBgjs;
+            return openFloors;
         }
 
         private void tlStrpBtnHighlightGroups_MouseHover(object sender, EventArgs e)

@@ -416,10 +416,10 @@ namespace Zalvanix.ZMC.Client
                     // Any duplicates reported by the aggregator stop the client. The dialog lists
                     // them, ErrorinAggregator is set and the form closes before any docking or
                     // login happens.
-                    var lickeYs = dbAggregator.CheckForDuplicates();
-                    if (lickeYs.Count > 0)
+                    var duplicates = dbAggregator.CheckForDuplicates();
+                    if (duplicates.Count > 0)
                     {
-                        var dlg = new MessageDialog(lickeYs);
+                        var dlg = new MessageDialog(duplicates);
                         // Minimising and then restoring the window before the modal dialog is
                         // shown changes its window state twice in a row.
                         WindowState = FormWindowState.Minimized;
@@ -780,7 +780,7 @@ namespace Zalvanix.ZMC.Client
             try
             {
                 bool updateRequired = false;
-                Int32 accessRlightsLength = Enum.GetNames(typeof(AccessRights.Features)).Length;
+                Int32 accessRightsLength = Enum.GetNames(typeof(AccessRights.Features)).Length;
                 string prevSecurityLevel;
                 DataSet dsUser = dataServer.GetUserData();
                 dsUser.Tables[0].PrimaryKey = new DataColumn[] { dsUser.Tables[0].Columns["user_id"] };
@@ -792,9 +792,9 @@ namespace Zalvanix.ZMC.Client
                         string securityLevel = dr["securitylevel"] == DBNull.Value ? null : dr["securitylevel"].ToString();
                         if (String.IsNullOrWhiteSpace(securityLevel))
                             continue;
-                        else if (securityLevel.Length < accessRlightsLength)
+                        else if (securityLevel.Length < accessRightsLength)
                         {
-                            prevSecurityLevel = securityLevel.PadLeft(securityLevel.Length + (accessRlightsLength - securityLevel.Length), '0');
+                            prevSecurityLevel = securityLevel.PadLeft(securityLevel.Length + (accessRightsLength - securityLevel.Length), '0');
                             dr["securitylevel"] = prevSecurityLevel;
                             updateRequired = true;
                         }
