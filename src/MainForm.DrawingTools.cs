@@ -212,7 +212,7 @@ namespace Zalvanix.ZMC.Client
                 if (!String.IsNullOrEmpty(message))
                 {
                     MessageBox.Show(message, "Draw Polygon", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                    UnckeckDrawPolygon();
+                    UncheckDrawPolygon();
                 }
                 else if (currentGraphicView.SelectedObjects.Count != 1 ||
                     currentGraphicView.SelectedObjects[0].statustype != GraphicWindow.StatusTypes.USP_ || !String.IsNullOrEmpty(currentGraphicView.SelectedObjects[0].funcname) ||
@@ -242,7 +242,7 @@ namespace Zalvanix.ZMC.Client
                     {
                         if (MessageBox.Show(message, "Draw Polygon", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                             currentGraphicView.UnSelectEverything();
-                        UnckeckDrawPolygon();
+                        UncheckDrawPolygon();
                     }
                 }
                 else
@@ -255,7 +255,7 @@ namespace Zalvanix.ZMC.Client
                     currentGraphicView.DrawPolygonClickEvent(false, -1);
             }
             ClearEstimaItemSelection();
-            UnckeckDrawArrow();
+            UncheckDrawArrow();
         }
 
         /// <summary>
@@ -282,7 +282,7 @@ namespace Zalvanix.ZMC.Client
                 if (!String.IsNullOrEmpty(message))
                 {
                     MessageBox.Show(message, "Draw Channel Arrow", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                    UnckeckDrawArrow();
+                    UncheckDrawArrow();
                 }
                 else if (currentGraphicView.SelectedObjects.Count != 1 ||
                     currentGraphicView.SelectedObjects[0].statustype != GraphicWindow.StatusTypes.USP_ || !String.IsNullOrEmpty(currentGraphicView.SelectedObjects[0].funcname) ||
@@ -291,7 +291,7 @@ namespace Zalvanix.ZMC.Client
                     message = String.Format("Please select ONE module only.\n\n{0} items are selected. Do you want to unselect them?", currentGraphicView.SelectedObjects.Count.ToString());
                     if (MessageBox.Show(message, "Draw Channel Arrow", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                         currentGraphicView.UnSelectEverything();
-                    UnckeckDrawArrow();
+                    UncheckDrawArrow();
                 }
                 else
                     currentGraphicView.State = GraphicWindow.States.Arrow_Create;
@@ -302,7 +302,7 @@ namespace Zalvanix.ZMC.Client
                     currentGraphicView.State = GraphicWindow.States.Start;
             }
             ClearEstimaItemSelection();
-            UnckeckDrawPolygon();
+            UncheckDrawPolygon();
         }
 
         private string getCommandLineServerURL()
@@ -843,13 +843,13 @@ namespace Zalvanix.ZMC.Client
         }
 
         //notifies because checkstates may be changed on run-time
-        private void UnckeckDrawPolygon()
+        private void UncheckDrawPolygon()
         {
             _estimationView.CheckDrawPolygon(false);
         }
 
         //notifies because checkstates may be changed on run-time
-        private void UnckeckDrawArrow()
+        private void UncheckDrawArrow()
         {
             _estimationView.CheckDrawArrow(false);
         }
