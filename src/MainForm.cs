@@ -63,8 +63,8 @@ namespace Zalvanix.ZMC.Client {
 		private System.Windows.Forms.ToolStripButton EmergencyLamp;
 		private System.Windows.Forms.ToolStripButton SemiRoundLamp;
 		private System.Windows.Forms.ToolStripButton PoleLamp;
-		private System.Windows.Forms.ToolStripButton ExistLamp;
-		private System.Windows.Forms.ToolStripButton Exist2WayLamp;
+		private System.Windows.Forms.ToolStripButton ExitLamp;
+		private System.Windows.Forms.ToolStripButton Exit2WayLamp;
 		private System.Windows.Forms.ToolStripButton StripLiteLamp;
 		private System.Windows.Forms.ToolStripButton SmallRectangleLamp;
 		private System.Windows.Forms.ToolStripButton MediumRectangleLamp;
