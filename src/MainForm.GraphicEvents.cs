@@ -447,7 +447,7 @@ namespace Zalvanix.ZMC.Client
                             lampdeleted = false;
                         // if there are no windows - must return back to the main form - hide datagrid and graphics object panel
 
-                        if (DockMan.DocumentWindows.Count == 0) { IsToolWindowTabVisible(false, false); }
+                        if (DockMan.DocumentWindows.Count == 0) { SetToolWindowsVisible(false, false); }
 
                         // Both status bars fall back to "<None>" when no other floor document
                         // remains.
@@ -523,12 +523,12 @@ namespace Zalvanix.ZMC.Client
         }
 
         /// <summary>
-        /// When p is true, every tool window is shown. When p is false, all are hidden, except the
-        /// network window when rights are enforced and the user has Network access.
+        /// When visible is true, every tool window is shown. When it is false, all are hidden, except
+        /// the network window when rights are enforced and the user has Network access.
         /// </summary>
-        private void IsToolWindowTabVisible(bool p, bool enforcingRights)
+        private void SetToolWindowsVisible(bool visible, bool enforcingRights)
         {
-            if (p)
+            if (visible)
             {
                 foreach (ToolWindow tw in DockMan.ToolWindows)
                 {

@@ -303,7 +303,7 @@ namespace Zalvanix.ZMC.Client
             Utility.IsGraphicOpened = true;
             tlStrpBtnExport.Visible = true;
             tlStrpBtnExportXmlFloorInfo.Visible = false;
-            IsToolWindowTabVisible(true, false);
+            SetToolWindowsVisible(true, false);
             docWin.Activate();
             statusBarPanel1.Text = "Floor : " + args.FloorName;
             stastrpPanel1.Text = "Floor : " + args.FloorName;

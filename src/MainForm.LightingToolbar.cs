@@ -834,7 +834,7 @@ namespace Zalvanix.ZMC.Client
                     // Once the documents are closed the front page is reset, and its tool window
                     // tab is hidden for users without the FrontPage right.
                     frontPage.Reset();
-                    if (currentUser.HasAccessTo(AccessRights.Features.FrontPage) == false) IsToolWindowTabVisible(false, true);
+                    if (currentUser.HasAccessTo(AccessRights.Features.FrontPage) == false) SetToolWindowsVisible(false, true);
                     break;
 
                 case "tlStrpBtnBatteryFailure":

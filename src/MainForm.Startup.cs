@@ -463,7 +463,7 @@ namespace Zalvanix.ZMC.Client
                 twDebugConsole.Size = new Size(100, 20);
                 twDebugConsole.DockTo(DockMan, DockOperationType.DockBottom);
                 twDebugConsole.ToolWindowContainer.Height = 100;
-                IsToolWindowTabVisible(false, true);
+                SetToolWindowsVisible(false, true);
 
                 // The front page document cannot be closed by the user.
                 var frontPageWindow = new DocumentWindow(DockMan, "Key1", "Frontpage", 1, this.frontPage);
