@@ -185,13 +185,13 @@ namespace Zalvanix.ZMC.Client
 
             foreach (var combinedNames in insertedFuncs)
             {
-                // Example: "LAB.DS5.F2" splits at the last dot into m = "LAB.DS5" and ef = "F2".
+                // Example: "LAB.DS5.F2" splits at the last dot into module "LAB.DS5" and function "F2".
                 var dot = combinedNames.LastIndexOf('.');
-                var m = combinedNames.Substring(0, dot);
-                var ef = combinedNames.Substring(dot + 1);
+                var module = combinedNames.Substring(0, dot);
+                var function = combinedNames.Substring(dot + 1);
 
                 // Add cannot meet a duplicate key here, because insertedFuncs is already distinct.
-                retval.Add(combinedNames, getObjectEmTestResult(m, ef, results, legacyResults));
+                retval.Add(combinedNames, getObjectEmTestResult(module, function, results, legacyResults));
             }
             return retval;
         }
