@@ -447,13 +447,13 @@ namespace Zalvanix.ZMC.Client
         {
             frontPage = new Page(projectServer);
             frontPage.OnShowItemView += new BuildingView.ShowViewHandler(ShowView);
-            var DockWin = new DocumentWindow(DockMan, "Start Page", "", 0, (Control)frontPage);
+            var DockWin = new DocumentWindow(DockMan, "Start Page", "", 0, frontPage);
             DockWin.Tag = frontPage;
             frontPage.Location = new Point(24, 23);
             frontPage.Size = new Size(328, 289);
             frontPage.Dock = DockStyle.Fill;
             frontPage.BringToFront();
-            (DockWin).Hide();
+            DockWin.Hide();
             if (version == 2)
             {
                 tlbtnRuntime.Visible = true;

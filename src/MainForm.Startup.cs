@@ -254,9 +254,7 @@ namespace Zalvanix.ZMC.Client
                         childDlg.Server = serverURL;
                         childDlg.Exception = ex;
 
-                        DialogResult tmpDialogResult = childDlg.ShowDialog();
-
-                        if (tmpDialogResult == DialogResult.Retry)
+                        if (childDlg.ShowDialog() == DialogResult.Retry)
                         {
                             serverURL = childDlg.Server;
                         }
@@ -318,7 +316,7 @@ namespace Zalvanix.ZMC.Client
                 this.NetworkView1.EmergencyModulePattern = ProjectServer.GetKeyValue(ProjectSettings.CONST_EmergencyModuleNamePattern); 
                 NetworkView1.HighlightLampsModule = x => OnHighlightLampsModule(x);
                 NetworkView1.HighlightFuncNames = (x, y) => OnHighlightFuncNames(x, y);
-                NetworkView1.ObjectOnDrawingsService = (IObjectOnDrawingsService)this;
+                NetworkView1.ObjectOnDrawingsService = this;
                 NetworkView1.HighlightModules = x => OnHighLightModules(x);
                 NetworkView1.DaliGpEditService = this;
 
