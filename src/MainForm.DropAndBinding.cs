@@ -479,7 +479,7 @@ namespace Zalvanix.ZMC.Client
                     {
                         // Answering Yes lets one input device drive more than one group.
                         DialogResult rs = MessageBox.Show(this, "This input device is already being used to control a different group.\nDo you wish to continue and use this device?", "Add Input Device",
-                            MessageBoxButtons.YesNo, MessageBoxIcon.Warning); ;
+                            MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
                         if (rs == DialogResult.No)
                             return;
                     }
@@ -561,7 +561,7 @@ namespace Zalvanix.ZMC.Client
                     {
                         //raise the alert for duplicate hubs
                         DialogResult rs = MessageBox.Show(this, "This controller is already being used to control a different group.\nPlease use another controller.", "Add Corridor",
-    MessageBoxButtons.YesNo, MessageBoxIcon.Warning); ;
+    MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
                     }
                     else
                     {

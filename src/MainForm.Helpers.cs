@@ -172,7 +172,7 @@ namespace Zalvanix.ZMC.Client {
                 // Invoke marshals the console write onto the UI thread and waits for it, because
                 // SendCmd is called from worker threads. The network variable is then set on the
                 // calling thread.
-                frm.Invoke(new Action(()=>frm.debugConsole.WriteLine($"Sending NV: "+controller.AppDevice+" "+controller.LonMarkObject+" "+controller.NetworkVariable+cmd)));
+                frm.Invoke(new Action(()=>frm.debugConsole.WriteLine("Sending NV: "+controller.AppDevice+" "+controller.LonMarkObject+" "+controller.NetworkVariable+cmd)));
                 frm.net.SetNetworkVariable(controller.AppDevice, controller.LonMarkObject, controller.NetworkVariable, cmd);
             }
 
@@ -555,7 +555,7 @@ namespace Zalvanix.ZMC.Client {
             internal void Update(DisplayFloorArgs args = null) {
                 // With no argument, the selected dock document must exist, since its Tag is cast
                 // to the floor arguments.
-                args = args ?? (DisplayFloorArgs)((Control)mainForm.DockMan.SelectedDocument).Tag;         //default our parameter to be the active floor
+                args = args ?? (DisplayFloorArgs)mainForm.DockMan.SelectedDocument.Tag;         //default our parameter to be the active floor
                 forEachManagedButton(applyState);                                                           //for each button perform our state update
 
                 void forEachManagedButton(Action<ToolStripButton, (bool, bool)> act) {          //declared function for performing a state update per button

@@ -50,7 +50,7 @@ namespace Zalvanix.ZMC.Client {
                 {
                     // Only navigates when the network view is visible; otherwise the click has no
                     // effect.
-                    NetworkView1.NavigateTo(Convert.ToString(""), Convert.ToString("LNS Network Interface"), Convert.ToString(""), Convert.ToString(""));
+                    NetworkView1.NavigateTo("", "LNS Network Interface", "", "");
                 }
             } 
             else if (e.ClickedItem == this.staStrpLampFailureCount)
@@ -126,8 +126,7 @@ namespace Zalvanix.ZMC.Client {
             // as it was.
             if (messagePopUp.SleepDateTime != DateTime.MinValue) // set sleep key
             {
-                var sleepPerFileDateTime = messagePopUp.SleepDateTime;
-                this.projectServer.SetKeyValue(ProjectSettings.CONST_Sleep, sleepPerFileDateTime.ToString());
+                this.projectServer.SetKeyValue(ProjectSettings.CONST_Sleep, messagePopUp.SleepDateTime.ToString());
             }
             // Clearing the field lets the next status-bar click create a new pop-up.
             messagePopUp = null;
@@ -152,7 +151,7 @@ namespace Zalvanix.ZMC.Client {
 
                     // The comparison is exact and case-sensitive, so only "TRUE" enables
                     // auto-commissioning and a value such as "true" counts as off.
-                    bool autoCommissioning = this.projectServer.GetKeyValue(ProjectSettings.CONST_EnableAutoCommissioning) == ("TRUE") ? true : false;
+                    bool autoCommissioning = this.projectServer.GetKeyValue(ProjectSettings.CONST_EnableAutoCommissioning) == "TRUE";
 
                     if(autoCommissioning) {
                         // With management mode on the network, discovery is started and the client

@@ -428,7 +428,7 @@ namespace Zalvanix.ZMC.Client
 
             int itemWidth;
 
-            foreach (string s in ((ToolStripComboBox)sender).Items)
+            foreach (string s in cb.Items)
             {
                 itemWidth = (int)g.MeasureString(s, font).Width + vertScrollBarWidth;
 
