@@ -149,7 +149,7 @@ namespace Zalvanix.ZMC.Client
                                 }
                                 // Each live command is recorded when logGraphicLightingCommands is
                                 // set; the On command passes 1 and the level "100.0".
-                                if (logGraphicLightingCommands) logLightingCommand(1, so2.modulename, so2.funcname, "100.0");
+                                if (logGraphicLightingCommands) logLightingCommand((int)Zalvanix.ZMC.Server.LightCommand.On, so2.modulename, so2.funcname, "100.0");
                             }
                             else
                             {
@@ -239,7 +239,7 @@ namespace Zalvanix.ZMC.Client
                                 }
 
                                 // The Off command logs with code 2 and level "0.0".
-                                if (logGraphicLightingCommands) logLightingCommand(2, so2.modulename, so2.funcname, "0.0");
+                                if (logGraphicLightingCommands) logLightingCommand((int)Zalvanix.ZMC.Server.LightCommand.Off, so2.modulename, so2.funcname, "0.0");
                             }
                             else
                             {
@@ -589,7 +589,7 @@ namespace Zalvanix.ZMC.Client
 
                                     // The Dim command logs with code 3 and the level as converted
                                     // by formatSwitchValueAsNumber.
-                                    if (logGraphicLightingCommands) logLightingCommand(3, so2.modulename, so2.funcname, formatSwitchValueAsNumber(nFinalResult));
+                                    if (logGraphicLightingCommands) logLightingCommand((int)Zalvanix.ZMC.Server.LightCommand.Dim, so2.modulename, so2.funcname, formatSwitchValueAsNumber(nFinalResult));
                                 }
                                 else
                                 {
