@@ -194,23 +194,23 @@ namespace Zalvanix.ZMC.Client
         /// </summary>
         private void ShowTimingOverride()
         {
-            var ovr = projectServer.TimingOverride;
+            var timingOverride = projectServer.TimingOverride;
             using (var form = new Form { Text = "Timing Override", FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, ClientSize = new Size(300, 130), MaximizeBox = false, MinimizeBox = false })
             {
-                var chk = new CheckBox { Text = "Override enabled", Checked = ovr.Enabled, Location = new Point(12, 12), AutoSize = true };
-                var dtFrom = new DateTimePicker { Format = DateTimePickerFormat.Custom, CustomFormat = "dd/MM/yyyy HH:mm", Value = ovr.OverrideFrom < DateTimePicker.MinimumDateTime ? DateTime.Now : ovr.OverrideFrom, Location = new Point(12, 40), Width = 270 };
-                var dtTo = new DateTimePicker { Format = DateTimePickerFormat.Custom, CustomFormat = "dd/MM/yyyy HH:mm", Value = ovr.OverrideTo < DateTimePicker.MinimumDateTime ? DateTime.Now : ovr.OverrideTo, Location = new Point(12, 68), Width = 270 };
+                var chk = new CheckBox { Text = "Override enabled", Checked = timingOverride.Enabled, Location = new Point(12, 12), AutoSize = true };
+                var dtFrom = new DateTimePicker { Format = DateTimePickerFormat.Custom, CustomFormat = "dd/MM/yyyy HH:mm", Value = timingOverride.OverrideFrom < DateTimePicker.MinimumDateTime ? DateTime.Now : timingOverride.OverrideFrom, Location = new Point(12, 40), Width = 270 };
+                var dtTo = new DateTimePicker { Format = DateTimePickerFormat.Custom, CustomFormat = "dd/MM/yyyy HH:mm", Value = timingOverride.OverrideTo < DateTimePicker.MinimumDateTime ? DateTime.Now : timingOverride.OverrideTo, Location = new Point(12, 68), Width = 270 };
                 var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(126, 98) };
                 var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(207, 98) };
                 form.Controls.AddRange(new Control[] { chk, dtFrom, dtTo, ok, cancel });
                 form.AcceptButton = ok;
                 form.CancelButton = cancel;
                 if (form.ShowDialog(this) != DialogResult.OK) return;
-                ovr.Enabled = chk.Checked;
-                ovr.OverrideFrom = dtFrom.Value;
-                ovr.OverrideTo = dtTo.Value;
-                projectServer.TimingOverride = ovr;
-                TimingOverrideEvent(this, ovr.Enabled, ovr.OverrideFrom, ovr.OverrideTo);
+                timingOverride.Enabled = chk.Checked;
+                timingOverride.OverrideFrom = dtFrom.Value;
+                timingOverride.OverrideTo = dtTo.Value;
+                projectServer.TimingOverride = timingOverride;
+                TimingOverrideEvent(this, timingOverride.Enabled, timingOverride.OverrideFrom, timingOverride.OverrideTo);
             }
         }
 
