@@ -169,20 +169,20 @@ namespace Zalvanix.ZMC.Client
                         // later view in the session.
                         if (!GraphicWindow.IgnoreMessage)
                         {
-                            frmSelectLayers addMessageForm = new frmSelectLayers();
-                            addMessageForm.SwitchesSelected = currentGraphicView.IncludeSwitchesInPortingsLayer;
-                            addMessageForm.PdsSelected = currentGraphicView.IncludePdsInPortingsLayer;
-                            addMessageForm.ScenesetSwitchesSelected = currentGraphicView.IncludeScenesetSwitchesInPortingsLayer;
-                            addMessageForm.UpdateScreen();
-                            addMessageForm.ShowDialog();
+                            frmSelectLayers selectLayersForm = new frmSelectLayers();
+                            selectLayersForm.SwitchesSelected = currentGraphicView.IncludeSwitchesInPortingsLayer;
+                            selectLayersForm.PdsSelected = currentGraphicView.IncludePdsInPortingsLayer;
+                            selectLayersForm.ScenesetSwitchesSelected = currentGraphicView.IncludeScenesetSwitchesInPortingsLayer;
+                            selectLayersForm.UpdateScreen();
+                            selectLayersForm.ShowDialog();
 
                             // The dialog's choices are copied back onto the view, so they become
                             // the starting values the next time it opens.
-                            currentGraphicView.IncludeSwitchesInPortingsLayer = addMessageForm.SwitchesSelected;
-                            currentGraphicView.IncludePdsInPortingsLayer = addMessageForm.PdsSelected;
-                            currentGraphicView.IncludeScenesetSwitchesInPortingsLayer = addMessageForm.ScenesetSwitchesSelected;
+                            currentGraphicView.IncludeSwitchesInPortingsLayer = selectLayersForm.SwitchesSelected;
+                            currentGraphicView.IncludePdsInPortingsLayer = selectLayersForm.PdsSelected;
+                            currentGraphicView.IncludeScenesetSwitchesInPortingsLayer = selectLayersForm.ScenesetSwitchesSelected;
 
-                            GraphicWindow.IgnoreMessage = addMessageForm.IgnoreMessage;
+                            GraphicWindow.IgnoreMessage = selectLayersForm.IgnoreMessage;
                         }
 
 
@@ -437,16 +437,16 @@ namespace Zalvanix.ZMC.Client
         
 
         /// <summary>
-        /// Returns the module's template channel and two flags. The enabled flag is true only when
+        /// Returns the module's template name and two flags. The enabled flag is true only when
         /// the feature is available for the module and the EM test controller reports it enabled. A
         /// null controller makes the == true comparison false, so no exception is thrown.
         /// </summary>
         private (string templateName, bool isEnhancedEmergenciesFeatureAvailableForModule, bool isEnhancedEmergenciesFeatureEnabledForModule) getModuleTemplateDetails(string moduleName)
         {
-            var channel = net.GetDeviceTemplateName(moduleName);
+            var templateName = net.GetDeviceTemplateName(moduleName);
             var isEnhancedEmergenciesFeatureAvailableForModule = ApbFeature.Default.AvailableFor(moduleName, "ENHANCED_EMERGENCIES");
             var isEnhancedEmergenciesFeatureEnabledForModule = isEnhancedEmergenciesFeatureAvailableForModule && projectServer.EMTestController?.GetModuleEnabled(moduleName) == true;
-            return (channel, isEnhancedEmergenciesFeatureAvailableForModule, isEnhancedEmergenciesFeatureEnabledForModule);
+            return (templateName, isEnhancedEmergenciesFeatureAvailableForModule, isEnhancedEmergenciesFeatureEnabledForModule);
         }
 
         private void AutogenerateZonesFromFloorToolStripMenuItem_Click(object sender, EventArgs e)
