@@ -274,7 +274,7 @@ namespace Zalvanix.ZMC.Client
                         string programmeID = "";
                         // Set when frmDimmingAndCCT has already dealt with the selection; the
                         // Dimming dialog is then skipped.
-                        bool blnBlddim = false;
+                        bool dimHandled = false;
                         Dimming objDimDlg = new Dimming();
 
                         try
@@ -287,7 +287,7 @@ namespace Zalvanix.ZMC.Client
                             // never shown.
                             if (frmDimmingAndCCT.ProcessIfApplicable(this, arrSelectedObjects.Cast<Zalvanix.ZMC.Graphics.clsSelectedObject>().Select(so => (so.modulename, so.funcname)), net))
                             {
-                                blnBlddim = true;
+                                dimHandled = true;
                                 arrSelectedObjects.Clear();
                             }
                             if (arrSelectedObjects.Count > 0)
@@ -409,7 +409,7 @@ namespace Zalvanix.ZMC.Client
                         // Errors while reading the preset are swallowed above, so the dialog still
                         // opens with its default level. Nothing is sent unless the user confirms
                         // with OK.
-                        if (!blnBlddim && DialogResult.OK == objDimDlg.ShowDialog())
+                        if (!dimHandled && DialogResult.OK == objDimDlg.ShowDialog())
                         {
                             bool blnSentForMultipleSelected = false;
                             string perm_nFinalResult = "";
@@ -700,10 +700,10 @@ namespace Zalvanix.ZMC.Client
                     d1.Refresh();
                     // The using block disposes the Timing screen after it closes; the busy dialog
                     // is closed just before the modal call.
-                    using (Timing frmTtnRun = new Timing(this.projectServer, this.net, this.dataServer, Properties.Settings.Default.ClientDefaultDrive))
+                    using (Timing frmTiming = new Timing(this.projectServer, this.net, this.dataServer, Properties.Settings.Default.ClientDefaultDrive))
                     {
                         d1.Close();
-                        frmTtnRun.ShowDialog();
+                        frmTiming.ShowDialog();
                     }
                     break;
 
