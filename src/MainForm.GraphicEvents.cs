@@ -158,18 +158,18 @@ namespace Zalvanix.ZMC.Client
 
             // These are the trimmed, distinct module names of all rows that have one. If there are
             // none, the data server is never queried and the map stays empty.
-            var moduleNamesWIthFailedChannels = (
+            var moduleNamesWithFailedChannels = (
                 from r in dtInsertCopy.AsEnumerable()
                 where !r.IsModNameNull()
                 select r.ModName.Trim()
                 ).Distinct().ToArray();
 
-            if (!moduleNamesWIthFailedChannels.Any()) return retval;
+            if (!moduleNamesWithFailedChannels.Any()) return retval;
 
             // Legacy and current test results are each fetched once for all these modules
             // together, rather than once per inserted object.
-            legacyResults = this.dataServer.GetEmergencyTestResultsForModules(moduleNamesWIthFailedChannels).AsEnumerable();
-            results = this.dataServer.GetEMTestResultsForModules(moduleNamesWIthFailedChannels).AsEnumerable();
+            legacyResults = this.dataServer.GetEmergencyTestResultsForModules(moduleNamesWithFailedChannels).AsEnumerable();
+            results = this.dataServer.GetEMTestResultsForModules(moduleNamesWithFailedChannels).AsEnumerable();
 
             // The key joins module and function with a dot. Rows with a null or empty name, or
             // with block name "TEXT", are left out, and Distinct merges a function inserted
@@ -185,13 +185,13 @@ namespace Zalvanix.ZMC.Client
 
             foreach (var combinedNames in insertedFuncs)
             {
-                // Example: "LAB.DS5.F2" splits at the last dot into m = "LAB.DS5" and ef = "F2".
+                // Example: "LAB.DS5.F2" splits at the last dot into module "LAB.DS5" and function "F2".
                 var dot = combinedNames.LastIndexOf('.');
-                var m = combinedNames.Substring(0, dot);
-                var ef = combinedNames.Substring(dot + 1);
+                var module = combinedNames.Substring(0, dot);
+                var function = combinedNames.Substring(dot + 1);
 
                 // Add cannot meet a duplicate key here, because insertedFuncs is already distinct.
-                retval.Add(combinedNames, getObjectEmTestResult(m, ef, results, legacyResults));
+                retval.Add(combinedNames, getObjectEmTestResult(module, function, results, legacyResults));
             }
             return retval;
         }
@@ -388,13 +388,13 @@ namespace Zalvanix.ZMC.Client
                             args.CadLayers = graphic.VisibleCadLayers;
                             args.GraphicLayers = graphic.VisibleGraphicalLayers;
 
-                            DataRow arghsdr = args.DataRow;
-                            if (arghsdr != null)
+                            DataRow floorRow = args.DataRow;
+                            if (floorRow != null)
                             {
-                                arghsdr["cadlayers"] = args.CadLayers;
-                                arghsdr["graphiclayers"] = args.GraphicLayers;
+                                floorRow["cadlayers"] = args.CadLayers;
+                                floorRow["graphiclayers"] = args.GraphicLayers;
 
-                                arghsdr[11] = arghsdr[11].ToString().Replace(".dbf", ".xml");
+                                floorRow[11] = floorRow[11].ToString().Replace(".dbf", ".xml");
 
                                 // This floor's clip rectangle is saved only when it has exactly
                                 // four values, in the order x1, y1, x2, y2. Otherwise all four
@@ -402,24 +402,24 @@ namespace Zalvanix.ZMC.Client
                                 var cliprect = graphic.IsGraphicCropped() ? graphic.ClipRectangle : null;
                                 if (cliprect != null && cliprect.Length == 4)
                                 {
-                                    arghsdr["cliprectangle_x1"] = cliprect[0];
-                                    arghsdr["cliprectangle_y1"] = cliprect[1];
-                                    arghsdr["cliprectangle_x2"] = cliprect[2];
-                                    arghsdr["cliprectangle_y2"] = cliprect[3];
+                                    floorRow["cliprectangle_x1"] = cliprect[0];
+                                    floorRow["cliprectangle_y1"] = cliprect[1];
+                                    floorRow["cliprectangle_x2"] = cliprect[2];
+                                    floorRow["cliprectangle_y2"] = cliprect[3];
                                 }
                                 else
                                 {
-                                    arghsdr["cliprectangle_x1"] = DBNull.Value;
-                                    arghsdr["cliprectangle_y1"] = DBNull.Value;
-                                    arghsdr["cliprectangle_x2"] = DBNull.Value;
-                                    arghsdr["cliprectangle_y2"] = DBNull.Value;
+                                    floorRow["cliprectangle_x1"] = DBNull.Value;
+                                    floorRow["cliprectangle_y1"] = DBNull.Value;
+                                    floorRow["cliprectangle_x2"] = DBNull.Value;
+                                    floorRow["cliprectangle_y2"] = DBNull.Value;
                                 }
 
                                 // The row is imported into an empty clone of its table, so
                                 // UpdateProjectItem receives just this floor's row.
-                                DataTable artab = arghsdr.Table.Clone();
-                                artab.ImportRow(arghsdr);
-                                this.dataServer.UpdateProjectItem(artab);
+                                DataTable floorTable = floorRow.Table.Clone();
+                                floorTable.ImportRow(floorRow);
+                                this.dataServer.UpdateProjectItem(floorTable);
 
                                 this.tlStrpBtnCropPDF.Text = str_CROP_PDF;
                             }
@@ -447,7 +447,7 @@ namespace Zalvanix.ZMC.Client
                             lampdeleted = false;
                         // if there are no windows - must return back to the main form - hide datagrid and graphics object panel
 
-                        if (DockMan.DocumentWindows.Count == 0) { IsToolWindowTabVisible(false, false); }
+                        if (DockMan.DocumentWindows.Count == 0) { SetToolWindowsVisible(false, false); }
 
                         // Both status bars fall back to "<None>" when no other floor document
                         // remains.
@@ -523,12 +523,12 @@ namespace Zalvanix.ZMC.Client
         }
 
         /// <summary>
-        /// When p is true, every tool window is shown. When p is false, all are hidden, except the
-        /// network window when rights are enforced and the user has Network access.
+        /// When visible is true, every tool window is shown. When it is false, all are hidden, except
+        /// the network window when rights are enforced and the user has Network access.
         /// </summary>
-        private void IsToolWindowTabVisible(bool p, bool enforcingRights)
+        private void SetToolWindowsVisible(bool visible, bool enforcingRights)
         {
-            if (p)
+            if (visible)
             {
                 foreach (ToolWindow tw in DockMan.ToolWindows)
                 {

@@ -254,9 +254,7 @@ namespace Zalvanix.ZMC.Client
                         childDlg.Server = serverURL;
                         childDlg.Exception = ex;
 
-                        DialogResult tmpDialogResult = childDlg.ShowDialog();
-
-                        if (tmpDialogResult == DialogResult.Retry)
+                        if (childDlg.ShowDialog() == DialogResult.Retry)
                         {
                             serverURL = childDlg.Server;
                         }
@@ -318,7 +316,7 @@ namespace Zalvanix.ZMC.Client
                 this.NetworkView1.EmergencyModulePattern = ProjectServer.GetKeyValue(ProjectSettings.CONST_EmergencyModuleNamePattern); 
                 NetworkView1.HighlightLampsModule = x => OnHighlightLampsModule(x);
                 NetworkView1.HighlightFuncNames = (x, y) => OnHighlightFuncNames(x, y);
-                NetworkView1.ObjectOnDrawingsService = (IObjectOnDrawingsService)this;
+                NetworkView1.ObjectOnDrawingsService = this;
                 NetworkView1.HighlightModules = x => OnHighLightModules(x);
                 NetworkView1.DaliGpEditService = this;
 
@@ -416,10 +414,10 @@ namespace Zalvanix.ZMC.Client
                     // Any duplicates reported by the aggregator stop the client. The dialog lists
                     // them, ErrorinAggregator is set and the form closes before any docking or
                     // login happens.
-                    var lickeYs = dbAggregator.CheckForDuplicates();
-                    if (lickeYs.Count > 0)
+                    var duplicates = dbAggregator.CheckForDuplicates();
+                    if (duplicates.Count > 0)
                     {
-                        var dlg = new MessageDialog(lickeYs);
+                        var dlg = new MessageDialog(duplicates);
                         // Minimising and then restoring the window before the modal dialog is
                         // shown changes its window state twice in a row.
                         WindowState = FormWindowState.Minimized;
@@ -463,7 +461,7 @@ namespace Zalvanix.ZMC.Client
                 twDebugConsole.Size = new Size(100, 20);
                 twDebugConsole.DockTo(DockMan, DockOperationType.DockBottom);
                 twDebugConsole.ToolWindowContainer.Height = 100;
-                IsToolWindowTabVisible(false, true);
+                SetToolWindowsVisible(false, true);
 
                 // The front page document cannot be closed by the user.
                 var frontPageWindow = new DocumentWindow(DockMan, "Key1", "Frontpage", 1, this.frontPage);
@@ -780,7 +778,7 @@ namespace Zalvanix.ZMC.Client
             try
             {
                 bool updateRequired = false;
-                Int32 accessRlightsLength = Enum.GetNames(typeof(AccessRights.Features)).Length;
+                Int32 accessRightsLength = Enum.GetNames(typeof(AccessRights.Features)).Length;
                 string prevSecurityLevel;
                 DataSet dsUser = dataServer.GetUserData();
                 dsUser.Tables[0].PrimaryKey = new DataColumn[] { dsUser.Tables[0].Columns["user_id"] };
@@ -792,9 +790,9 @@ namespace Zalvanix.ZMC.Client
                         string securityLevel = dr["securitylevel"] == DBNull.Value ? null : dr["securitylevel"].ToString();
                         if (String.IsNullOrWhiteSpace(securityLevel))
                             continue;
-                        else if (securityLevel.Length < accessRlightsLength)
+                        else if (securityLevel.Length < accessRightsLength)
                         {
-                            prevSecurityLevel = securityLevel.PadLeft(securityLevel.Length + (accessRlightsLength - securityLevel.Length), '0');
+                            prevSecurityLevel = securityLevel.PadLeft(securityLevel.Length + (accessRightsLength - securityLevel.Length), '0');
                             dr["securitylevel"] = prevSecurityLevel;
                             updateRequired = true;
                         }

@@ -149,7 +149,7 @@ namespace Zalvanix.ZMC.Client
                                 }
                                 // Each live command is recorded when logGraphicLightingCommands is
                                 // set; the On command passes 1 and the level "100.0".
-                                if (logGraphicLightingCommands) logLightingCommand(1, so2.modulename, so2.funcname, "100.0");
+                                if (logGraphicLightingCommands) logLightingCommand((int)Zalvanix.ZMC.Server.LightCommand.On, so2.modulename, so2.funcname, "100.0");
                             }
                             else
                             {
@@ -239,7 +239,7 @@ namespace Zalvanix.ZMC.Client
                                 }
 
                                 // The Off command logs with code 2 and level "0.0".
-                                if (logGraphicLightingCommands) logLightingCommand(2, so2.modulename, so2.funcname, "0.0");
+                                if (logGraphicLightingCommands) logLightingCommand((int)Zalvanix.ZMC.Server.LightCommand.Off, so2.modulename, so2.funcname, "0.0");
                             }
                             else
                             {
@@ -274,7 +274,7 @@ namespace Zalvanix.ZMC.Client
                         string programmeID = "";
                         // Set when frmDimmingAndCCT has already dealt with the selection; the
                         // Dimming dialog is then skipped.
-                        bool blnBlddim = false;
+                        bool dimHandled = false;
                         Dimming objDimDlg = new Dimming();
 
                         try
@@ -287,7 +287,7 @@ namespace Zalvanix.ZMC.Client
                             // never shown.
                             if (frmDimmingAndCCT.ProcessIfApplicable(this, arrSelectedObjects.Cast<Zalvanix.ZMC.Graphics.clsSelectedObject>().Select(so => (so.modulename, so.funcname)), net))
                             {
-                                blnBlddim = true;
+                                dimHandled = true;
                                 arrSelectedObjects.Clear();
                             }
                             if (arrSelectedObjects.Count > 0)
@@ -409,7 +409,7 @@ namespace Zalvanix.ZMC.Client
                         // Errors while reading the preset are swallowed above, so the dialog still
                         // opens with its default level. Nothing is sent unless the user confirms
                         // with OK.
-                        if (!blnBlddim && DialogResult.OK == objDimDlg.ShowDialog())
+                        if (!dimHandled && DialogResult.OK == objDimDlg.ShowDialog())
                         {
                             bool blnSentForMultipleSelected = false;
                             string perm_nFinalResult = "";
@@ -589,7 +589,7 @@ namespace Zalvanix.ZMC.Client
 
                                     // The Dim command logs with code 3 and the level as converted
                                     // by formatSwitchValueAsNumber.
-                                    if (logGraphicLightingCommands) logLightingCommand(3, so2.modulename, so2.funcname, formatSwitchValueAsNumber(nFinalResult));
+                                    if (logGraphicLightingCommands) logLightingCommand((int)Zalvanix.ZMC.Server.LightCommand.Dim, so2.modulename, so2.funcname, formatSwitchValueAsNumber(nFinalResult));
                                 }
                                 else
                                 {
@@ -700,10 +700,10 @@ namespace Zalvanix.ZMC.Client
                     d1.Refresh();
                     // The using block disposes the Timing screen after it closes; the busy dialog
                     // is closed just before the modal call.
-                    using (Timing frmTtnRun = new Timing(this.projectServer, this.net, this.dataServer, Properties.Settings.Default.ClientDefaultDrive))
+                    using (Timing frmTiming = new Timing(this.projectServer, this.net, this.dataServer, Properties.Settings.Default.ClientDefaultDrive))
                     {
                         d1.Close();
-                        frmTtnRun.ShowDialog();
+                        frmTiming.ShowDialog();
                     }
                     break;
 
@@ -761,9 +761,9 @@ namespace Zalvanix.ZMC.Client
 
                             // OnFindOnDrawing is handed to the runtime screen as its
                             // find-on-drawing handler.
-                            ZMCNetworkView.FindOnDrawingHandler findHanadler = new ZMCNetworkView.FindOnDrawingHandler(this.OnFindOnDrawing);
+                            ZMCNetworkView.FindOnDrawingHandler findHandler = new ZMCNetworkView.FindOnDrawingHandler(this.OnFindOnDrawing);
                             using (frmRuntime frmRun = new frmRuntime(Properties.Settings.Default.ClientDefaultDrive, this.net, this.projectServer,
-                                projectID, this.currentGraphicView.StatusDevices, this.lampMapping, findHanadler, this.currentGraphicView))
+                                projectID, this.currentGraphicView.StatusDevices, this.lampMapping, findHandler, this.currentGraphicView))
                             {
                                 d2.Hide();
                                 System.Windows.Forms.Cursor.Current = Cursors.Default;
@@ -834,7 +834,7 @@ namespace Zalvanix.ZMC.Client
                     // Once the documents are closed the front page is reset, and its tool window
                     // tab is hidden for users without the FrontPage right.
                     frontPage.Reset();
-                    if (currentUser.HasAccessTo(AccessRights.Features.FrontPage) == false) IsToolWindowTabVisible(false, true);
+                    if (currentUser.HasAccessTo(AccessRights.Features.FrontPage) == false) SetToolWindowsVisible(false, true);
                     break;
 
                 case "tlStrpBtnBatteryFailure":

@@ -61,9 +61,9 @@ namespace Zalvanix.ZMC.Client
         /// <returns></returns>
         private List<DisplayFloorArgs> closeActiveFloors(bool closeActiveFloors = false)
         {
-            // One entry per ProjectNodeID: if two document windows show the same floor, only the
+            // One entry per ProjectNodeID: if two document windows show the same floorArgs, only the
             // first is added, and only that first window is closed when closing is requested.
-            List<DisplayFloorArgs> newDisplayFloorBgjs = new List<DisplayFloorArgs>();
+            List<DisplayFloorArgs> openFloors = new List<DisplayFloorArgs>();
 
             //experimental-since heatmap was getting lost
             bool originalValHighLight = tlStrpBtnHighlightGroups.Checked;
@@ -76,12 +76,12 @@ namespace Zalvanix.ZMC.Client
                 // document windows are skipped and never closed.
                 if ((documentWindows[i].Tag is DisplayFloorArgs))
                 {
-                    DisplayFloorArgs dpia = (documentWindows[i].Tag as DisplayFloorArgs);
+                    DisplayFloorArgs floorArgs = (documentWindows[i].Tag as DisplayFloorArgs);
                     //just to prevent duplicate floors displayed.
-                    int count = newDisplayFloorBgjs.Where(x => x.ProjectNodeID == dpia.ProjectNodeID).Count();
+                    int count = openFloors.Where(x => x.ProjectNodeID == floorArgs.ProjectNodeID).Count();
                     if (count == 0)
                     {
-                        newDisplayFloorBgjs.Add(dpia);
+                        openFloors.Add(floorArgs);
 
                         if (closeActiveFloors)
                         {
@@ -95,7 +95,7 @@ namespace Zalvanix.ZMC.Client
             // loop leaves it.
             if (originalValHighLight) tlStrpBtnHighlightGroups.Checked = true;
             
-            return newDisplayFloorBgjs;
+            return openFloors;
         }
 
         private void tlStrpBtnHighlightGroups_MouseHover(object sender, EventArgs e)
@@ -169,20 +169,20 @@ namespace Zalvanix.ZMC.Client
                         // later view in the session.
                         if (!GraphicWindow.IgnoreMessage)
                         {
-                            frmSelectLayers addMessageForm = new frmSelectLayers();
-                            addMessageForm.SwitchesSelected = currentGraphicView.IncludeSwitchesInPortingsLayer;
-                            addMessageForm.PdsSelected = currentGraphicView.IncludePdsInPortingsLayer;
-                            addMessageForm.ScenesetSwitchesSelected = currentGraphicView.IncludeScenesetSwitchesInPortingsLayer;
-                            addMessageForm.UpdateScreen();
-                            addMessageForm.ShowDialog();
+                            frmSelectLayers selectLayersForm = new frmSelectLayers();
+                            selectLayersForm.SwitchesSelected = currentGraphicView.IncludeSwitchesInPortingsLayer;
+                            selectLayersForm.PdsSelected = currentGraphicView.IncludePdsInPortingsLayer;
+                            selectLayersForm.ScenesetSwitchesSelected = currentGraphicView.IncludeScenesetSwitchesInPortingsLayer;
+                            selectLayersForm.UpdateScreen();
+                            selectLayersForm.ShowDialog();
 
                             // The dialog's choices are copied back onto the view, so they become
                             // the starting values the next time it opens.
-                            currentGraphicView.IncludeSwitchesInPortingsLayer = addMessageForm.SwitchesSelected;
-                            currentGraphicView.IncludePdsInPortingsLayer = addMessageForm.PdsSelected;
-                            currentGraphicView.IncludeScenesetSwitchesInPortingsLayer = addMessageForm.ScenesetSwitchesSelected;
+                            currentGraphicView.IncludeSwitchesInPortingsLayer = selectLayersForm.SwitchesSelected;
+                            currentGraphicView.IncludePdsInPortingsLayer = selectLayersForm.PdsSelected;
+                            currentGraphicView.IncludeScenesetSwitchesInPortingsLayer = selectLayersForm.ScenesetSwitchesSelected;
 
-                            GraphicWindow.IgnoreMessage = addMessageForm.IgnoreMessage;
+                            GraphicWindow.IgnoreMessage = selectLayersForm.IgnoreMessage;
                         }
 
 
@@ -437,16 +437,16 @@ namespace Zalvanix.ZMC.Client
         
 
         /// <summary>
-        /// Returns the module's template channel and two flags. The enabled flag is true only when
+        /// Returns the module's template name and two flags. The enabled flag is true only when
         /// the feature is available for the module and the EM test controller reports it enabled. A
         /// null controller makes the == true comparison false, so no exception is thrown.
         /// </summary>
         private (string templateName, bool isEnhancedEmergenciesFeatureAvailableForModule, bool isEnhancedEmergenciesFeatureEnabledForModule) getModuleTemplateDetails(string moduleName)
         {
-            var channel = net.GetDeviceTemplateName(moduleName);
+            var templateName = net.GetDeviceTemplateName(moduleName);
             var isEnhancedEmergenciesFeatureAvailableForModule = ApbFeature.Default.AvailableFor(moduleName, "ENHANCED_EMERGENCIES");
             var isEnhancedEmergenciesFeatureEnabledForModule = isEnhancedEmergenciesFeatureAvailableForModule && projectServer.EMTestController?.GetModuleEnabled(moduleName) == true;
-            return (channel, isEnhancedEmergenciesFeatureAvailableForModule, isEnhancedEmergenciesFeatureEnabledForModule);
+            return (templateName, isEnhancedEmergenciesFeatureAvailableForModule, isEnhancedEmergenciesFeatureEnabledForModule);
         }
 
         private void AutogenerateZonesFromFloorToolStripMenuItem_Click(object sender, EventArgs e)
