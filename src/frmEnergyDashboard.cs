@@ -196,7 +196,7 @@ namespace Zalvanix.ZMC.Client
         private List<EnergyReport> GetEnergyReports(int id)
         {
             Dictionary<int, DateTime> periodLookup = preparePeriodLookup(_args.DtRuntimePeriods);
-            return _args.GetRuntimePeriodical(id).ToEnergReports(periodLookup).ToList();
+            return _args.GetRuntimePeriodical(id).ToEnergyReports(periodLookup).ToList();
         }
 
         private Dictionary<int, DateTime> preparePeriodLookup(DataTable runtimePeriods)

@@ -45,7 +45,7 @@ namespace Zalvanix.ZMC.Client
             if (zone == null) return;
             var periods = args.DtRuntimePeriods.AsEnumerable().ToDictionary(p => p.Field<int>("runtimeperiodical_id"), p => p.Field<DateTime>("startdate"));
             chart.Series.Clear();
-            foreach (var report in args.GetRuntimePeriodical(zone.Id).ToEnergReports(periods))
+            foreach (var report in args.GetRuntimePeriodical(zone.Id).ToEnergyReports(periods))
             {
                 var series = new Series(report.Year.ToString()) { ChartType = SeriesChartType.Line, BorderWidth = 3 };
                 foreach (var usage in report.EnergyUsages)

@@ -7,7 +7,7 @@ namespace Zalvanix.ZMC.Client.Runtime_Dashboard
 {
     public static class EnergyReportExtensions
     {
-        public static IEnumerable<EnergyReport> ToEnergReports(this IEnumerable<DataRow> periodicals, Dictionary<int, DateTime> periodLookup)
+        public static IEnumerable<EnergyReport> ToEnergyReports(this IEnumerable<DataRow> periodicals, Dictionary<int, DateTime> periodLookup)
         {
             return periodicals
                 .Where(r => periodLookup.ContainsKey(r.Field<int>("runtimeperiodical_id")))
