@@ -6,7 +6,7 @@ using System.ComponentModel;
 
 namespace Zalvanix.ZMC.Client
 {
-    public class RuntimePercentanges
+    public class RuntimePercentage
     {
         public double PercentageOfLifetime { get; set; } 
         public double PercentageOfLamps { get; set; } 
@@ -24,14 +24,14 @@ namespace Zalvanix.ZMC.Client
         private int _averageRuntime;
         private string _currentZone;
     
-        public BindingList<RuntimePercentanges> RuntimePercentages { get; private set; }
+        public BindingList<RuntimePercentage> RuntimePercentages { get; private set; }
 
         public frmEnergyDashboardViewModel(List<LampRuntime> lampRuntimes,IEnumerable<Zone> zones)
         {
             _lampRuntimes = lampRuntimes;
             _zones = zones;
 
-            RuntimePercentages = new BindingList<RuntimePercentanges>();
+            RuntimePercentages = new BindingList<RuntimePercentage>();
         }
 
         public int MinRuntime
@@ -76,7 +76,7 @@ namespace Zalvanix.ZMC.Client
             // Each band counts lamps whose Percentage lies in [Item2, Item3), lower bound included
             // and upper excluded, so touching bands never count a lamp twice. Item1 is the chart
             // label. For example, 3 of 12 lamps in a band gives 25.
-            chartSetup.Select(rcs => new RuntimePercentanges
+            chartSetup.Select(rcs => new RuntimePercentage
             {
                 PercentageOfLifetime = rcs.Item1,
                 PercentageOfLamps = lampRuntimesinZone.Any() ? (double)lampRuntimesinZone.Count(l => l.Percentage >= rcs.Item2 && l.Percentage < rcs.Item3) / lampRuntimesinZone.Count() * 100 : 0
