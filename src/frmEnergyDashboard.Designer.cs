@@ -358,7 +358,7 @@ namespace Zalvanix.ZMC.Client
             this.dropDownRoundedLabel.Name = "dropDownRoundedLabel";
             this.dropDownRoundedLabel.Size = new System.Drawing.Size(120, 23);
             this.dropDownRoundedLabel.TabIndex = 22;
-            this.dropDownRoundedLabel.Click += new System.EventHandler(this.roundedLabel5_Click);
+            this.dropDownRoundedLabel.Click += new System.EventHandler(this.dropDownRoundedLabel_Click);
             // 
             // energyUsageLabel
             // 

@@ -439,7 +439,7 @@ namespace Zalvanix.ZMC.Client
             initEnergyChart();
         }
 
-        private void roundedLabel5_Click(object sender, EventArgs e)
+        private void dropDownRoundedLabel_Click(object sender, EventArgs e)
         {
             dropDownListBox.Visible = !dropDownListBox.Visible;
         }
