@@ -108,12 +108,12 @@ namespace Zalvanix.ZMC.Client
                     {
                         projectServer.SetKeyValue(ProjectSettings.CONST_ASRepeatDelay, "0");
                     }
-                    long repeatDealy = Convert.ToInt64(projectServer.GetKeyValue(ProjectSettings.CONST_ASRepeatDelay));
+                    long repeatDelay = Convert.ToInt64(projectServer.GetKeyValue(ProjectSettings.CONST_ASRepeatDelay));
                     // Values outside 1 to 100000, including the stored default of 0, are shown as
                     // 1; only the control is changed, and the stored value stays as it was until
                     // the form saves it.
-                    if (repeatDealy < 1 || repeatDealy > 100000) repeatDealy = 1;
-                    numRepeatDelay.Value = repeatDealy;
+                    if (repeatDelay < 1 || repeatDelay > 100000) repeatDelay = 1;
+                    numRepeatDelay.Value = repeatDelay;
 
                     if (projectServer.GetKeyValue(ProjectSettings.CONST_ASShowCorridoorFixButton) == null)
                     {

@@ -260,16 +260,16 @@ namespace Zalvanix.ZMC.Client
 
                     // Item2 of the backup file names is taken as the database to restore.
                     string databaseName = res.Item2;
-                    string logicalName1 = databaseName;
+                    string newDatabaseName = databaseName;
                     // proceed must start true, because CheckForExistenceAndStore only ever sets it
                     // to false.
                     bool proceed = true;
-                    CheckForExistenceAndStore(databaseName, ref logicalName1, _dataServer.GetHeatMapDbConnectionString(), ref proceed);
+                    CheckForExistenceAndStore(databaseName, ref newDatabaseName, _dataServer.GetHeatMapDbConnectionString(), ref proceed);
                     if (!proceed)
                         return;
-                    // databaseName stays the name held in the backup, and logicalName1 is the name
+                    // databaseName stays the name held in the backup, and newDatabaseName is the name
                     // the user chose to restore under.
-                    string result = projectServer.PerformHeatMapRestore(ofd.FileName, databaseName, logicalName1);
+                    string result = projectServer.PerformHeatMapRestore(ofd.FileName, databaseName, newDatabaseName);
 
                     if (result != null)
                         MessageBox.Show(result, "Informational");
