@@ -76,8 +76,8 @@ namespace Zalvanix.ZMC.Client
             this.width = Width;
             this.bColor = BorderColor;
             this.hColor = HoverColor;
-            this.pen = new Pen(BorderColor, (float)Width);
-            this.hoverPen = new Pen(HoverColor, (float)Width);
+            this.pen = new Pen(BorderColor, Width);
+            this.hoverPen = new Pen(HoverColor, Width);
             // Inset keeps a wide pen inside the control, so a 3-pixel border on a 100x20 label
             // stays within its bounds.
             this.pen.Alignment = PenAlignment.Inset;
@@ -97,7 +97,7 @@ namespace Zalvanix.ZMC.Client
         {
             this.highlight = false;
             this.width = Width;
-            this.pen = new Pen(BorderColor, (float)Width);
+            this.pen = new Pen(BorderColor, Width);
             this.pen.Alignment = PenAlignment.Inset;
         }
 
@@ -110,8 +110,8 @@ namespace Zalvanix.ZMC.Client
             this.highlight = true;
             this.pen?.Dispose();
             this.hoverPen?.Dispose();
-            this.pen = new Pen(this.bColor, (float)this.width);
-            this.hoverPen = new Pen(this.hColor, (float)this.width);
+            this.pen = new Pen(this.bColor, this.width);
+            this.hoverPen = new Pen(this.hColor, this.width);
             this.pen.Alignment = PenAlignment.Inset;
             this.hoverPen.Alignment = PenAlignment.Inset;
         }
@@ -129,7 +129,6 @@ namespace Zalvanix.ZMC.Client
 
             if (picture != null)
             {
-                Rectangle r = new Rectangle(12, 5, 20, this.Height);
                 e.Graphics.DrawImage(picture, 2, 2);
             }
 

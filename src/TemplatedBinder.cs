@@ -150,8 +150,7 @@ namespace Zalvanix.ZMC.Client {
             if (parts.Length != 2)
                 throw new Exception("Invalid SCPT specification " + scpt.Scpt);
 
-            List<string> fbs = new List<string>();
-            fbs = specifiedBlocks[parts[0]].ToList();
+            List<string> fbs = specifiedBlocks[parts[0]].ToList();
 
             // Spreadsheet blocks take precedence; the auto block is used only when the row names
             // none for this block name.
@@ -272,8 +271,7 @@ namespace Zalvanix.ZMC.Client {
             if (parts.Length != 2)
                 throw new Exception("Invalid NV specification " + nvName);
 
-            List<string> fbs = new List<string>();
-            fbs = specifiedBlocks[parts[0]].ToList();
+            List<string> fbs = specifiedBlocks[parts[0]].ToList();
 
             if (fbs.Count == 0 && autoBlocks.ContainsKey(parts[0]))
                 fbs.Add(autoBlocks[parts[0]]);

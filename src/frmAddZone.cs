@@ -172,7 +172,7 @@ namespace Zalvanix.ZMC.Client
                                 }
                                 else
                                 {
-                                    sleeptimeinsec = 0; ;
+                                    sleeptimeinsec = 0;
                                 }
                             }
                             else

@@ -153,7 +153,7 @@ namespace Zalvanix.ZMC.Client {
             this.currentSelection = "";
 
             ResourceManager image = new ResourceManager("Zalvanix.ZMC.Client.Img", Assembly.GetExecutingAssembly());
-            upOneLevel.Image = (Image)((Bitmap)image.GetObject("up_level"));
+            upOneLevel.Image = (Bitmap)image.GetObject("up_level");
             upOneLevel.Visible = false;
             this.Repaint();
         }
@@ -266,9 +266,8 @@ namespace Zalvanix.ZMC.Client {
             Bitmap result = (Bitmap)image.GetObject("zalvanix_bulb");
             picture?.Dispose();
             picture = result;
-            result = null;
             result = (Bitmap)image.GetObject("up_level");
-            upOneLevel.Image = (Image)result;
+            upOneLevel.Image = result;
             this.mainViewPanel.Invalidate();
         }
 
@@ -846,12 +845,10 @@ namespace Zalvanix.ZMC.Client {
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            Brush separatorColor = new SolidBrush(Color.DarkGreen);
             LinearGradientBrush separatorBrush = new LinearGradientBrush(this.ClientRectangle, Separator.StartColor, Separator.EndColor, Separator.GradientMode);
             // The separator band is painted on the page itself, just below the header height.
             e.Graphics.FillRectangle(separatorBrush, -2, Header.Height, this.Width, Separator.Height);
             separatorBrush.Dispose();
-            separatorColor.Dispose();
             base.OnPaint(e);
         }
 
