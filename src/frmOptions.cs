@@ -292,8 +292,8 @@ namespace Zalvanix.ZMC.Client
             {
                 kc = (KnownColor)Enum.Parse(typeof(KnownColor), s);
 
-                // Only KnownColor values above 27 are offered. The values up to 27 are excluded.
-                if ((int)kc > 27)
+                // Only colours after Transparent are offered; it and the system colours before it are left out.
+                if (kc > KnownColor.Transparent)
                 {
                     lstcolors.Add(s);
                 }
