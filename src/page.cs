@@ -123,14 +123,14 @@ namespace Zalvanix.ZMC.Client {
             // A viewtype of 0 marks a node shown by a picture; only those load an image here.
             if ((int)projectRow["viewtype"] == 0)
             {
-                string path1 = location + projectRow["fileDWG"].ToString();
+                string imagePath = location + projectRow["fileDWG"].ToString();
                 // A missing picture is requested from the server first, so the second existence
                 // check decides whether it arrived.
-                if (!File.Exists(path1))
+                if (!File.Exists(imagePath))
                     getImageFromServer(projectRow["fileDWG"].ToString());
-                if (File.Exists(path1))
+                if (File.Exists(imagePath))
                 {
-                    bufferCustomImage(path1);
+                    bufferCustomImage(imagePath);
                     this.mainViewPanel.Invalidate();
                 }
                 else resetDefaultImage();
@@ -168,9 +168,9 @@ namespace Zalvanix.ZMC.Client {
             string item = "";
             currentSelection = e.SelectedItem;
             currentRow = e.SelectedRow;
-            DataTable dr = e.SelectedRow.Table.Clone();
-            dr.ImportRow(e.SelectedRow);
-            DataTable children = dataServer.GetProjectNodeChildren(dr);
+            DataTable selectedTable = e.SelectedRow.Table.Clone();
+            selectedTable.ImportRow(e.SelectedRow);
+            DataTable children = dataServer.GetProjectNodeChildren(selectedTable);
             string location = ResourceInterface.DefaultDrive + "Zalvanix\\Resources\\Client\\" + projectServer.GetProjectName() + "\\";
 
             // An empty parent marks a top-level node, so the up-one-level arrow is hidden and the
@@ -184,10 +184,10 @@ namespace Zalvanix.ZMC.Client {
 
             if ((int)currentRow["viewtype"] == 0)
             {
-                string path2 = location + currentRow["fileDWG"].ToString();
-                if (File.Exists(path2))
+                string imagePath = location + currentRow["fileDWG"].ToString();
+                if (File.Exists(imagePath))
                 {
-                    bufferCustomImage(path2);
+                    bufferCustomImage(imagePath);
                     this.mainViewPanel.Invalidate();
                 }
                 else resetDefaultImage();
@@ -422,16 +422,16 @@ namespace Zalvanix.ZMC.Client {
         /// </summary>
         public void Add(string item, int itemNumber)
         {
-            BorderLabel headerItem = new BorderLabel(NavBar.StartColor, NavBar.EndColor, 1);            
-            headerItem.Location = new Point(10, this.navPanel.Location.Y - 25 + itemNumber * ITEMHEIGHT);
-            headerItem.Text = item;
-            headerItem.Cursor = Cursors.Hand;
-            headerItem.ForeColor = Color.Gray;
-            headerItem.Font = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Regular);
-            headerItem.Width = NavBar.Width - 10;
-            headerItem.Click += new EventHandler(navItem_Click);
-            this.navItems.Add(headerItem);
-            this.navPanel.Controls.Add(headerItem);            
+            BorderLabel navItem = new BorderLabel(NavBar.StartColor, NavBar.EndColor, 1);            
+            navItem.Location = new Point(10, this.navPanel.Location.Y - 25 + itemNumber * ITEMHEIGHT);
+            navItem.Text = item;
+            navItem.Cursor = Cursors.Hand;
+            navItem.ForeColor = Color.Gray;
+            navItem.Font = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Regular);
+            navItem.Width = NavBar.Width - 10;
+            navItem.Click += new EventHandler(navItem_Click);
+            this.navItems.Add(navItem);
+            this.navPanel.Controls.Add(navItem);            
         }
 
         public void Clear()
@@ -447,17 +447,17 @@ namespace Zalvanix.ZMC.Client {
         /// </summary>
         void manageSelection()
         {
-            foreach (BorderLabel headerItem in navItems)
+            foreach (BorderLabel navItem in navItems)
             {
-                if (headerItem.Text == previousItem)
+                if (navItem.Text == previousItem)
                 {
-                    headerItem.IsClicked = false;
-                    headerItem.Invalidate();
+                    navItem.IsClicked = false;
+                    navItem.Invalidate();
                 }
-                if (headerItem.Text == currentItem)
+                if (navItem.Text == currentItem)
                 {
-                    headerItem.IsClicked = true;
-                    headerItem.Invalidate();
+                    navItem.IsClicked = true;
+                    navItem.Invalidate();
                 }
             }
         }
