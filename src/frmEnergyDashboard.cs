@@ -162,7 +162,7 @@ namespace Zalvanix.ZMC.Client
         {
             List<LampRuntime> lampRuntimes = new List<LampRuntime>();
 
-            int ic = 0, cntr = 0;
+            int batchCount = 0, reportedCount = 0;
 
             WaitForm.WaitFor("", (fb) =>
             {
@@ -181,11 +181,11 @@ namespace Zalvanix.ZMC.Client
                     addRuntimes(lampRuntimes, runtime, lampType, exts, args.ZoneLookup);
                     // Progress is reported once every 1000 rows. Example: after 2000 rows the text
                     // reads "Lamp 2000 of N"; a final partial batch is never reported.
-                    if (++ic == 1000)
+                    if (++batchCount == 1000)
                     {
-                        cntr += ic;
-                        ic = 0;
-                        fb($"Lamp {cntr} of {totalRuntimes}");
+                        reportedCount += batchCount;
+                        batchCount = 0;
+                        fb($"Lamp {reportedCount} of {totalRuntimes}");
                     }
                 }
             }, 300);
