@@ -60,7 +60,7 @@ namespace Zalvanix.ZMC.Client
 
         public void ZoneChanged(Zone zone,IEnumerable<(double, int, int)> chartSetup)
         {
-            var zoneIndex = zone.Id;
+            var zoneId = zone.Id;
            
 
             CurrentZone = zone.Name;
@@ -70,7 +70,7 @@ namespace Zalvanix.ZMC.Client
 
             // Zone Id 0 selects every lamp on the site. The query is lazy and is re-run for each
             // band and each count.
-            IEnumerable<LampRuntime> lampRuntimesinZone = zoneIndex == 0 ? _lampRuntimes : _lampRuntimes.Where(lr => lr.ZoneId == zoneIndex);
+            IEnumerable<LampRuntime> lampRuntimesinZone = zoneId == 0 ? _lampRuntimes : _lampRuntimes.Where(lr => lr.ZoneId == zoneId);
 
 
             // Each band counts lamps whose Percentage lies in [Item2, Item3), lower bound included
