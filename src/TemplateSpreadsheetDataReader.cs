@@ -12,7 +12,7 @@ namespace Zalvanix.ZMC.Client
         }
 
         int currentRow;
-        int noHeaders;
+        int headerCount;
         dynamic sourceSheet;
         private readonly SpreadsheetIO _spreadsheetIo;
 
@@ -33,12 +33,12 @@ namespace Zalvanix.ZMC.Client
             sourceSheet = excelWorkSheets[1];
             _spreadsheetIo = new SpreadsheetIO(sourceSheet);
 
-            noHeaders = 0;
+            headerCount = 0;
             // Row 1 is the header row; the column count stops at the first empty header cell, so
             // any columns after a gap in the headers are never read.
-            while (_spreadsheetIo.ReadCellValue(1, noHeaders + 1) != null)
+            while (_spreadsheetIo.ReadCellValue(1, headerCount + 1) != null)
             {
-                noHeaders++;
+                headerCount++;
             }
 
         }
@@ -60,7 +60,7 @@ namespace Zalvanix.ZMC.Client
             Data = new Dictionary<string, string>();
 
 
-            for (int i = 1; i <= noHeaders; i++)
+            for (int i = 1; i <= headerCount; i++)
             {
                 // Empty cells get no key, so callers must expect keys to be absent rather than
                 // mapped to empty text.
