@@ -85,8 +85,8 @@ namespace Zalvanix.ZMC.Client
         {
             // Case-insensitive set, filled by the selection dialog through ref. If the dialog is
             // cancelled, nothing changes.
-            var _hash = new HashSet<string>(StringComparer.InvariantCultureIgnoreCase);
-            if (!frmAdjustAutoMergeSelection.Execute(_net, ref _hash, Client.Properties.Settings.Default.ClientDefaultDrive, frmAdjustAutoMergeSelection.MergeMode.NoBlockUpdate)) return;
+            var devices = new HashSet<string>(StringComparer.InvariantCultureIgnoreCase);
+            if (!frmAdjustAutoMergeSelection.Execute(_net, ref devices, Client.Properties.Settings.Default.ClientDefaultDrive, frmAdjustAutoMergeSelection.MergeMode.NoBlockUpdate)) return;
             string path;
             using (var dlg = new SaveFileDialog() { Filter = @"Merge File|*.Merge|All Files|*.*", DefaultExt = "Merge", Title = "Create Merge File" })
             {
@@ -97,7 +97,7 @@ namespace Zalvanix.ZMC.Client
             //Generate the file
             using (var mergeFileCreator = new mergeFileProcessor(_net, Client.Properties.Settings.Default.ClientDefaultDrive, frmAdjustAutoMergeSelection.MergeMode.NoBlockUpdate))
             {
-                mergeFileCreator.GenerateMergeFile(_hash, path);
+                mergeFileCreator.GenerateMergeFile(devices, path);
                 // Set only after GenerateMergeFile returns. If it throws, the previous filename
                 // stays.
                 _viewModel.MergeFilename = path;
@@ -228,7 +228,7 @@ namespace Zalvanix.ZMC.Client
             // reference.
             return "=CONCATENATE(\"" //CONCATENATE(
                 + nameParts[0]  + "-\"," //"MON1-
-                + GetLevelCellPostionFormula(spreadsheetWriter) + ",\"" // $B$3,"
+                + GetLevelCellPositionFormula(spreadsheetWriter) + ",\"" // $B$3,"
                 + nameParts[1].TrimStartString(level.ToString()) + "-\"," //"FOH-
                 + "UPPER(" + spreadsheetWriter.PositionToExcelPosition(4, column) + ")," //UPPER(D3),
                 + "\"." + parts[1].TrimNumbersFromEnd() + "\"," //."VIDEOINPUTS",
@@ -236,7 +236,7 @@ namespace Zalvanix.ZMC.Client
                 + ")"; 
         }
 
-        private string GetLevelCellPostionFormula(SpreadsheetIO spreadsheetWriter)
+        private string GetLevelCellPositionFormula(SpreadsheetIO spreadsheetWriter)
         {
             // The position comes from the writer's GetPosition rather than fixed numbers, so the
             // reference matches where WriteCell put the level value.
