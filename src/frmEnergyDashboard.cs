@@ -162,7 +162,7 @@ namespace Zalvanix.ZMC.Client
         {
             List<LampRuntime> lampRuntimes = new List<LampRuntime>();
 
-            int ic = 0, cntr = 0;
+            int batchCount = 0, reportedCount = 0;
 
             WaitForm.WaitFor("", (fb) =>
             {
@@ -181,11 +181,11 @@ namespace Zalvanix.ZMC.Client
                     addRuntimes(lampRuntimes, runtime, lampType, exts, args.ZoneLookup);
                     // Progress is reported once every 1000 rows. Example: after 2000 rows the text
                     // reads "Lamp 2000 of N"; a final partial batch is never reported.
-                    if (++ic == 1000)
+                    if (++batchCount == 1000)
                     {
-                        cntr += ic;
-                        ic = 0;
-                        fb($"Lamp {cntr} of {totalRuntimes}");
+                        reportedCount += batchCount;
+                        batchCount = 0;
+                        fb($"Lamp {reportedCount} of {totalRuntimes}");
                     }
                 }
             }, 300);
@@ -196,7 +196,7 @@ namespace Zalvanix.ZMC.Client
         private List<EnergyReport> GetEnergyReports(int id)
         {
             Dictionary<int, DateTime> periodLookup = preparePeriodLookup(_args.DtRuntimePeriods);
-            return _args.GetRuntimePeriodical(id).ToEnergReports(periodLookup).ToList();
+            return _args.GetRuntimePeriodical(id).ToEnergyReports(periodLookup).ToList();
         }
 
         private Dictionary<int, DateTime> preparePeriodLookup(DataTable runtimePeriods)
@@ -439,7 +439,7 @@ namespace Zalvanix.ZMC.Client
             initEnergyChart();
         }
 
-        private void roundedLabel5_Click(object sender, EventArgs e)
+        private void dropDownRoundedLabel_Click(object sender, EventArgs e)
         {
             dropDownListBox.Visible = !dropDownListBox.Visible;
         }
