@@ -73,10 +73,10 @@ namespace Zalvanix.ZMC.Client {
             try {
                 net.Bind(bs);
             }
-            catch (Exception e) when (LnsError.IsLnsError(e, "LCA", 6)) {
+            catch (Exception e) when (LnsError.IsLnsError(e, "LCA", (int)LnsError.LnsErrorValues.kLnsNoSuchDevice)) {
                 log.LogError("Could not locate the following NVs specified for binding:\r\n" + getBadNameList(bs));
             }
-            catch (Exception e) when (LnsError.IsLnsError(e, "NS", 4030)) {
+            catch (Exception e) when (LnsError.IsLnsError(e, "NS", (int)LnsError.LnsErrorValues.kLnsBindFailed)) {
                 // ignoring bind "failures" - which may or may not be genuine failures - but we have had such things being reported when in fact the binding worked
             }
         }
@@ -180,13 +180,13 @@ namespace Zalvanix.ZMC.Client {
                         setConfigProperty(nameParts[0], nameParts[1], parts[1], scpt.Value);
                     }
                 }
-                catch (Exception e) when (LnsError.IsLnsError(e, "LCA", 6)) {
+                catch (Exception e) when (LnsError.IsLnsError(e, "LCA", (int)LnsError.LnsErrorValues.kLnsNoSuchDevice)) {
                     log.LogError("Could not locate the following SCPTs specified for binding:\r\n" + getBadScptDetail(nameParts[0], nameParts[1], parts[1]));
                 }
                 catch (Exception e) when (LnsError.IsLnsError(e, "LNS", 40)) {
                     log.LogError("Invalid SCPT format \"" + scpt.Value + "\" for binding:\r\n" + getBadScptDetail(nameParts[0], nameParts[1], parts[1]));
                 }
-                catch (Exception e) when (LnsError.IsLnsError(e, "NS", 4030)) {
+                catch (Exception e) when (LnsError.IsLnsError(e, "NS", (int)LnsError.LnsErrorValues.kLnsBindFailed)) {
                     // ignoring bind "failures" - which may or may not be genuine failures - but we have had such things being reported when in fact the binding worked
                 }
             }
@@ -245,7 +245,7 @@ namespace Zalvanix.ZMC.Client {
                     try {
                         fns = getItems(parts[0], parts[1]);
                     }
-                    catch (Exception e) when (LnsError.IsLnsError(e, "LCA", 6)) {
+                    catch (Exception e) when (LnsError.IsLnsError(e, "LCA", (int)LnsError.LnsErrorValues.kLnsNoSuchDevice)) {
                         // A block lookup that fails means the block itself is missing, so the item
                         // is not checked.
                         return "Functional Block '" + parts[1] + "'";
@@ -317,7 +317,7 @@ namespace Zalvanix.ZMC.Client {
                             }
                         }
                     }
-                    catch (COMException e) when (LnsError.IsLnsError(e, "LCA", 6)) {
+                    catch (COMException e) when (LnsError.IsLnsError(e, "LCA", (int)LnsError.LnsErrorValues.kLnsNoSuchDevice)) {
                         log.LogError("Could not locate device " + d + " specified");
                         // A missing device abandons the whole row, not just this auto block.
                         return null;
