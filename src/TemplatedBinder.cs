@@ -252,7 +252,7 @@ namespace Zalvanix.ZMC.Client {
                     }
 
                     // Item names are compared without regard to case.
-                    if (!fns.Cast<string>().Any(s => s.Equals(parts[2], StringComparison.OrdinalIgnoreCase)))
+                    if (!fns.Any(s => s.Equals(parts[2], StringComparison.OrdinalIgnoreCase)))
                         ret = itemType + " '" + parts[2] + "'";
                     else
                         ret = null;

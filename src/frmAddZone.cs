@@ -135,7 +135,7 @@ namespace Zalvanix.ZMC.Client
             {
                 // Compares the name exactly and case-sensitively against the "name" column of the
                 // existing summary alarm zones.
-                var zoneNames = dataServer.GetSummaryAlarmZones(false).AsEnumerable().Cast<DataRow>();
+                var zoneNames = dataServer.GetSummaryAlarmZones(false).AsEnumerable();
                 var zoneNameExists = zoneNames.Select(r => r.Field<string>("name")).Any(name => name == ZoneTextBox.Text);
                 if (zoneNameExists)
                 {

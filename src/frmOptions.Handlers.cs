@@ -54,13 +54,13 @@ namespace Zalvanix.ZMC.Client
                         cmbDisablePhotoCell.SelectedItem = "false";
                     }
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASDisablePhotocellControllerOnOff, this.cmbDisablePhotoCell.SelectedItem.ToString());
-                    this.projectServer.SetKeyValue(ProjectSettings.CONST_ASWebPath, this.txtWebPath.Text.ToString().Trim());
+                    this.projectServer.SetKeyValue(ProjectSettings.CONST_ASWebPath, this.txtWebPath.Text.Trim());
                     if (this.cmbExportTool.SelectedItem == null)
                     {
                        cmbExportTool.SelectedItem = "false";
                     }
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASExportTool, this.cmbExportTool.SelectedItem.ToString());
-                    this.projectServer.SetKeyValue(ProjectSettings.CONST_ASTelephoneVersion, this.txttelephoneVersion.Text.ToString());
+                    this.projectServer.SetKeyValue(ProjectSettings.CONST_ASTelephoneVersion, this.txttelephoneVersion.Text);
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASShowCorridoorFixButton, this.cmbShowCorridorFix.SelectedItem.ToString());
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASShowMerge, this.cmbShowMerge.SelectedItem.ToString());
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_RenameModulesEnabled, this.RenameModulesCheckBox.Checked.ToString());
@@ -71,13 +71,13 @@ namespace Zalvanix.ZMC.Client
 
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASStatusTimer, this.numStatusTimer.Value.ToString());
 
-                    this.projectServer.SetKeyValue(ProjectSettings.CONST_ASCustomReplaceCommand, this.txtCustomReplace.Text.ToString());
+                    this.projectServer.SetKeyValue(ProjectSettings.CONST_ASCustomReplaceCommand, this.txtCustomReplace.Text);
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASGraphicRed, this.numRed.Value.ToString());
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASGraphicGreen, this.numGreen.Value.ToString());
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASGraphicBlue, this.numBlue.Value.ToString());
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASGraphicColor, this.numGraphiccolor.Value.ToString());
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASShowEmergencyFailure, this.chkShowEmerFail.Checked.ToString());
-                    this.projectServer.SetKeyValue(ProjectSettings.CONST_ASDefaultDriveServer, this.txtServerDefaultDrive.Text.ToString());
+                    this.projectServer.SetKeyValue(ProjectSettings.CONST_ASDefaultDriveServer, this.txtServerDefaultDrive.Text);
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASHasSoundCardServer, this.cmbHasSoundCardServer.SelectedItem.ToString());
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASTimingNvDelay, this.numNvTimingDelay.Value.ToString());
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASEmergencyTestNvDelay, this.numEmergencyTestNvDelay.Value.ToString());

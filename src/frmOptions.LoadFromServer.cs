@@ -127,11 +127,10 @@ namespace Zalvanix.ZMC.Client
                     }
                     cmbShowMerge.SelectedItem = projectServer.GetKeyValue(ProjectSettings.CONST_ASShowMerge).ToLower();
 
-                    // Convert.ToString(false) gives "False", which Convert.ToBoolean reads back
-                    // regardless of case.
+                    // Convert.ToBoolean reads the stored "False" back regardless of case.
                     if (projectServer.GetKeyValue(ProjectSettings.CONST_RenameModulesEnabled) == null)
                     {
-                        projectServer.SetKeyValue(ProjectSettings.CONST_RenameModulesEnabled, Convert.ToString(false));
+                        projectServer.SetKeyValue(ProjectSettings.CONST_RenameModulesEnabled, "False");
                     }
                     RenameModulesCheckBox.Checked = Convert.ToBoolean(projectServer.GetKeyValue(ProjectSettings.CONST_RenameModulesEnabled));
 

@@ -193,7 +193,7 @@ namespace Zalvanix.ZMC.Client
 
             if (dbList == null || dbList.Count == 0)
             {
-                MessageBox.Show(String.Format("Unable to find heatmap databases"), "Informational");
+                MessageBox.Show("Unable to find heatmap databases", "Informational");
                 return;
             }
 

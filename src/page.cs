@@ -217,7 +217,7 @@ namespace Zalvanix.ZMC.Client {
             this.currentSelection = "";
             this.headerLabel.Invalidate();
             for (int n = 0; n < this.initialItems.Count; n++)
-                this.Add(this.initialItems[n].ToString(), n);
+                this.Add(this.initialItems[n], n);
             resetDefaultImage();
 
         }
