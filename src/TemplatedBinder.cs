@@ -138,9 +138,7 @@ namespace Zalvanix.ZMC.Client {
                 .Select(n => n.FullName)
                 .Where(nameChecker.IsBad));
 
-            string ret = string.Join("\r\n", badNames.Select(nameChecker.GetDetail));
-
-            return ret;
+            return string.Join("\r\n", badNames.Select(nameChecker.GetDetail));
         }
 
         void setScpt(bindingTemplate.scpt scpt, ILookup<string, string> specifiedBlocks, Dictionary<string, string> autoBlocks) {
@@ -388,11 +386,10 @@ namespace Zalvanix.ZMC.Client {
                     // processed.
                     try {
                         log.SetLogHeading(data.LocationDesc);
-                        var d = data.Data;
 
                         // Transposed sheets keep the template name under "1", others under "A"; a
                         // "Template" key is tried last.
-                        bindingTemplate bt = getTemplate(d, (data.Transposed ? "1" : "A"), "Template");
+                        bindingTemplate bt = getTemplate(data.Data, (data.Transposed ? "1" : "A"), "Template");
                         if (bt != null)
                             processTemplate(bt, data.Data);
                     }

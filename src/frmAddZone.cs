@@ -95,7 +95,7 @@ namespace Zalvanix.ZMC.Client
         {
             foreach (var gp in selectedItems.Where(i => i.FuncName.StartsWith("DaliGp", StringComparison.OrdinalIgnoreCase)))
             {
-                var idx = gp.DaliLampIdx ?? 1; gp.FuncName = $"Lamp{idx}";
+                gp.FuncName = $"Lamp{gp.DaliLampIdx ?? 1}";
             }
         }
 
@@ -162,9 +162,7 @@ namespace Zalvanix.ZMC.Client
                         {
                             if (sleeptimeinsec > defaulttimeforsleepinsec)
                             {
-                                var confirmUploadDialog = MessageBox.Show("It is taking more time than expected. Do you want to continue", "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-
-                                if (confirmUploadDialog == System.Windows.Forms.DialogResult.No)
+                                if (MessageBox.Show("It is taking more time than expected. Do you want to continue", "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.No)
                                 {
                                     waitform.Hide();
                                     waitform.Close();

@@ -275,8 +275,7 @@ namespace Zalvanix.ZMC.Client
 
         private RectangleAnnotation GetRectangleAnnotation(DataPoint pt)
         {
-            var skinStyle = _args.RuntimeDashboardStyle;
-            switch (skinStyle)
+            switch (_args.RuntimeDashboardStyle)
             {
                 case RuntimeDashboardStyle.Contemporary:
                 case RuntimeDashboardStyle.Contemporary1:

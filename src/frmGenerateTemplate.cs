@@ -134,9 +134,7 @@ namespace Zalvanix.ZMC.Client
                 return;
             }
 
-            var result = saveFileDialog1.ShowDialog();
-
-            if (result != DialogResult.OK)
+            if (saveFileDialog1.ShowDialog() != DialogResult.OK)
             {
                 return;
             }
@@ -273,9 +271,7 @@ namespace Zalvanix.ZMC.Client
 
             var template = new BindingTemplate(spreadsheet, merge);
 
-            var result = saveFileDialog2.ShowDialog();
-
-            if (result != DialogResult.OK)
+            if (saveFileDialog2.ShowDialog() != DialogResult.OK)
             {
                 return;
             }

@@ -19,8 +19,7 @@ namespace Zalvanix.ZMC.Client
         {
             if (EnableAutoCommissioningCheckBox.Checked)
             {
-                DialogResult AutoCommissionConfirmation = MessageBox.Show("Enabling auto commissioning will close the client. Do you want to continue?", "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
-                if (AutoCommissionConfirmation == System.Windows.Forms.DialogResult.No)
+                if (MessageBox.Show("Enabling auto commissioning will close the client. Do you want to continue?", "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == System.Windows.Forms.DialogResult.No)
                 {
                     EnableAutoCommissioningCheckBox.Checked = false;
                 }
@@ -130,8 +129,7 @@ namespace Zalvanix.ZMC.Client
                             // Going back to version 1 is destructive. If the user answers No, the
                             // stored runtime version stays as it was, even though the number box
                             // still shows 1.
-                            DialogResult RunTimeResult = MessageBox.Show("Runtime Offsets and lamp changes done using new version will be deleted. Are you sure?", "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                            if (RunTimeResult == System.Windows.Forms.DialogResult.Yes)
+                            if (MessageBox.Show("Runtime Offsets and lamp changes done using new version will be deleted. Are you sure?", "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
                             {
                                 // The lamp type in failures is only allowed under runtime version
                                 // 2 (see ShowLampTypeCheckBox_CheckedChanged). It is forced off

@@ -80,8 +80,7 @@ namespace Zalvanix.ZMC.Client
                 return;
             }
             frmReconnectPortalProject frmReconnectPortalProject = new frmReconnectPortalProject(dbProject);
-            DialogResult result = frmReconnectPortalProject.ShowDialog();
-            if (result != DialogResult.OK)
+            if (frmReconnectPortalProject.ShowDialog() != DialogResult.OK)
                 return;
             UseWaitCursor = true;
             PortalConnectionResult portalConnectionResult = projectServer.ReconnectToProject(project, frmReconnectPortalProject.IsCommissioningModule);
@@ -133,7 +132,7 @@ namespace Zalvanix.ZMC.Client
             // The user is told to download it instead.
             if (projectServer.ClientPortalProjectContainsDatabase(selectedProject))
             {
-                DialogResult dialogResult = MessageBox.Show("This project database has already been synced." +
+                MessageBox.Show("This project database has already been synced." +
                                     "You need to download the latest version of the database",
                                     "Database already synced",
                                     MessageBoxButtons.OK,
@@ -296,8 +295,7 @@ namespace Zalvanix.ZMC.Client
 
                     if (_dataServer.CheckDatabaseExists(connString, newdatabaseName))
                     {
-                        var answer = MessageBox.Show("Database: " + newdatabaseName + " already exists. Do you want to rename the database", "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                        if (answer == DialogResult.Yes)
+                        if (MessageBox.Show("Database: " + newdatabaseName + " already exists. Do you want to rename the database", "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                             continue;
 
                         proceed = false;

@@ -353,8 +353,7 @@ namespace Zalvanix.ZMC.Client {
             this.headerLabel.Controls.AddRange(new Control[] { resetRoot, configColor });
 
             ResourceManager image = new ResourceManager("Zalvanix.ZMC.Client.Img", Assembly.GetExecutingAssembly());
-            Bitmap result = (Bitmap)image.GetObject("zalvanix_bulb");
-            picture = result;
+            picture = (Bitmap)image.GetObject("zalvanix_bulb");
 
             this.Controls.AddRange(new Control[] { this.headerLabel, this.navPanel, this.mainViewPanel });
             this.ResumeLayout();
