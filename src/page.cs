@@ -152,8 +152,8 @@ namespace Zalvanix.ZMC.Client {
             }
             this.currentSelection = "";
 
-            ResourceManager image = new ResourceManager("Zalvanix.ZMC.Client.Img", Assembly.GetExecutingAssembly());
-            upOneLevel.Image = (Bitmap)image.GetObject("up_level");
+            ResourceManager resources = new ResourceManager("Zalvanix.ZMC.Client.Img", Assembly.GetExecutingAssembly());
+            upOneLevel.Image = (Bitmap)resources.GetObject("up_level");
             upOneLevel.Visible = false;
             this.Repaint();
         }
@@ -262,11 +262,11 @@ namespace Zalvanix.ZMC.Client {
 
         private void resetDefaultImage()
         {
-            ResourceManager image = new ResourceManager("Zalvanix.ZMC.Client.Img", Assembly.GetExecutingAssembly());
-            Bitmap result = (Bitmap)image.GetObject("zalvanix_bulb");
+            ResourceManager resources = new ResourceManager("Zalvanix.ZMC.Client.Img", Assembly.GetExecutingAssembly());
+            Bitmap result = (Bitmap)resources.GetObject("zalvanix_bulb");
             picture?.Dispose();
             picture = result;
-            result = (Bitmap)image.GetObject("up_level");
+            result = (Bitmap)resources.GetObject("up_level");
             upOneLevel.Image = result;
             this.mainViewPanel.Invalidate();
         }
@@ -352,8 +352,8 @@ namespace Zalvanix.ZMC.Client {
             resetRoot.Click += new EventHandler(resetRoot_Click);
             this.headerLabel.Controls.AddRange(new Control[] { resetRoot, configColor });
 
-            ResourceManager image = new ResourceManager("Zalvanix.ZMC.Client.Img", Assembly.GetExecutingAssembly());
-            picture = (Bitmap)image.GetObject("zalvanix_bulb");
+            ResourceManager resources = new ResourceManager("Zalvanix.ZMC.Client.Img", Assembly.GetExecutingAssembly());
+            picture = (Bitmap)resources.GetObject("zalvanix_bulb");
 
             this.Controls.AddRange(new Control[] { this.headerLabel, this.navPanel, this.mainViewPanel });
             this.ResumeLayout();
