@@ -162,11 +162,11 @@ namespace Zalvanix.ZMC.Client
                                     var rows = from row in RunTimeData.Rows.Cast<DataRow>()
                                                where (int)row["runtime_id"] == runtime_id
                                                select row;
-                                    DataRow getrow = rows.FirstOrDefault();
-                                    if (getrow == null) { continue; }
-                                    floor_id = (int)getrow["floor_id"];
-                                    Device = getrow["appdevice"].ToString();
-                                    Pointset = getrow["lonmarkobject"].ToString() + "-" + lamp_no.ToString();
+                                    DataRow runtimeRow = rows.FirstOrDefault();
+                                    if (runtimeRow == null) { continue; }
+                                    floor_id = (int)runtimeRow["floor_id"];
+                                    Device = runtimeRow["appdevice"].ToString();
+                                    Pointset = runtimeRow["lonmarkobject"].ToString() + "-" + lamp_no.ToString();
                                     runtime_ids_to_delete.Add(entry_id);
                                     _dataServer.LogOffsetUpdate(floor_id, Device, Pointset, -1, -1);
                                 }
@@ -214,7 +214,7 @@ namespace Zalvanix.ZMC.Client
                             MessageBox.Show("The SMTP port must be a whole number.", "E-Mail Settings", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             return;
                         }
-                        EMailSettings EMailSettings = new EMailSettings
+                        EMailSettings eMailSettings = new EMailSettings
                         {
                             From = this.txtEMailSender.Text,
                             Host = this.txtSmtpHost.Text,
@@ -223,7 +223,7 @@ namespace Zalvanix.ZMC.Client
                             Password = this.txtSmtpPassword.Text,
                             EnableSsl = this.chkEmlSSL.Checked
                         };
-                        this.projectServer.SetEmailSettings(EMailSettings);
+                        this.projectServer.SetEmailSettings(eMailSettings);
                     }
 
                     //dont let save happen if fail desc is empty or used for other statuses
@@ -281,9 +281,9 @@ namespace Zalvanix.ZMC.Client
             // estimation items files path on clients
             if (!string.IsNullOrEmpty(_EstimationItemFolderPath) && !_EstimationItemFolderPath.Equals( txbEstFolderPath.Text, StringComparison.InvariantCultureIgnoreCase) && Directory.Exists(txbEstFolderPath.Text))
             {
-                Settings est_folder_path = new Settings();
-                est_folder_path.EstimationItemPath = txbEstFolderPath.Text;
-                est_folder_path.Save();
+                Settings settings = new Settings();
+                settings.EstimationItemPath = txbEstFolderPath.Text;
+                settings.Save();
                 global::Zalvanix.ZMC.Client.EstimationView.Estimation_Item_Folder_Path = txbEstFolderPath.Text;
                 IsEstimationSettingDirty = true;
             }

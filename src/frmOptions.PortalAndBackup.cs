@@ -172,13 +172,13 @@ namespace Zalvanix.ZMC.Client
             // Cancelling leaves it null, so the next click asks again.
             if (heatMapFolderPath == null)
             {
-                using (FolderBrowserDialog sfd = new FolderBrowserDialog())
+                using (FolderBrowserDialog folderDialog = new FolderBrowserDialog())
                 {
-                    sfd.Description = "Please select folder for saving heatmap database backups";
+                    folderDialog.Description = "Please select folder for saving heatmap database backups";
 
-                    if (sfd.ShowDialog() == DialogResult.OK)
+                    if (folderDialog.ShowDialog() == DialogResult.OK)
                     {
-                        heatMapFolderPath = sfd.SelectedPath;
+                        heatMapFolderPath = folderDialog.SelectedPath;
                     }
                     else
                         heatMapFolderPath = null;
@@ -281,7 +281,7 @@ namespace Zalvanix.ZMC.Client
         /// declining to rename an existing name, sets proceed to false. A free name leaves proceed
         /// unchanged.
         /// </summary>
-        private void CheckForExistenceAndStore(string databaseName, ref string newdatabaseName, String connString, ref bool proceed)
+        private void CheckForExistenceAndStore(string databaseName, ref string newDatabaseName, String connString, ref bool proceed)
         {
             InputBox frm = new InputBox("Below database will be restored. Please change database name if required", "Restore", databaseName);
 
@@ -291,11 +291,11 @@ namespace Zalvanix.ZMC.Client
                 {
                     // A blank entry keeps the previous name, so that name is checked again.
                     if (!string.IsNullOrWhiteSpace(frm.Result))
-                        newdatabaseName = frm.Result;
+                        newDatabaseName = frm.Result;
 
-                    if (_dataServer.CheckDatabaseExists(connString, newdatabaseName))
+                    if (_dataServer.CheckDatabaseExists(connString, newDatabaseName))
                     {
-                        if (MessageBox.Show("Database: " + newdatabaseName + " already exists. Do you want to rename the database", "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                        if (MessageBox.Show("Database: " + newDatabaseName + " already exists. Do you want to rename the database", "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                             continue;
 
                         proceed = false;
