@@ -135,8 +135,8 @@ namespace Zalvanix.ZMC.Client
             {
                 // Compares the name exactly and case-sensitively against the "name" column of the
                 // existing summary alarm zones.
-                var zoneNames = dataServer.GetSummaryAlarmZones(false).AsEnumerable();
-                var zoneNameExists = zoneNames.Select(r => r.Field<string>("name")).Any(name => name == ZoneTextBox.Text);
+                var zoneRows = dataServer.GetSummaryAlarmZones(false).AsEnumerable();
+                var zoneNameExists = zoneRows.Select(r => r.Field<string>("name")).Any(name => name == ZoneTextBox.Text);
                 if (zoneNameExists)
                 {
                     MessageBox.Show("A zone with this name already exists", "Informational");
@@ -153,14 +153,14 @@ namespace Zalvanix.ZMC.Client
                     // No closes the wait form and leaves this dialog open.
                     if (!buildNetworkTreeCompleted)
                     {
-                        var sleeptimeinsec = 0;
-                        var defaulttimeforsleepinsec = 3;
+                        var sleepCount = 0;
+                        var sleepLimit = 3;
                         WaitForm waitform = new WaitForm("getting list of routers and modules..");
                         waitform.Show();
                         waitform.Refresh();
                         while (!buildNetworkTreeCompleted)
                         {
-                            if (sleeptimeinsec > defaulttimeforsleepinsec)
+                            if (sleepCount > sleepLimit)
                             {
                                 if (MessageBox.Show("It is taking more time than expected. Do you want to continue", "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.No)
                                 {
@@ -170,13 +170,13 @@ namespace Zalvanix.ZMC.Client
                                 }
                                 else
                                 {
-                                    sleeptimeinsec = 0;
+                                    sleepCount = 0;
                                 }
                             }
                             else
                             {
                                 Thread.Sleep(3000);
-                                sleeptimeinsec = sleeptimeinsec + 1;
+                                sleepCount = sleepCount + 1;
                             }
                         }
                         waitform.Hide();
