@@ -23,8 +23,8 @@ namespace Zalvanix.ZMC.Client
         private int width = -1;
         private bool isClicked = false;
         private Image picture = null;
-        private Color bColor;
-        private Color hColor;
+        private Color borderColor;
+        private Color hoverColor;
 
         private Font defaultFont;
         private Font highlightFont;
@@ -74,8 +74,8 @@ namespace Zalvanix.ZMC.Client
         {
             this.highlight = true;
             this.width = Width;
-            this.bColor = BorderColor;
-            this.hColor = HoverColor;
+            this.borderColor = BorderColor;
+            this.hoverColor = HoverColor;
             this.pen = new Pen(BorderColor, Width);
             this.hoverPen = new Pen(HoverColor, Width);
             // Inset keeps a wide pen inside the control, so a 3-pixel border on a 100x20 label
@@ -110,8 +110,8 @@ namespace Zalvanix.ZMC.Client
             this.highlight = true;
             this.pen?.Dispose();
             this.hoverPen?.Dispose();
-            this.pen = new Pen(this.bColor, this.width);
-            this.hoverPen = new Pen(this.hColor, this.width);
+            this.pen = new Pen(this.borderColor, this.width);
+            this.hoverPen = new Pen(this.hoverColor, this.width);
             this.pen.Alignment = PenAlignment.Inset;
             this.hoverPen.Alignment = PenAlignment.Inset;
         }
