@@ -169,8 +169,8 @@ namespace Zalvanix.ZMC.Client {
 
                         // The priority is the last number in the name of the first block
                         // given for the control's semantic name.
-                        var controlFbNames = specifiedBlocks[scpt.Scpt.VirtualDeviceGetSemanticName()].First();
-                        int nameIndex = controlFbNames.GetInts().Last();
+                        var controlFbName = specifiedBlocks[scpt.Scpt.VirtualDeviceGetSemanticName()].First();
+                        int nameIndex = controlFbName.GetInts().Last();
 
                         setConfigProperty(module, mixerFbName, cpName, nameIndex.ToString());
                     }
