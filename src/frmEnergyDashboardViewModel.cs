@@ -70,7 +70,7 @@ namespace Zalvanix.ZMC.Client
 
             // Zone Id 0 selects every lamp on the site. The query is lazy and is re-run for each
             // band and each count.
-            IEnumerable<LampRuntime> lampRuntimesinZone = zoneId == 0 ? _lampRuntimes : _lampRuntimes.Where(lr => lr.ZoneId == zoneId);
+            IEnumerable<LampRuntime> lampRuntimesInZone = zoneId == 0 ? _lampRuntimes : _lampRuntimes.Where(lr => lr.ZoneId == zoneId);
 
 
             // Each band counts lamps whose Percentage lies in [Item2, Item3), lower bound included
@@ -79,10 +79,10 @@ namespace Zalvanix.ZMC.Client
             chartSetup.Select(rcs => new RuntimePercentage
             {
                 PercentageOfLifetime = rcs.Item1,
-                PercentageOfLamps = lampRuntimesinZone.Any() ? (double)lampRuntimesinZone.Count(l => l.Percentage >= rcs.Item2 && l.Percentage < rcs.Item3) / lampRuntimesinZone.Count() * 100 : 0
+                PercentageOfLamps = lampRuntimesInZone.Any() ? (double)lampRuntimesInZone.Count(l => l.Percentage >= rcs.Item2 && l.Percentage < rcs.Item3) / lampRuntimesInZone.Count() * 100 : 0
                 }).ToList().ForEach(b => RuntimePercentages.Add(b));
 
-            SetRuntimeRanges(lampRuntimesinZone);
+            SetRuntimeRanges(lampRuntimesInZone);
         }
 
         private void SetRuntimeRanges(IEnumerable<LampRuntime> lampRuntimes)
