@@ -138,9 +138,7 @@ namespace Zalvanix.ZMC.Client {
                 .Select(n => n.FullName)
                 .Where(nameChecker.IsBad));
 
-            string ret = string.Join("\r\n", badNames.Select(nameChecker.GetDetail));
-
-            return ret;
+            return string.Join("\r\n", badNames.Select(nameChecker.GetDetail));
         }
 
         void setScpt(bindingTemplate.scpt scpt, ILookup<string, string> specifiedBlocks, Dictionary<string, string> autoBlocks) {
@@ -171,8 +169,8 @@ namespace Zalvanix.ZMC.Client {
 
                         // The priority is the last number in the name of the first block
                         // given for the control's semantic name.
-                        var controlFbNames = specifiedBlocks[scpt.Scpt.VirtualDeviceGetSemanticName()].First();
-                        int nameIndex = controlFbNames.GetInts().Last();
+                        var controlFbName = specifiedBlocks[scpt.Scpt.VirtualDeviceGetSemanticName()].First();
+                        int nameIndex = controlFbName.GetInts().Last();
 
                         setConfigProperty(module, mixerFbName, cpName, nameIndex.ToString());
                     }
@@ -252,7 +250,7 @@ namespace Zalvanix.ZMC.Client {
                     }
 
                     // Item names are compared without regard to case.
-                    if (!fns.Cast<string>().Any(s => s.Equals(parts[2], StringComparison.OrdinalIgnoreCase)))
+                    if (!fns.Any(s => s.Equals(parts[2], StringComparison.OrdinalIgnoreCase)))
                         ret = itemType + " '" + parts[2] + "'";
                     else
                         ret = null;
@@ -388,11 +386,10 @@ namespace Zalvanix.ZMC.Client {
                     // processed.
                     try {
                         log.SetLogHeading(data.LocationDesc);
-                        var d = data.Data;
 
                         // Transposed sheets keep the template name under "1", others under "A"; a
                         // "Template" key is tried last.
-                        bindingTemplate bt = getTemplate(d, (data.Transposed ? "1" : "A"), "Template");
+                        bindingTemplate bt = getTemplate(data.Data, (data.Transposed ? "1" : "A"), "Template");
                         if (bt != null)
                             processTemplate(bt, data.Data);
                     }

@@ -19,8 +19,7 @@ namespace Zalvanix.ZMC.Client
         {
             if (EnableAutoCommissioningCheckBox.Checked)
             {
-                DialogResult AutoCommissionConfirmation = MessageBox.Show("Enabling auto commissioning will close the client. Do you want to continue?", "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
-                if (AutoCommissionConfirmation == System.Windows.Forms.DialogResult.No)
+                if (MessageBox.Show("Enabling auto commissioning will close the client. Do you want to continue?", "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == System.Windows.Forms.DialogResult.No)
                 {
                     EnableAutoCommissioningCheckBox.Checked = false;
                 }
@@ -54,13 +53,13 @@ namespace Zalvanix.ZMC.Client
                         cmbDisablePhotoCell.SelectedItem = "false";
                     }
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASDisablePhotocellControllerOnOff, this.cmbDisablePhotoCell.SelectedItem.ToString());
-                    this.projectServer.SetKeyValue(ProjectSettings.CONST_ASWebPath, this.txtWebPath.Text.ToString().Trim());
+                    this.projectServer.SetKeyValue(ProjectSettings.CONST_ASWebPath, this.txtWebPath.Text.Trim());
                     if (this.cmbExportTool.SelectedItem == null)
                     {
                        cmbExportTool.SelectedItem = "false";
                     }
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASExportTool, this.cmbExportTool.SelectedItem.ToString());
-                    this.projectServer.SetKeyValue(ProjectSettings.CONST_ASTelephoneVersion, this.txttelephoneVersion.Text.ToString());
+                    this.projectServer.SetKeyValue(ProjectSettings.CONST_ASTelephoneVersion, this.txttelephoneVersion.Text);
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASShowCorridoorFixButton, this.cmbShowCorridorFix.SelectedItem.ToString());
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASShowMerge, this.cmbShowMerge.SelectedItem.ToString());
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_RenameModulesEnabled, this.RenameModulesCheckBox.Checked.ToString());
@@ -71,13 +70,13 @@ namespace Zalvanix.ZMC.Client
 
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASStatusTimer, this.numStatusTimer.Value.ToString());
 
-                    this.projectServer.SetKeyValue(ProjectSettings.CONST_ASCustomReplaceCommand, this.txtCustomReplace.Text.ToString());
+                    this.projectServer.SetKeyValue(ProjectSettings.CONST_ASCustomReplaceCommand, this.txtCustomReplace.Text);
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASGraphicRed, this.numRed.Value.ToString());
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASGraphicGreen, this.numGreen.Value.ToString());
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASGraphicBlue, this.numBlue.Value.ToString());
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASGraphicColor, this.numGraphiccolor.Value.ToString());
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASShowEmergencyFailure, this.chkShowEmerFail.Checked.ToString());
-                    this.projectServer.SetKeyValue(ProjectSettings.CONST_ASDefaultDriveServer, this.txtServerDefaultDrive.Text.ToString());
+                    this.projectServer.SetKeyValue(ProjectSettings.CONST_ASDefaultDriveServer, this.txtServerDefaultDrive.Text);
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASHasSoundCardServer, this.cmbHasSoundCardServer.SelectedItem.ToString());
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASTimingNvDelay, this.numNvTimingDelay.Value.ToString());
                     this.projectServer.SetKeyValue(ProjectSettings.CONST_ASEmergencyTestNvDelay, this.numEmergencyTestNvDelay.Value.ToString());
@@ -130,8 +129,7 @@ namespace Zalvanix.ZMC.Client
                             // Going back to version 1 is destructive. If the user answers No, the
                             // stored runtime version stays as it was, even though the number box
                             // still shows 1.
-                            DialogResult RunTimeResult = MessageBox.Show("Runtime Offsets and lamp changes done using new version will be deleted. Are you sure?", "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                            if (RunTimeResult == System.Windows.Forms.DialogResult.Yes)
+                            if (MessageBox.Show("Runtime Offsets and lamp changes done using new version will be deleted. Are you sure?", "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
                             {
                                 // The lamp type in failures is only allowed under runtime version
                                 // 2 (see ShowLampTypeCheckBox_CheckedChanged). It is forced off
@@ -164,11 +162,11 @@ namespace Zalvanix.ZMC.Client
                                     var rows = from row in RunTimeData.Rows.Cast<DataRow>()
                                                where (int)row["runtime_id"] == runtime_id
                                                select row;
-                                    DataRow getrow = rows.FirstOrDefault();
-                                    if (getrow == null) { continue; }
-                                    floor_id = (int)getrow["floor_id"];
-                                    Device = getrow["appdevice"].ToString();
-                                    Pointset = getrow["lonmarkobject"].ToString() + "-" + lamp_no.ToString();
+                                    DataRow runtimeRow = rows.FirstOrDefault();
+                                    if (runtimeRow == null) { continue; }
+                                    floor_id = (int)runtimeRow["floor_id"];
+                                    Device = runtimeRow["appdevice"].ToString();
+                                    Pointset = runtimeRow["lonmarkobject"].ToString() + "-" + lamp_no.ToString();
                                     runtime_ids_to_delete.Add(entry_id);
                                     _dataServer.LogOffsetUpdate(floor_id, Device, Pointset, -1, -1);
                                 }
@@ -216,7 +214,7 @@ namespace Zalvanix.ZMC.Client
                             MessageBox.Show("The SMTP port must be a whole number.", "E-Mail Settings", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             return;
                         }
-                        EMailSettings EMailSettings = new EMailSettings
+                        EMailSettings eMailSettings = new EMailSettings
                         {
                             From = this.txtEMailSender.Text,
                             Host = this.txtSmtpHost.Text,
@@ -225,7 +223,7 @@ namespace Zalvanix.ZMC.Client
                             Password = this.txtSmtpPassword.Text,
                             EnableSsl = this.chkEmlSSL.Checked
                         };
-                        this.projectServer.SetEmailSettings(EMailSettings);
+                        this.projectServer.SetEmailSettings(eMailSettings);
                     }
 
                     //dont let save happen if fail desc is empty or used for other statuses
@@ -283,9 +281,9 @@ namespace Zalvanix.ZMC.Client
             // estimation items files path on clients
             if (!string.IsNullOrEmpty(_EstimationItemFolderPath) && !_EstimationItemFolderPath.Equals( txbEstFolderPath.Text, StringComparison.InvariantCultureIgnoreCase) && Directory.Exists(txbEstFolderPath.Text))
             {
-                Settings est_folder_path = new Settings();
-                est_folder_path.EstimationItemPath = txbEstFolderPath.Text;
-                est_folder_path.Save();
+                Settings settings = new Settings();
+                settings.EstimationItemPath = txbEstFolderPath.Text;
+                settings.Save();
                 global::Zalvanix.ZMC.Client.EstimationView.Estimation_Item_Folder_Path = txbEstFolderPath.Text;
                 IsEstimationSettingDirty = true;
             }
