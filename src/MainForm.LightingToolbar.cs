@@ -81,7 +81,7 @@ namespace Zalvanix.ZMC.Client
                     {
                         for (int i = 0; i < this.currentGraphicView.SelectedObjects.Count; i++)
                         {
-                            Zalvanix.ZMC.Graphics.clsSelectedObject so2 = this.currentGraphicView.SelectedObjects[i];
+                            Zalvanix.ZMC.Graphics.clsSelectedObject selectedObject = this.currentGraphicView.SelectedObjects[i];
                             // Live mode sends network commands; demo mode only edits the on-screen
                             // lamp state in the else branch.
                             if (demoMode == false)
@@ -89,42 +89,42 @@ namespace Zalvanix.ZMC.Client
                                 // The programme ID is looked up for each object because a
                                 // selection can mix module types, and each type takes a different
                                 // message.
-                                string programmeID = this.net.GetAppDeviceProgrammeID(so2.modulename);
+                                string programmeID = this.net.GetAppDeviceProgrammeID(selectedObject.modulename);
                                 if (programmeID == Zalvanix.ZMC.Server.ProgrammeIDs.EmiratesFacadeDimmingModules)
                                 {
                                     // Facade dimming modules expose one network variable per lamp.
                                     // The name lamp2 uses SwitchDim2, and any other function name
                                     // falls back to SwitchDim1.
                                     string lamp = "SwitchDim1";
-                                    if (so2.funcname == "lamp2")
+                                    if (selectedObject.funcname == "lamp2")
                                     {
                                         lamp = "SwitchDim2";
                                     }
-                                    this.net.SetNetworkVariable(so2.modulename, "", lamp, "100.0 1");
-                                    ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", so2.modulename, "", lamp, "100.0 1"));
+                                    this.net.SetNetworkVariable(selectedObject.modulename, "", lamp, "100.0 1");
+                                    ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", selectedObject.modulename, "", lamp, "100.0 1"));
                                 }
-                                else if (isBuswireLamp(programmeID, so2.funcname))
+                                else if (isBuswireLamp(programmeID, selectedObject.funcname))
                                 {
                                     // Buswire lamps are addressed by a number derived from the
                                     // function name: "lamp3" gives 3, so 299 + 3 = 302, and
                                     // nviControl on the ZMCControl object receives "100/302".
-                                    int buswireLampNumber = 299 + Convert.ToInt32(so2.funcname.Replace("lamp", ""));
-                                    this.net.SetNetworkVariable(so2.modulename, "ZMCControl", "nviControl", "100/" + buswireLampNumber.ToString());
-                                    ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", so2.modulename, "ZMCControl", "nviControl", "100/" + buswireLampNumber.ToString()));
+                                    int buswireLampNumber = 299 + Convert.ToInt32(selectedObject.funcname.Replace("lamp", ""));
+                                    this.net.SetNetworkVariable(selectedObject.modulename, "ZMCControl", "nviControl", "100/" + buswireLampNumber.ToString());
+                                    ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", selectedObject.modulename, "ZMCControl", "nviControl", "100/" + buswireLampNumber.ToString()));
                                 }
                                 else
                                 {
                                     // Only the first selected object is tried against a group
                                     // controller, and only when it passes isValidDevice and the
                                     // photocell setting is false.
-                                    if (isValidDevice(so2.modulename, so2.funcname) && i == 0)
+                                    if (isValidDevice(selectedObject.modulename, selectedObject.funcname) && i == 0)
                                     {
                                         if (!bPCOff)
                                         {
                                             // A non-empty result is read as a pair: entry 0 is
                                             // used as the controller's module name and entry 1 as
                                             // its object name, both cast to string.
-                                            System.Collections.ArrayList arr = this.net.GetGroupControllers(so2.modulename, so2.funcname, "", Convert.ToInt16(3050));
+                                            System.Collections.ArrayList arr = this.net.GetGroupControllers(selectedObject.modulename, selectedObject.funcname, "", Convert.ToInt16(3050));
                                             if (arr != null)
                                             {
                                                 if (arr.Count > 0)
@@ -144,12 +144,12 @@ namespace Zalvanix.ZMC.Client
                                     // Ordinary lamps take the full-on string on their own object,
                                     // with an empty network variable name. This is also the path
                                     // when no group controller was found.
-                                    this.net.SetNetworkVariable(so2.modulename, so2.funcname, "", "100.0 1");
-                                    ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", so2.modulename, so2.funcname, "", "100.0 1"));
+                                    this.net.SetNetworkVariable(selectedObject.modulename, selectedObject.funcname, "", "100.0 1");
+                                    ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", selectedObject.modulename, selectedObject.funcname, "", "100.0 1"));
                                 }
                                 // Each live command is recorded when logGraphicLightingCommands is
                                 // set; the On command passes 1 and the level "100.0".
-                                if (logGraphicLightingCommands) logLightingCommand((int)Zalvanix.ZMC.Server.LightCommand.On, so2.modulename, so2.funcname, "100.0");
+                                if (logGraphicLightingCommands) logLightingCommand((int)Zalvanix.ZMC.Server.LightCommand.On, selectedObject.modulename, selectedObject.funcname, "100.0");
                             }
                             else
                             {
@@ -159,9 +159,9 @@ namespace Zalvanix.ZMC.Client
                                     // the device's LampStatus string, one character per lamp. For
                                     // example, "Lamp3" becomes "lamp3", then 3, then index 2, so
                                     // "0000" turns into "0010".
-                                    int lampNum = Convert.ToInt32(so2.funcname.ToLower().Replace("lamp", ""));
+                                    int lampNum = Convert.ToInt32(selectedObject.funcname.ToLower().Replace("lamp", ""));
                                     lampNum--;
-                                    string ls = this.currentGraphicView.StatusDevices[so2.modulename].LampStatus;
+                                    string ls = this.currentGraphicView.StatusDevices[selectedObject.modulename].LampStatus;
                                     ls = ls.Remove(lampNum, 1);
                                     ls = ls.Insert(lampNum, "1");
                                     // Passing the edited string to OnLampStatusChanged makes the
@@ -169,7 +169,7 @@ namespace Zalvanix.ZMC.Client
                                     // Any failure is swallowed and that lamp is left unchanged,
                                     // such as a name without a number, a module missing from
                                     // StatusDevices, or an index past the string's end.
-                                    OnLampStatusChanged(null, so2.modulename, ls);
+                                    OnLampStatusChanged(null, selectedObject.modulename, ls);
                                 }
                                 catch { }
                             }
@@ -188,37 +188,37 @@ namespace Zalvanix.ZMC.Client
                     {
                         for (int i = 0; i < this.currentGraphicView.SelectedObjects.Count; i++)
                         {
-                            Zalvanix.ZMC.Graphics.clsSelectedObject so2 = this.currentGraphicView.SelectedObjects[i];
+                            Zalvanix.ZMC.Graphics.clsSelectedObject selectedObject = this.currentGraphicView.SelectedObjects[i];
                             if (demoMode == false)
                             {
-                                string programmeID = this.net.GetAppDeviceProgrammeID(so2.modulename);
+                                string programmeID = this.net.GetAppDeviceProgrammeID(selectedObject.modulename);
                                 if (programmeID == Zalvanix.ZMC.Server.ProgrammeIDs.EmiratesFacadeDimmingModules)
                                 {
                                     string lamp = "SwitchDim1";
-                                    if (so2.funcname == "lamp2")
+                                    if (selectedObject.funcname == "lamp2")
                                     {
                                         lamp = "SwitchDim2";
                                     }
                                     // Facade modules are switched off with "2.0 1" rather than
                                     // "0.0 0"; the Dim case reads "2.0 1" and "1.0 1" back as off.
-                                    this.net.SetNetworkVariable(so2.modulename, "", lamp, "2.0 1");
-                                    ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", so2.modulename, "", lamp, "2.0 1"));
+                                    this.net.SetNetworkVariable(selectedObject.modulename, "", lamp, "2.0 1");
+                                    ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", selectedObject.modulename, "", lamp, "2.0 1"));
                                 }
-                                else if (isBuswireLamp(programmeID, so2.funcname))
+                                else if (isBuswireLamp(programmeID, selectedObject.funcname))
                                 {
-                                    int buswireLampNumber = 299 + Convert.ToInt32(so2.funcname.Replace("lamp", ""));
+                                    int buswireLampNumber = 299 + Convert.ToInt32(selectedObject.funcname.Replace("lamp", ""));
                                     // Uses the same buswire numbering as the On case with level 0,
                                     // so "lamp1" sends "0/300".
-                                    this.net.SetNetworkVariable(so2.modulename, "ZMCControl", "nviControl", "0/" + buswireLampNumber.ToString());
-                                    ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", so2.modulename, "ZMCControl", "nviControl", "0/" + buswireLampNumber.ToString()));
+                                    this.net.SetNetworkVariable(selectedObject.modulename, "ZMCControl", "nviControl", "0/" + buswireLampNumber.ToString());
+                                    ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", selectedObject.modulename, "ZMCControl", "nviControl", "0/" + buswireLampNumber.ToString()));
                                 }
                                 else
                                 {
-                                    if (isValidDevice(so2.modulename, so2.funcname) && i == 0)
+                                    if (isValidDevice(selectedObject.modulename, selectedObject.funcname) && i == 0)
                                     {
                                         if (!bPCOff)
                                         {
-                                            System.Collections.ArrayList arr = this.net.GetGroupControllers(so2.modulename, so2.funcname, "", Convert.ToInt16(3050));
+                                            System.Collections.ArrayList arr = this.net.GetGroupControllers(selectedObject.modulename, selectedObject.funcname, "", Convert.ToInt16(3050));
                                             if (arr != null)
                                             {
                                                 if (arr.Count > 0)
@@ -234,12 +234,12 @@ namespace Zalvanix.ZMC.Client
                                         }
                                     }
 
-                                    this.net.SetNetworkVariable(so2.modulename, so2.funcname, "", "0.0 0");
-                                    ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", so2.modulename, so2.funcname, "", "0.0 0"));
+                                    this.net.SetNetworkVariable(selectedObject.modulename, selectedObject.funcname, "", "0.0 0");
+                                    ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", selectedObject.modulename, selectedObject.funcname, "", "0.0 0"));
                                 }
 
                                 // The Off command logs with code 2 and level "0.0".
-                                if (logGraphicLightingCommands) logLightingCommand((int)Zalvanix.ZMC.Server.LightCommand.Off, so2.modulename, so2.funcname, "0.0");
+                                if (logGraphicLightingCommands) logLightingCommand((int)Zalvanix.ZMC.Server.LightCommand.Off, selectedObject.modulename, selectedObject.funcname, "0.0");
                             }
                             else
                             {
@@ -247,12 +247,12 @@ namespace Zalvanix.ZMC.Client
                                 {
                                     // Uses the same index mapping as the On case but writes "0"
                                     // into the lamp's character.
-                                    int lampNum = Convert.ToInt32(so2.funcname.ToLower().Replace("lamp", ""));
+                                    int lampNum = Convert.ToInt32(selectedObject.funcname.ToLower().Replace("lamp", ""));
                                     lampNum--;
-                                    string ls = this.currentGraphicView.StatusDevices[so2.modulename].LampStatus;
+                                    string ls = this.currentGraphicView.StatusDevices[selectedObject.modulename].LampStatus;
                                     ls = ls.Remove(lampNum, 1);
                                     ls = ls.Insert(lampNum, "0");
-                                    OnLampStatusChanged(null, so2.modulename, ls);
+                                    OnLampStatusChanged(null, selectedObject.modulename, ls);
                                 }
                                 catch { }
                             }
@@ -433,14 +433,14 @@ namespace Zalvanix.ZMC.Client
                             // above.
                             for (int i = 0; i < this.currentGraphicView.SelectedObjects.Count; i++)
                             {
-                                Zalvanix.ZMC.Graphics.clsSelectedObject so2 = this.currentGraphicView.SelectedObjects[i];
+                                Zalvanix.ZMC.Graphics.clsSelectedObject selectedObject = this.currentGraphicView.SelectedObjects[i];
                                 if (demoMode == false)
                                 {
-                                    programmeID = net.GetAppDeviceProgrammeID(so2.modulename);
+                                    programmeID = net.GetAppDeviceProgrammeID(selectedObject.modulename);
                                     if (programmeID == Zalvanix.ZMC.Server.ProgrammeIDs.EmiratesFacadeDimmingModules)
                                     {
                                         string lamp = "SwitchDim1";
-                                        if (so2.funcname == "lamp2")
+                                        if (selectedObject.funcname == "lamp2")
                                         {
                                             lamp = "SwitchDim2";
                                         }
@@ -452,15 +452,15 @@ namespace Zalvanix.ZMC.Client
                                         {
                                             facadeResult = "2.0 1";
                                         }
-                                        net.SetNetworkVariable(so2.modulename, "", lamp, facadeResult);
+                                        net.SetNetworkVariable(selectedObject.modulename, "", lamp, facadeResult);
                                     }
-                                    else if (isBuswireLamp(programmeID, so2.funcname))
+                                    else if (isBuswireLamp(programmeID, selectedObject.funcname))
                                     {
                                         // Buswire lamps take the raw dialog level rather than the
                                         // switch string, so level 60 on "lamp2" sends "60/301".
-                                        int buswireLampNumber = 299 + Convert.ToInt32(so2.funcname.Replace("lamp", ""));
-                                        net.SetNetworkVariable(so2.modulename, "ZMCControl", "nviControl", objDimDlg.DimLevel.ToString() + "/" + buswireLampNumber.ToString());
-                                        ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", so2.modulename, "ZMCControl", "nviControl",objDimDlg.DimLevel.ToString() + "/" + buswireLampNumber.ToString()));
+                                        int buswireLampNumber = 299 + Convert.ToInt32(selectedObject.funcname.Replace("lamp", ""));
+                                        net.SetNetworkVariable(selectedObject.modulename, "ZMCControl", "nviControl", objDimDlg.DimLevel.ToString() + "/" + buswireLampNumber.ToString());
+                                        ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", selectedObject.modulename, "ZMCControl", "nviControl",objDimDlg.DimLevel.ToString() + "/" + buswireLampNumber.ToString()));
                                     }
                                     else
                                     {
@@ -471,7 +471,7 @@ namespace Zalvanix.ZMC.Client
                                         {
                                             if (!bPCOff)
                                             {
-                                                System.Collections.ArrayList arr = this.net.GetGroupControllers(so2.modulename, so2.funcname, "", Convert.ToInt16(3050));
+                                                System.Collections.ArrayList arr = this.net.GetGroupControllers(selectedObject.modulename, selectedObject.funcname, "", Convert.ToInt16(3050));
                                                 if (arr != null && arr.Count > 0)
                                                 {
                                                     // Records that the group controller took the
@@ -490,19 +490,19 @@ namespace Zalvanix.ZMC.Client
                                         // level configuration property, and the lamp is then
                                         // switched with the plain on/off value rather than the
                                         // level.
-                                        if (objDimDlg.Permanent && so2.statustype == Zalvanix.ZMC.Graphics.GraphicWindow.StatusTypes.Lamp)
+                                        if (objDimDlg.Permanent && selectedObject.statustype == Zalvanix.ZMC.Graphics.GraphicWindow.StatusTypes.Lamp)
                                         {
-                                            this.net.SetConfigProperty(so2.modulename, so2.funcname, Zalvanix.ZMC.Server.ZMCConstants.constLampDimLevel, nFinalResult);
-                                            ZalvanixLogManager.TraceMessage("Set config property", "Module,Lonmarkobject,ConfigurationProperty,Value", string.Join(",", so2.modulename, so2.funcname, Zalvanix.ZMC.Server.ZMCConstants.constLampDimLevel, nFinalResult));
-                                            net.SetNetworkVariable(so2.modulename, so2.funcname, "", perm_nFinalResult);
-                                            ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", so2.modulename, so2.funcname, "", perm_nFinalResult));
+                                            this.net.SetConfigProperty(selectedObject.modulename, selectedObject.funcname, Zalvanix.ZMC.Server.ZMCConstants.constLampDimLevel, nFinalResult);
+                                            ZalvanixLogManager.TraceMessage("Set config property", "Module,Lonmarkobject,ConfigurationProperty,Value", string.Join(",", selectedObject.modulename, selectedObject.funcname, Zalvanix.ZMC.Server.ZMCConstants.constLampDimLevel, nFinalResult));
+                                            net.SetNetworkVariable(selectedObject.modulename, selectedObject.funcname, "", perm_nFinalResult);
+                                            ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", selectedObject.modulename, selectedObject.funcname, "", perm_nFinalResult));
                                         }
                                         else
                                         {
                                             // Non-permanent dimming, or a non-lamp object, just
                                             // receives the level string.
-                                            net.SetNetworkVariable(so2.modulename, so2.funcname, "", nFinalResult);
-                                            ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", so2.modulename, so2.funcname, "", nFinalResult));
+                                            net.SetNetworkVariable(selectedObject.modulename, selectedObject.funcname, "", nFinalResult);
+                                            ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", selectedObject.modulename, selectedObject.funcname, "", nFinalResult));
                                         }
                                     }
 
@@ -516,18 +516,18 @@ namespace Zalvanix.ZMC.Client
                                             try
                                             {
                                                 string nvData;
-                                                int lampNumber = Convert.ToInt32(so2.funcname.Replace("lamp", ""));
+                                                int lampNumber = Convert.ToInt32(selectedObject.funcname.Replace("lamp", ""));
                                                 if (lampNumber <= 25)
                                                 {
-                                                    nvData = net.GetNVValue(so2.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim1to25);
+                                                    nvData = net.GetNVValue(selectedObject.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim1to25);
                                                     string[] arrData = nvData.Split(',');
-                                                    ZalvanixLogManager.TraceMessage("Get network variable value", "Module,Funcblock,Nvname,Nvvalue", string.Join(",", so2.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim1to25, string.Join(";", arrData)));
+                                                    ZalvanixLogManager.TraceMessage("Get network variable value", "Module,Funcblock,Nvname,Nvvalue", string.Join(",", selectedObject.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim1to25, string.Join(";", arrData)));
                                                 }
                                                 else
                                                 {
-                                                    nvData = net.GetNVValue(so2.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim26to50);
+                                                    nvData = net.GetNVValue(selectedObject.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim26to50);
                                                     string[] arrData = nvData.Split(',');
-                                                    ZalvanixLogManager.TraceMessage("Get network variable value", "Module,Funcblock,Nvname,Nvvalue", string.Join(",", so2.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim26to50, string.Join(";", arrData)));
+                                                    ZalvanixLogManager.TraceMessage("Get network variable value", "Module,Funcblock,Nvname,Nvvalue", string.Join(",", selectedObject.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim26to50, string.Join(";", arrData)));
                                                 }
 
                                                 string[] tempvalues = nvData.Split(',');
@@ -555,31 +555,31 @@ namespace Zalvanix.ZMC.Client
 
                                                     if (lampNumber <= 25)
                                                     {
-                                                        net.SetNetworkVariable(so2.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim1to25, nvData);
-                                                        ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", so2.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim1to25, nvData));
+                                                        net.SetNetworkVariable(selectedObject.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim1to25, nvData);
+                                                        ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", selectedObject.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim1to25, nvData));
 
                                                         // After one half is written, the other half is read
                                                         // so UpdateCeilingLevels gets all 50 values, with
                                                         // lamps 1 to 25 first and 26 to 50 second.
-                                                        CCTData = net.GetNVValue(so2.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim26to50);
+                                                        CCTData = net.GetNVValue(selectedObject.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim26to50);
                                                         string[] tempAllData = CCTData.Split(',');
-                                                        ZalvanixLogManager.TraceMessage("Get network variable value", "Module,Funcblock,Nvname,Nvvalue", string.Join(",", so2.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim26to50, string.Join(";", tempAllData)));
-                                                        dataServer.UpdateCeilingLevels(so2.modulename, nvData + "," + CCTData);
-                                                        ZalvanixLogManager.TraceMessage("Update ceiling levels", "Module,CeilingLevels", string.Join(",", so2.modulename, nvData + "," + CCTData));
+                                                        ZalvanixLogManager.TraceMessage("Get network variable value", "Module,Funcblock,Nvname,Nvvalue", string.Join(",", selectedObject.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim26to50, string.Join(";", tempAllData)));
+                                                        dataServer.UpdateCeilingLevels(selectedObject.modulename, nvData + "," + CCTData);
+                                                        ZalvanixLogManager.TraceMessage("Update ceiling levels", "Module,CeilingLevels", string.Join(",", selectedObject.modulename, nvData + "," + CCTData));
                                                     }
                                                     else
                                                     {
-                                                        net.SetNetworkVariable(so2.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim26to50, nvData);
-                                                        ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", so2.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim26to50, nvData));
+                                                        net.SetNetworkVariable(selectedObject.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim26to50, nvData);
+                                                        ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", selectedObject.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim26to50, nvData));
 
-                                                        CCTData = net.GetNVValue(so2.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim1to25);
+                                                        CCTData = net.GetNVValue(selectedObject.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim1to25);
                                                         string[] tempAllData = CCTData.Split(',');
-                                                        ZalvanixLogManager.TraceMessage("Get network variable value", "Module,Funcblock,Nvname,Nvvalue", string.Join(",", so2.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim1to25, string.Join(";", tempAllData)));
+                                                        ZalvanixLogManager.TraceMessage("Get network variable value", "Module,Funcblock,Nvname,Nvvalue", string.Join(",", selectedObject.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim1to25, string.Join(";", tempAllData)));
                                                         // Here the half for lamps 26 to 50 was just written,
                                                         // so it goes second, after the freshly read first
                                                         // half.
-                                                        dataServer.UpdateCeilingLevels(so2.modulename, CCTData + "," + nvData);
-                                                        ZalvanixLogManager.TraceMessage("Update ceiling levels", "Module,CeilingLevels", string.Join(",", so2.modulename, CCTData + "," + nvData));
+                                                        dataServer.UpdateCeilingLevels(selectedObject.modulename, CCTData + "," + nvData);
+                                                        ZalvanixLogManager.TraceMessage("Update ceiling levels", "Module,CeilingLevels", string.Join(",", selectedObject.modulename, CCTData + "," + nvData));
                                                     }
                                                 }
                                             }
@@ -589,7 +589,7 @@ namespace Zalvanix.ZMC.Client
 
                                     // The Dim command logs with code 3 and the level as converted
                                     // by formatSwitchValueAsNumber.
-                                    if (logGraphicLightingCommands) logLightingCommand((int)Zalvanix.ZMC.Server.LightCommand.Dim, so2.modulename, so2.funcname, formatSwitchValueAsNumber(nFinalResult));
+                                    if (logGraphicLightingCommands) logLightingCommand((int)Zalvanix.ZMC.Server.LightCommand.Dim, selectedObject.modulename, selectedObject.funcname, formatSwitchValueAsNumber(nFinalResult));
                                 }
                                 else
                                 {
@@ -598,10 +598,10 @@ namespace Zalvanix.ZMC.Client
                                         // Demo mode uses the same index mapping as On and Off. Any
                                         // nonzero level shows the lamp as on; only "0.0 0" shows
                                         // it off.
-                                        int lampNum = Convert.ToInt32(so2.funcname.ToLower().Replace("lamp", ""));
+                                        int lampNum = Convert.ToInt32(selectedObject.funcname.ToLower().Replace("lamp", ""));
                                         lampNum--;
 
-                                        string ls = this.currentGraphicView.StatusDevices[so2.modulename].LampStatus;
+                                        string ls = this.currentGraphicView.StatusDevices[selectedObject.modulename].LampStatus;
                                         ls = ls.Remove(lampNum, 1);
 
                                         if (nFinalResult == "0.0 0")
@@ -612,7 +612,7 @@ namespace Zalvanix.ZMC.Client
                                         {
                                             ls = ls.Insert(lampNum, "1");
                                         }
-                                        OnLampStatusChanged(null, so2.modulename, ls);
+                                        OnLampStatusChanged(null, selectedObject.modulename, ls);
                                     }
                                     catch { }
                                 }
@@ -627,14 +627,14 @@ namespace Zalvanix.ZMC.Client
                                 {
                                     for (int i = 0; i < this.currentGraphicView.SelectedObjects.Count; i++)
                                     {
-                                        Zalvanix.ZMC.Graphics.clsSelectedObject so2 = this.currentGraphicView.SelectedObjects[i];
+                                        Zalvanix.ZMC.Graphics.clsSelectedObject selectedObject = this.currentGraphicView.SelectedObjects[i];
                                         // The level is stored on every selected lamp, including
                                         // those the send loop never reached after it stopped at
                                         // the group controller.
-                                        if (so2.statustype == Zalvanix.ZMC.Graphics.GraphicWindow.StatusTypes.Lamp)
+                                        if (selectedObject.statustype == Zalvanix.ZMC.Graphics.GraphicWindow.StatusTypes.Lamp)
                                         { 
-                                            this.net.SetConfigProperty(so2.modulename, so2.funcname, Zalvanix.ZMC.Server.ZMCConstants.constLampDimLevel, nFinalResult);
-                                            ZalvanixLogManager.TraceMessage("Set config property", "Module,Lonmarkobject,ConfigurationProperty,Value", string.Join(",", so2.modulename, so2.funcname, Zalvanix.ZMC.Server.ZMCConstants.constLampDimLevel, nFinalResult));
+                                            this.net.SetConfigProperty(selectedObject.modulename, selectedObject.funcname, Zalvanix.ZMC.Server.ZMCConstants.constLampDimLevel, nFinalResult);
+                                            ZalvanixLogManager.TraceMessage("Set config property", "Module,Lonmarkobject,ConfigurationProperty,Value", string.Join(",", selectedObject.modulename, selectedObject.funcname, Zalvanix.ZMC.Server.ZMCConstants.constLampDimLevel, nFinalResult));
                                         }
                                     }
                                 }
