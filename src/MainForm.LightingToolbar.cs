@@ -124,7 +124,7 @@ namespace Zalvanix.ZMC.Client
                                             // A non-empty result is read as a pair: entry 0 is
                                             // used as the controller's module name and entry 1 as
                                             // its object name, both cast to string.
-                                            System.Collections.ArrayList arr = this.net.GetGroupControllers(selectedObject.modulename, selectedObject.funcname, "", Convert.ToInt16(3050));
+                                            System.Collections.ArrayList arr = this.net.GetGroupControllers(selectedObject.modulename, selectedObject.funcname, "", 3050);
                                             if (arr != null)
                                             {
                                                 if (arr.Count > 0)
@@ -218,7 +218,7 @@ namespace Zalvanix.ZMC.Client
                                     {
                                         if (!bPCOff)
                                         {
-                                            System.Collections.ArrayList arr = this.net.GetGroupControllers(selectedObject.modulename, selectedObject.funcname, "", Convert.ToInt16(3050));
+                                            System.Collections.ArrayList arr = this.net.GetGroupControllers(selectedObject.modulename, selectedObject.funcname, "", 3050);
                                             if (arr != null)
                                             {
                                                 if (arr.Count > 0)
@@ -471,7 +471,7 @@ namespace Zalvanix.ZMC.Client
                                         {
                                             if (!bPCOff)
                                             {
-                                                System.Collections.ArrayList arr = this.net.GetGroupControllers(selectedObject.modulename, selectedObject.funcname, "", Convert.ToInt16(3050));
+                                                System.Collections.ArrayList arr = this.net.GetGroupControllers(selectedObject.modulename, selectedObject.funcname, "", 3050);
                                                 if (arr != null && arr.Count > 0)
                                                 {
                                                     // Records that the group controller took the
