@@ -989,7 +989,7 @@ namespace Zalvanix.ZMC.Client
                     showDeviceFailures();
                     break;
                 case "tlStrpBtnFailuresSummary":
-                    System.Windows.Forms.Cursor cur1 = Cursor.Current;
+                    System.Windows.Forms.Cursor previousCursor = Cursor.Current;
                     Cursor.Current = Cursors.WaitCursor;
                     // The wait cursor covers only the building of the summary and is restored
                     // before the modal dialog opens. The callback maps the type name the summary
@@ -1022,7 +1022,7 @@ namespace Zalvanix.ZMC.Client
                                 break;
                         }
                     });
-                    Cursor.Current = cur1;
+                    Cursor.Current = previousCursor;
                     frmFailuresSummary.ShowDialog();
                     break;
             }
