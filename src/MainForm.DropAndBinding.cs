@@ -505,11 +505,11 @@ namespace Zalvanix.ZMC.Client
                         }
 
                         //bind the hub to our new bind structure not based on sutype
-                        using (WaitForm wf1 = new WaitForm("Updating device bindings."))
+                        using (WaitForm wf = new WaitForm("Updating device bindings."))
                         {
-                            wf1.Show();
-                            wf1.TopMost = true;
-                            wf1.Refresh();
+                            wf.Show();
+                            wf.TopMost = true;
+                            wf.Refresh();
                             // The dragged type string, such as "SWITCH" or "PD", is passed to the
                             // binding engine unchanged.
                             BindingEngine.DoGroupBind(net, hubNode, draggedObject.Type);
@@ -530,7 +530,7 @@ namespace Zalvanix.ZMC.Client
                             }
                             // Hidden only on success; on an exception the using block still
                             // disposes the wait form.
-                            wf1.Hide();
+                            wf.Hide();
                         }
                     }
                     catch (Exception ex)

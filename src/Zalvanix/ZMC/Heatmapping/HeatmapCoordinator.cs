@@ -315,10 +315,10 @@ namespace Zalvanix.ZMC.Heatmapping
 			// throws.
 			SeriesQueryResult query = queryClient.GetOccupancySlices(sourceDevices, prms.StartTime.Value, sliceSize, 1);
 
-			var frame1 = FrameSourceUtils.SlicesToFrame(sourceDevices, query.TakeDatapoints(sourceDevices.Count));
+			var frame = FrameSourceUtils.SlicesToFrame(sourceDevices, query.TakeDatapoints(sourceDevices.Count));
 
 			// Example: sliceSize 12 gives a 60-minute frame period.
-			res = new BufferedFrameSource(sourceDevices, stampSizeHint, prms.StartTime.Value, TimeSpan.FromMinutes(5 * sliceSize), 1, new[] { frame1 }.ToList());
+			res = new BufferedFrameSource(sourceDevices, stampSizeHint, prms.StartTime.Value, TimeSpan.FromMinutes(5 * sliceSize), 1, new[] { frame }.ToList());
 			return true;
 		}
 	}
