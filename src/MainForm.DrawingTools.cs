@@ -477,17 +477,17 @@ namespace Zalvanix.ZMC.Client
         /// <summary>
         /// Asks the network view to assign an address to the module. A non-null result is a fault
         /// text and comes back as "FAULT=&lt;text&gt;"; otherwise the assigned address is returned,
-        /// for example insa 12 gives "SA=12".
+        /// for example short address 12 gives "SA=12".
         /// </summary>
         string graphic_addressingModeAddressDevice(string moduleName, int? deviceGroup)
         {
-            int insa;
-            var ret = NetworkView1.AddressingViewAssignAddress(moduleName, deviceGroup, out insa);
+            int shortAddress;
+            var ret = NetworkView1.AddressingViewAssignAddress(moduleName, deviceGroup, out shortAddress);
 
             if (ret != null)
                 return "FAULT=" + ret;
             else
-                return "SA=" + insa.ToString();
+                return "SA=" + shortAddress.ToString();
         }
 
         /// <summary>
