@@ -184,7 +184,7 @@ namespace Zalvanix.ZMC.Client
                 }
                 #endregion
                 string message = "";
-                bool existTexts = false;
+                bool hasCustomText = false;
                 if (currentGraphicView == null)
                     message = "Please open a floor drawing first.";
                 else if (currentGraphicView.SelectedObjects.Count == 0)
@@ -192,17 +192,17 @@ namespace Zalvanix.ZMC.Client
 
                 if (String.IsNullOrWhiteSpace(message))
                 {
-                    // existTexts is true only when both texts are non-null and differ after
+                    // hasCustomText is true only when both texts are non-null and differ after
                     // trimming; it tells a note polygon apart from a module polygon.
                     if (_estimationView.PolygonText != null && defaultModuleUsageText != null)
                     {
                         if (_estimationView.PolygonText.Trim() != defaultModuleUsageText.Trim())
                         {
-                            existTexts = true;
+                            hasCustomText = true;
                         }
                         else
                         {
-                            existTexts = false;
+                            hasCustomText = false;
                         }
                     }
                 }
@@ -221,7 +221,7 @@ namespace Zalvanix.ZMC.Client
                     // The selection is not a single valid module here. With custom polygon text,
                     // one selected object is still enough to start the polygon on that object's
                     // numeric id.
-                    if (existTexts)
+                    if (hasCustomText)
                     {
                         if (currentGraphicView.SelectedObjects.Count != 1)
                         {                            
