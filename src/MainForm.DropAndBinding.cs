@@ -415,18 +415,18 @@ namespace Zalvanix.ZMC.Client
                                         else
                                         {
                                             //lets insert new Battery failure record
-                                            string fb = hubFullPath.Replace("Emergency Sensor ", "");
+                                            string sensorNumber = hubFullPath.Replace("Emergency Sensor ", "");
                                             // The battery column holds the lamp as
                                             // "module.object".
-                                            rows[0]["battery" + fb] = lampmodulename + "." + lampobject;
-                                            rows[0]["subsystem" + fb] = net.ReturnAppDeviceSubsystemPath(lampmodulename);
+                                            rows[0]["battery" + sensorNumber] = lampmodulename + "." + lampobject;
+                                            rows[0]["subsystem" + sensorNumber] = net.ReturnAppDeviceSubsystemPath(lampmodulename);
                                             // The appdevice and lonmarkobject columns are filled
                                             // only when empty, so an existing device entry for
                                             // this sensor number is kept.
-                                            if (rows[0].IsNull("appdevice" + fb) || string.IsNullOrEmpty(rows[0]["appdevice" + fb].ToString()))
+                                            if (rows[0].IsNull("appdevice" + sensorNumber) || string.IsNullOrEmpty(rows[0]["appdevice" + sensorNumber].ToString()))
                                             {
-                                                rows[0]["appdevice" + fb] = lampmodulename;
-                                                rows[0]["lonmarkobject" + fb] = lampobject;
+                                                rows[0]["appdevice" + sensorNumber] = lampmodulename;
+                                                rows[0]["lonmarkobject" + sensorNumber] = lampobject;
                                             }
                                             // GetChanges returns only the row edited above, so
                                             // just that row is sent to SetBatteryFailure.
