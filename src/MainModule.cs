@@ -106,7 +106,7 @@ namespace Zalvanix.ZMC.Client
                 }
                 // Runs on every exit path, after a normal close or a caught exception. Module
                 // renaming is switched off in the project settings each time.
-                form?.projectServer?.SetKeyValue(ProjectSettings.CONST_RenameModulesEnabled, Convert.ToString(false));
+                form?.projectServer?.SetKeyValue(ProjectSettings.CONST_RenameModulesEnabled, "False");
                 if (net != null)
                 {
                     if (net.ManagementModeOnNet)
