@@ -779,7 +779,7 @@ namespace Zalvanix.ZMC.Client
             {
                 bool updateRequired = false;
                 Int32 accessRightsLength = Enum.GetNames(typeof(AccessRights.Features)).Length;
-                string prevSecurityLevel;
+                string paddedSecurityLevel;
                 DataSet dsUser = dataServer.GetUserData();
                 dsUser.Tables[0].PrimaryKey = new DataColumn[] { dsUser.Tables[0].Columns["user_id"] };
                 if (dsUser.Tables[0] != null)
@@ -792,8 +792,8 @@ namespace Zalvanix.ZMC.Client
                             continue;
                         else if (securityLevel.Length < accessRightsLength)
                         {
-                            prevSecurityLevel = securityLevel.PadLeft(securityLevel.Length + (accessRightsLength - securityLevel.Length), '0');
-                            dr["securitylevel"] = prevSecurityLevel;
+                            paddedSecurityLevel = securityLevel.PadLeft(securityLevel.Length + (accessRightsLength - securityLevel.Length), '0');
+                            dr["securitylevel"] = paddedSecurityLevel;
                             updateRequired = true;
                         }
                         else
