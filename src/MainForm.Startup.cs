@@ -822,11 +822,11 @@ namespace Zalvanix.ZMC.Client
         {
             foreach (var item in moduleFileNames)
             {
-                var _item = BuildingView1.AllNodes.Cast<DisplayFloorArgs>().Where(x => x.LampDb == item.Key).FirstOrDefault();
-                if (_item == null)
+                var floor = BuildingView1.AllNodes.Cast<DisplayFloorArgs>().Where(x => x.LampDb == item.Key).FirstOrDefault();
+                if (floor == null)
                     continue;
                 else
-                    ShowView(null, _item);
+                    ShowView(null, floor);
                 if (currentGraphicView != null)
                 {
                     if (moduleFileNames.Count == 1)
@@ -851,8 +851,8 @@ namespace Zalvanix.ZMC.Client
                     foreach (var x in mod)
                     {
                         var lights = x.Split('.');
-                        var _obj = lights[2];
-                        currentGraphicView.SelectObject(_obj);
+                        var obj = lights[2];
+                        currentGraphicView.SelectObject(obj);
                     }
                     currentGraphicView.RefreshDisplay();
                 }
