@@ -888,10 +888,10 @@ namespace Zalvanix.ZMC.Client
                 foreach (var x in objects)
                 {
                     var lights = x.Split('.');
-                    var dbname = lights[0];
+                    var module = lights[0];
                     var func = lights[1];
                     var obj = lights[2];
-                    if (dbname == deviceName)
+                    if (module == deviceName)
                     {
                         if (func == "" || func.StartsWith("DaliGp") || func.StartsWith("lamp", StringComparison.OrdinalIgnoreCase))
                         {
@@ -937,10 +937,10 @@ namespace Zalvanix.ZMC.Client
                 foreach (var x in objects)
                 {
                     var lights = x.Split('.');
-                    var dbname = lights[0];
+                    var module = lights[0];
                     var func = lights[1];
                     var obj = lights[2];
-                    if (dbname.Trim().Equals(deviceName.Trim(), StringComparison.OrdinalIgnoreCase))
+                    if (module.Trim().Equals(deviceName.Trim(), StringComparison.OrdinalIgnoreCase))
                     {
                         // Source is upper-cased, so "switches" and "Switches" both select the
                         // SWITCHES case.
