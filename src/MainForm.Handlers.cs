@@ -588,9 +588,9 @@ namespace Zalvanix.ZMC.Client
                     // down its binding again.
                     foreach (string hub in currentGraphicView.SelectedObjects.Cast<clsSelectedObject>().SelectMany(o => net.ReturnRelatedHubs(o.modulename, o.funcname, "")).Distinct().ToList())
                     {
-                        string[] p = hub.Split('.');
-                        if (p.Length == 3 && p[1].StartsWith("CorridorCntr"))
-                            net.SetNetworkVariable(p[0], p[1], p[2], net.GetNVValue(p[0], p[1], p[2]));
+                        string[] parts = hub.Split('.');
+                        if (parts.Length == 3 && parts[1].StartsWith("CorridorCntr"))
+                            net.SetNetworkVariable(parts[0], parts[1], parts[2], net.GetNVValue(parts[0], parts[1], parts[2]));
                     }
                     break;
                 case "tlstrpbtnPrint": currentGraphicView.Print(); break;
