@@ -154,28 +154,28 @@ namespace Zalvanix.ZMC.Client
                 return retval;
             }
 
-            var dtInsertCopy = ((DataSetEntities)lampMapping).dtInsert;
+            var dtInsert = ((DataSetEntities)lampMapping).dtInsert;
 
             // These are the trimmed, distinct module names of all rows that have one. If there are
             // none, the data server is never queried and the map stays empty.
-            var moduleNamesWithFailedChannels = (
-                from r in dtInsertCopy.AsEnumerable()
+            var moduleNames = (
+                from r in dtInsert.AsEnumerable()
                 where !r.IsModNameNull()
                 select r.ModName.Trim()
                 ).Distinct().ToArray();
 
-            if (!moduleNamesWithFailedChannels.Any()) return retval;
+            if (!moduleNames.Any()) return retval;
 
             // Legacy and current test results are each fetched once for all these modules
             // together, rather than once per inserted object.
-            legacyResults = this.dataServer.GetEmergencyTestResultsForModules(moduleNamesWithFailedChannels).AsEnumerable();
-            results = this.dataServer.GetEMTestResultsForModules(moduleNamesWithFailedChannels).AsEnumerable();
+            legacyResults = this.dataServer.GetEmergencyTestResultsForModules(moduleNames).AsEnumerable();
+            results = this.dataServer.GetEMTestResultsForModules(moduleNames).AsEnumerable();
 
             // The key joins module and function with a dot. Rows with a null or empty name, or
             // with block name "TEXT", are left out, and Distinct merges a function inserted
             // several times into a single key.
             var insertedFuncs =
-                (from insertObj in dtInsertCopy.AsEnumerable()
+                (from insertObj in dtInsert.AsEnumerable()
                  where insertObj != null &&
                  !insertObj.IsModNameNull() && !string.IsNullOrEmpty(insertObj.ModName) &&
                  !insertObj.IsFuncNameNull() && !string.IsNullOrEmpty(insertObj.FuncName) &&
