@@ -511,10 +511,10 @@ namespace Zalvanix.ZMC.Client
             {
                 // The module key stored in the record is the router name taken from the module's
                 // channel, a dot, then the module name.
-                var chl = NetworkEngine.GetAppDevicesChannel(group.Key);
-                var sazm = new SummaryAlarmZoneModule()
+                var channel = NetworkEngine.GetAppDevicesChannel(group.Key);
+                var zoneModule = new SummaryAlarmZoneModule()
                 {
-                    Module = BaseUtil.GetRouterNameFromChannel(chl) + "." + group.Key,
+                    Module = BaseUtil.GetRouterNameFromChannel(channel) + "." + group.Key,
                     ZoneId = zoneId,
                     LampMask = 0x0,
                     SensorMask = 0x0,
@@ -527,11 +527,11 @@ namespace Zalvanix.ZMC.Client
                 group.Select(row => BaseUtil.GetFirstInt(row.Field<string>("device_name")))
                     .Where(id => id.HasValue)
                     .ToList()
-                    .ForEach(id => sazm.SetMaskChannel(id!.Value - 1, 1, true));
+                    .ForEach(id => zoneModule.SetMaskChannel(id!.Value - 1, 1, true));
 
                 // One update per module: each record is written only after all of that module's
                 // lamp bits are set.
-                dataServer.UpdateSummaryAlarmZonesModules(sazm);
+                dataServer.UpdateSummaryAlarmZonesModules(zoneModule);
             }
         }
 
