@@ -336,9 +336,9 @@ namespace Zalvanix.ZMC.Client {
             foreach(var obj in objectsTobeDeleted) {
                 // Expects "module.fb"; a name without a dot makes temp[1] throw, and with more
                 // dots only the first two parts are used, so "M1.FB2.x" gives M1 and FB2.
-                var temp = obj.Split('.');
-                var modName = temp[0];
-                var fbName = temp[1];
+                var parts = obj.Split('.');
+                var modName = parts[0];
+                var fbName = parts[1];
                 var existsInDrawings = ObjectExistsInDrawings(modName, fbName);  //exists as bi-directional, AddressAllocator or Capacity Cluster
                 // A device still found in any drawing is only reported and is not deleted.
                 if(existsInDrawings.Any()) {
@@ -362,10 +362,10 @@ namespace Zalvanix.ZMC.Client {
         IEnumerable<string> ObjectExistsInDrawings(string moduleName, string funcBlock) {
             var result = new List<string>();
             //check in open drawings
-            foreach(var form in DockMan.DocumentWindows.Cast<DocumentWindow>().Where(x => x.Controls != null && x.Controls.Count > 0 && x.Controls[0] is GraphicWindow)
+            foreach(var graphic in DockMan.DocumentWindows.Cast<DocumentWindow>().Where(x => x.Controls != null && x.Controls.Count > 0 && x.Controls[0] is GraphicWindow)
                                 .Select(x => x.Controls[0] as GraphicWindow)) {
-                if(form.EmDeviceExists(moduleName, funcBlock))
-                    result.Add(form.FloorName);
+                if(graphic.EmDeviceExists(moduleName, funcBlock))
+                    result.Add(graphic.FloorName);
             }
             // Server matches are keyed by drawing; each key is joined to floors whose Dwg is not
             // open, so floors already checked above are not added a second time, and the floor
