@@ -727,7 +727,6 @@ namespace Zalvanix.ZMC.Client
             {
                 return;
             }
-            var lamps = e.LampsDeleted;
             //get the data tables with the lamps
             var lampRuntime = dataServer.GetRunTimeData(CurrentFloorID);
             var lampRuntimeExt = dataServer.GetRunTimeDataExt(CurrentFloorID);
