@@ -766,9 +766,9 @@ namespace Zalvanix.ZMC.Client
                     // row stays in the table and is not queued for deletion.
                     if (foundRtRow == null)
                     {
-                        String strerrmess = "Unable to delete lamp from database for: " + lamp.modulename + "." + function + "." + lamp.id;
-                        MessageBox.Show(strerrmess);
-                        dataServer.AddEventLogEntry((int)LogEntryTypes.SERVER_APPLICATION, 0, "Error", strerrmess, 0, true);
+                        String errorMessage = "Unable to delete lamp from database for: " + lamp.modulename + "." + function + "." + lamp.id;
+                        MessageBox.Show(errorMessage);
+                        dataServer.AddEventLogEntry((int)LogEntryTypes.SERVER_APPLICATION, 0, "Error", errorMessage, 0, true);
                         continue;
                     }
                     // The ext id is queued before the lamp-mapping lookup, so it is still deleted
@@ -781,14 +781,14 @@ namespace Zalvanix.ZMC.Client
                         Where(x => x["ID"].ToString().Trim() == lamp.id.Trim()).FirstOrDefault();
                     if (foundRtMapRow == null)
                     {
-                        String strerrmess = "Unable to delete lamp from LampMapping for: " + lamp.modulename + "." + function + "." + lamp.id;
-                        MessageBox.Show(strerrmess);
-                        dataServer.AddEventLogEntry((int)LogEntryTypes.SERVER_APPLICATION, 0, "Error", strerrmess, 0, true);
+                        String errorMessage = "Unable to delete lamp from LampMapping for: " + lamp.modulename + "." + function + "." + lamp.id;
+                        MessageBox.Show(errorMessage);
+                        dataServer.AddEventLogEntry((int)LogEntryTypes.SERVER_APPLICATION, 0, "Error", errorMessage, 0, true);
                         continue;
                     }
                     lampMapping.Tables["dtInsert"].Rows.Remove(foundRtMapRow);
-                    String strsuccmess = "Deleted runtime from database for: " + lamp.modulename + "." + function + "." + lamp.id;
-                    dataServer.AddEventLogEntry((int)LogEntryTypes.SERVER_APPLICATION, 0, "Success", strsuccmess, 0, true);
+                    String successMessage = "Deleted runtime from database for: " + lamp.modulename + "." + function + "." + lamp.id;
+                    dataServer.AddEventLogEntry((int)LogEntryTypes.SERVER_APPLICATION, 0, "Success", successMessage, 0, true);
 
                 }
             }
