@@ -732,8 +732,8 @@ namespace Zalvanix.ZMC.Client
             var lampRuntimeExt = dataServer.GetRunTimeDataExt(CurrentFloorID);
 
             int xml_id = 0, runtime_id = 0;
-            int delIndex = 0;
-            List<int> lstIndex = new List<int>();
+            int extId = 0;
+            List<int> extIds = new List<int>();
 
             foreach (var lamp in e.LampsDeleted)
             {
@@ -745,7 +745,7 @@ namespace Zalvanix.ZMC.Client
                     Where(x => x.Field<int>("xml_id") == xml_id).FirstOrDefault();
                 if (foundRow != null)
                 {
-                    delIndex = (int)foundRow["id"];
+                    extId = (int)foundRow["id"];
                     runtime_id = (int)foundRow["runtime_id"];
                     string function = "";
                     // The runtime table names DALI groups "Group" where the drawing says "DaliGp",
@@ -773,7 +773,7 @@ namespace Zalvanix.ZMC.Client
                     }
                     // The ext id is queued before the lamp-mapping lookup, so it is still deleted
                     // from the database even if the mapping row below is missing.
-                    lstIndex.Add(delIndex);
+                    extIds.Add(extId);
                     lampRuntimeExt.Rows.Remove(foundRow);
                     // Lamp-mapping rows are matched on their ID text against the drawing id, with
                     // both sides trimmed.
@@ -793,8 +793,8 @@ namespace Zalvanix.ZMC.Client
                 }
             }
             // Only one database call is made, and only when at least one lamp passed the checks.
-            if (lstIndex.Count > 0)
-                dataServer.DeleteRuntimeDataExt(lstIndex);
+            if (extIds.Count > 0)
+                dataServer.DeleteRuntimeDataExt(extIds);
             return;
         }
 
