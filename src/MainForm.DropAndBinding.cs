@@ -368,10 +368,10 @@ namespace Zalvanix.ZMC.Client
                                     // The returned tuple holds the template name, whether the
                                     // module is an emergency controller, and whether its template
                                     // supports emergency devices.
-                                    var tmpltResult = getModuleTemplateDetails(groupName);
-                                    string templateName = tmpltResult.Item1;
-                                    bool isEmController = tmpltResult.Item2;
-                                    bool templateSupportsEM = tmpltResult.Item3;
+                                    var templateDetails = getModuleTemplateDetails(groupName);
+                                    string templateName = templateDetails.Item1;
+                                    bool isEmController = templateDetails.Item2;
+                                    bool templateSupportsEM = templateDetails.Item3;
 
 
                                     //check the module summary table to get the referance count of EM device for this module
