@@ -634,11 +634,11 @@ namespace Zalvanix.ZMC.Client
                 Directory.CreateDirectory(Path.GetTempPath());
                 // Files that cannot be deleted, for example because they are still open, are
                 // reported on the console and skipped, so start-up carries on.
-                foreach (string dcCsv in Directory.GetFiles(Path.GetTempPath(), "DBC*"))
+                foreach (string tempFile in Directory.GetFiles(Path.GetTempPath(), "DBC*"))
                 {
                     try
                     {
-                        File.Delete(dcCsv);
+                        File.Delete(tempFile);
                     }
                     catch (Exception ex)
                     {
@@ -649,11 +649,11 @@ namespace Zalvanix.ZMC.Client
 
                 // delete temporary demand files
                 splash.Message("Removing temporary files...");
-                foreach (string dcCsv in Directory.GetFiles(Path.GetTempPath(), "~DF*"))
+                foreach (string tempFile in Directory.GetFiles(Path.GetTempPath(), "~DF*"))
                 {
                     try
                     {
-                        File.Delete(dcCsv);
+                        File.Delete(tempFile);
                     }
                     catch (Exception ex)
                     {
