@@ -37,7 +37,7 @@ namespace Zalvanix.ZMC.Client
         {
             // When true, lamp commands never go through group controllers. When false, the first
             // selected ordinary lamp is tried against its group controller first.
-            bool bPCOff;
+            bool bypassGroupControllers;
             // A missing setting is stored as "true" before it is read, so the key always exists
             // afterwards and the default is to bypass group controllers. This write runs on every
             // click, even on a disabled item.
@@ -45,7 +45,7 @@ namespace Zalvanix.ZMC.Client
             {
                 projectServer.SetKeyValue(Zalvanix.ZMC.Server.ProjectSettings.CONST_ASDisablePhotocellControllerOnOff, "true");
             }
-            bPCOff = Convert.ToBoolean(projectServer.GetKeyValue(Zalvanix.ZMC.Server.ProjectSettings.CONST_ASDisablePhotocellControllerOnOff));
+            bypassGroupControllers = Convert.ToBoolean(projectServer.GetKeyValue(Zalvanix.ZMC.Server.ProjectSettings.CONST_ASDisablePhotocellControllerOnOff));
 
             // Disabled items are ignored from here on, so no command or dialog runs for them.
             if (e.ClickedItem.Enabled == false) return;
@@ -119,7 +119,7 @@ namespace Zalvanix.ZMC.Client
                                     // photocell setting is false.
                                     if (isValidDevice(selectedObject.modulename, selectedObject.funcname) && i == 0)
                                     {
-                                        if (!bPCOff)
+                                        if (!bypassGroupControllers)
                                         {
                                             // A non-empty result is read as a pair: entry 0 is
                                             // used as the controller's module name and entry 1 as
@@ -216,7 +216,7 @@ namespace Zalvanix.ZMC.Client
                                 {
                                     if (isValidDevice(selectedObject.modulename, selectedObject.funcname) && i == 0)
                                     {
-                                        if (!bPCOff)
+                                        if (!bypassGroupControllers)
                                         {
                                             System.Collections.ArrayList arr = this.net.GetGroupControllers(selectedObject.modulename, selectedObject.funcname, "", 3050);
                                             if (arr != null)
@@ -469,7 +469,7 @@ namespace Zalvanix.ZMC.Client
                                         // setting is false.
                                         if (i == 0)
                                         {
-                                            if (!bPCOff)
+                                            if (!bypassGroupControllers)
                                             {
                                                 System.Collections.ArrayList arr = this.net.GetGroupControllers(selectedObject.modulename, selectedObject.funcname, "", 3050);
                                                 if (arr != null && arr.Count > 0)
