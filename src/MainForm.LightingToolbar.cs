@@ -551,7 +551,7 @@ namespace Zalvanix.ZMC.Client
                                                     // sent, keeping its 25-entry shape.
                                                     nvData = String.Join(",", tempvalues);
 
-                                                    string CCTData = "";
+                                                    string otherHalfLevels = "";
 
                                                     if (lampNumber <= 25)
                                                     {
@@ -561,25 +561,25 @@ namespace Zalvanix.ZMC.Client
                                                         // After one half is written, the other half is read
                                                         // so UpdateCeilingLevels gets all 50 values, with
                                                         // lamps 1 to 25 first and 26 to 50 second.
-                                                        CCTData = net.GetNVValue(selectedObject.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim26to50);
-                                                        string[] tempAllData = CCTData.Split(',');
+                                                        otherHalfLevels = net.GetNVValue(selectedObject.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim26to50);
+                                                        string[] tempAllData = otherHalfLevels.Split(',');
                                                         ZalvanixLogManager.TraceMessage("Get network variable value", "Module,Funcblock,Nvname,Nvvalue", string.Join(",", selectedObject.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim26to50, string.Join(";", tempAllData)));
-                                                        dataServer.UpdateCeilingLevels(selectedObject.modulename, nvData + "," + CCTData);
-                                                        ZalvanixLogManager.TraceMessage("Update ceiling levels", "Module,CeilingLevels", string.Join(",", selectedObject.modulename, nvData + "," + CCTData));
+                                                        dataServer.UpdateCeilingLevels(selectedObject.modulename, nvData + "," + otherHalfLevels);
+                                                        ZalvanixLogManager.TraceMessage("Update ceiling levels", "Module,CeilingLevels", string.Join(",", selectedObject.modulename, nvData + "," + otherHalfLevels));
                                                     }
                                                     else
                                                     {
                                                         net.SetNetworkVariable(selectedObject.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim26to50, nvData);
                                                         ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", selectedObject.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim26to50, nvData));
 
-                                                        CCTData = net.GetNVValue(selectedObject.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim1to25);
-                                                        string[] tempAllData = CCTData.Split(',');
+                                                        otherHalfLevels = net.GetNVValue(selectedObject.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim1to25);
+                                                        string[] tempAllData = otherHalfLevels.Split(',');
                                                         ZalvanixLogManager.TraceMessage("Get network variable value", "Module,Funcblock,Nvname,Nvvalue", string.Join(",", selectedObject.modulename, "", Zalvanix.ZMC.Server.ZMCConstants.constNciDaliDim1to25, string.Join(";", tempAllData)));
                                                         // Here the half for lamps 26 to 50 was just written,
                                                         // so it goes second, after the freshly read first
                                                         // half.
-                                                        dataServer.UpdateCeilingLevels(selectedObject.modulename, CCTData + "," + nvData);
-                                                        ZalvanixLogManager.TraceMessage("Update ceiling levels", "Module,CeilingLevels", string.Join(",", selectedObject.modulename, CCTData + "," + nvData));
+                                                        dataServer.UpdateCeilingLevels(selectedObject.modulename, otherHalfLevels + "," + nvData);
+                                                        ZalvanixLogManager.TraceMessage("Update ceiling levels", "Module,CeilingLevels", string.Join(",", selectedObject.modulename, otherHalfLevels + "," + nvData));
                                                     }
                                                 }
                                             }
