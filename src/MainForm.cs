@@ -385,7 +385,7 @@ namespace Zalvanix.ZMC.Client {
 		/// A Splitter resizes the control docked directly before it in the z-order, so changing the
 		/// docking order of neighbouring controls changes what it resizes.
 		/// </summary>
-		private System.Windows.Forms.Splitter runtimespitter;
+		private System.Windows.Forms.Splitter runtimeSplitter;
 		private bool versionChanged;
 		private string defaultModuleUsageText;
 		private System.Windows.Forms.ToolStripDropDownButton tlStrpDropDownBtnShapes;
