@@ -509,19 +509,19 @@ namespace Zalvanix.ZMC.Client
                         splash.Invoke(new Action(
                             () =>
                             {
-                                using (var Login = new Login(projectServer))
+                                using (var loginDialog = new Login(projectServer))
                                 {
-                                    Login.UserLogged += delegate(object _, UserLogEventArgs e)
+                                    loginDialog.UserLogged += delegate(object _, UserLogEventArgs e)
                                                         {
                                                             userLoggedCalled = true;
                                                             userloggedArgs = e;
                                                         };
-                                    Login.SpecialAccess += delegate(object _, UserLogEventArgs e)
+                                    loginDialog.SpecialAccess += delegate(object _, UserLogEventArgs e)
                                                            {
                                                                specialAccessCalled = true;
                                                                specialAccessArgs = e;
                                                            };
-                                    ok = Login.ShowDialog(splash) == DialogResult.OK;
+                                    ok = loginDialog.ShowDialog(splash) == DialogResult.OK;
                                 }
                             })
                         );
