@@ -375,9 +375,9 @@ namespace Zalvanix.ZMC.Client {
                           .Cast<DisplayFloorArgs>()
                           .Where(x => !arrayGraphicWindows
                           .Cast<GraphicWindow>().Select(y => y.FileDwg).Contains(x.Dwg))
-                          , oth => oth.Key
-                          , all => all.LampDb
-                          , (oth, filtered) => new { oth, filtered }).SelectMany(a => a.filtered).Select(f => f.FloorName)
+                          , match => match.Key
+                          , floor => floor.LampDb
+                          , (match, filtered) => new { match, filtered }).SelectMany(a => a.filtered).Select(f => f.FloorName)
                           );
             return result;
         }
