@@ -438,12 +438,12 @@ namespace Zalvanix.ZMC.Client {
                 // Joins each lamp name to the Item1 of the returned rows and yields that row's
                 // Item2 rule name. Lamps with no row contribute nothing, so if none match, No Rule
                 // is shown.
-                IEnumerable<string> ruleResult = selectedLamps.Join(
+                IEnumerable<string> lampRuleNames = selectedLamps.Join(
                     ruleResults,
                     l => l,
                     r => r.Item1,
                     (l, r) => r.Item2);
-                SetSelected(ruleResult);
+                SetSelected(lampRuleNames);
             }
 
             public int? GetSelectedId() {
