@@ -600,9 +600,9 @@ namespace Zalvanix.ZMC.Client
                     break;
                 case "tlStrpBtnExport":
                     var ds = new DataSet();
-                    var ids = ds.Tables.Add("Objects");
-                    ids.Columns.Add("Id");
-                    foreach (string id in currentGraphicView.GetAllInsertedObjectWithIds()) ids.Rows.Add(id);
+                    var objects = ds.Tables.Add("Objects");
+                    objects.Columns.Add("Id");
+                    foreach (string id in currentGraphicView.GetAllInsertedObjectWithIds()) objects.Rows.Add(id);
                     exportToExcel(ds, projectServer.GetProjectName().Trim() + "_" + getCurrDisplayFloorArg().FloorName);
                     break;
             }
