@@ -412,21 +412,21 @@ namespace Zalvanix.ZMC.Client
                         if (!dimHandled && DialogResult.OK == objDimDlg.ShowDialog())
                         {
                             bool blnSentForMultipleSelected = false;
-                            string perm_nFinalResult = "";
+                            string permanentSwitchValue = "";
 
-                            string nFinalResult = "";
-                            // nFinalResult carries the chosen level, such as "60.0 1" for 60.
-                            // perm_nFinalResult is the plain switch value used after a permanent
+                            string switchValue = "";
+                            // switchValue carries the chosen level, such as "60.0 1" for 60.
+                            // permanentSwitchValue is the plain switch value used after a permanent
                             // level is stored: full on for any level above 0, and off for 0.
                             if (objDimDlg.DimLevel > 0)
                             {
-                                nFinalResult = objDimDlg.DimLevel.ToString() + ".0 1";
-                                perm_nFinalResult = "100.0 1";
+                                switchValue = objDimDlg.DimLevel.ToString() + ".0 1";
+                                permanentSwitchValue = "100.0 1";
                             }
                             else
                             {
-                                nFinalResult = "0.0 0";
-                                perm_nFinalResult = "0.0 0";
+                                switchValue = "0.0 0";
+                                permanentSwitchValue = "0.0 0";
                             }
 
                             // Commands go to all selected objects, not only the unique ones read
@@ -447,7 +447,7 @@ namespace Zalvanix.ZMC.Client
 
                                         // On facade modules a level of 0 or 1 is sent as "2.0 1",
                                         // the value the Off command uses for these modules.
-                                        string facadeResult = nFinalResult;
+                                        string facadeResult = switchValue;
                                         if (facadeResult == "0.0 0" || facadeResult == "1.0 1")
                                         {
                                             facadeResult = "2.0 1";
@@ -478,8 +478,8 @@ namespace Zalvanix.ZMC.Client
                                                     // command, so the permanent level can still be
                                                     // stored on every selected lamp after the loop.
                                                     blnSentForMultipleSelected = true;
-                                                    net.SetNetworkVariable((string)arr[0], (string)arr[1], "#4", nFinalResult);
-                                                    ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", (string)arr[0], (string)arr[1], "#4", nFinalResult));
+                                                    net.SetNetworkVariable((string)arr[0], (string)arr[1], "#4", switchValue);
+                                                    ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", (string)arr[0], (string)arr[1], "#4", switchValue));
                                                     break;
                                                 }
                                             }
@@ -492,17 +492,17 @@ namespace Zalvanix.ZMC.Client
                                         // level.
                                         if (objDimDlg.Permanent && selectedObject.statustype == Zalvanix.ZMC.Graphics.GraphicWindow.StatusTypes.Lamp)
                                         {
-                                            this.net.SetConfigProperty(selectedObject.modulename, selectedObject.funcname, Zalvanix.ZMC.Server.ZMCConstants.constLampDimLevel, nFinalResult);
-                                            ZalvanixLogManager.TraceMessage("Set config property", "Module,Lonmarkobject,ConfigurationProperty,Value", string.Join(",", selectedObject.modulename, selectedObject.funcname, Zalvanix.ZMC.Server.ZMCConstants.constLampDimLevel, nFinalResult));
-                                            net.SetNetworkVariable(selectedObject.modulename, selectedObject.funcname, "", perm_nFinalResult);
-                                            ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", selectedObject.modulename, selectedObject.funcname, "", perm_nFinalResult));
+                                            this.net.SetConfigProperty(selectedObject.modulename, selectedObject.funcname, Zalvanix.ZMC.Server.ZMCConstants.constLampDimLevel, switchValue);
+                                            ZalvanixLogManager.TraceMessage("Set config property", "Module,Lonmarkobject,ConfigurationProperty,Value", string.Join(",", selectedObject.modulename, selectedObject.funcname, Zalvanix.ZMC.Server.ZMCConstants.constLampDimLevel, switchValue));
+                                            net.SetNetworkVariable(selectedObject.modulename, selectedObject.funcname, "", permanentSwitchValue);
+                                            ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", selectedObject.modulename, selectedObject.funcname, "", permanentSwitchValue));
                                         }
                                         else
                                         {
                                             // Non-permanent dimming, or a non-lamp object, just
                                             // receives the level string.
-                                            net.SetNetworkVariable(selectedObject.modulename, selectedObject.funcname, "", nFinalResult);
-                                            ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", selectedObject.modulename, selectedObject.funcname, "", nFinalResult));
+                                            net.SetNetworkVariable(selectedObject.modulename, selectedObject.funcname, "", switchValue);
+                                            ZalvanixLogManager.TraceMessage("Set network variable", "Module,Lonmarkobject,Networkvariable,Nvvalue", string.Join(",", selectedObject.modulename, selectedObject.funcname, "", switchValue));
                                         }
                                     }
 
@@ -589,7 +589,7 @@ namespace Zalvanix.ZMC.Client
 
                                     // The Dim command logs with code 3 and the level as converted
                                     // by formatSwitchValueAsNumber.
-                                    if (logGraphicLightingCommands) logLightingCommand((int)Zalvanix.ZMC.Server.LightCommand.Dim, selectedObject.modulename, selectedObject.funcname, formatSwitchValueAsNumber(nFinalResult));
+                                    if (logGraphicLightingCommands) logLightingCommand((int)Zalvanix.ZMC.Server.LightCommand.Dim, selectedObject.modulename, selectedObject.funcname, formatSwitchValueAsNumber(switchValue));
                                 }
                                 else
                                 {
@@ -604,7 +604,7 @@ namespace Zalvanix.ZMC.Client
                                         string ls = this.currentGraphicView.StatusDevices[selectedObject.modulename].LampStatus;
                                         ls = ls.Remove(lampNum, 1);
 
-                                        if (nFinalResult == "0.0 0")
+                                        if (switchValue == "0.0 0")
                                         {
                                             ls = ls.Insert(lampNum, "0");
                                         }
@@ -633,8 +633,8 @@ namespace Zalvanix.ZMC.Client
                                         // the group controller.
                                         if (selectedObject.statustype == Zalvanix.ZMC.Graphics.GraphicWindow.StatusTypes.Lamp)
                                         { 
-                                            this.net.SetConfigProperty(selectedObject.modulename, selectedObject.funcname, Zalvanix.ZMC.Server.ZMCConstants.constLampDimLevel, nFinalResult);
-                                            ZalvanixLogManager.TraceMessage("Set config property", "Module,Lonmarkobject,ConfigurationProperty,Value", string.Join(",", selectedObject.modulename, selectedObject.funcname, Zalvanix.ZMC.Server.ZMCConstants.constLampDimLevel, nFinalResult));
+                                            this.net.SetConfigProperty(selectedObject.modulename, selectedObject.funcname, Zalvanix.ZMC.Server.ZMCConstants.constLampDimLevel, switchValue);
+                                            ZalvanixLogManager.TraceMessage("Set config property", "Module,Lonmarkobject,ConfigurationProperty,Value", string.Join(",", selectedObject.modulename, selectedObject.funcname, Zalvanix.ZMC.Server.ZMCConstants.constLampDimLevel, switchValue));
                                         }
                                     }
                                 }
@@ -932,17 +932,17 @@ namespace Zalvanix.ZMC.Client
 
                         if (System.Windows.Forms.DialogResult.OK == frmBlinds.ShowDialog())
                         {
-                            string nFinalResult = "";
+                            string switchValue = "";
                             if (frmBlinds.Value > 0)
                             {
-                                nFinalResult = frmBlinds.Value.ToString() + ".0 1";
+                                switchValue = frmBlinds.Value.ToString() + ".0 1";
                             }
                             else
                             {
-                                nFinalResult = "0.0 0";
+                                switchValue = "0.0 0";
                             }
                             foreach (Zalvanix.ZMC.Graphics.clsSelectedObject so in this.currentGraphicView.GetUniqueSelectedObjects())
-                                net.SetNetworkVariable(so.modulename, so.funcname, "", nFinalResult);
+                                net.SetNetworkVariable(so.modulename, so.funcname, "", switchValue);
                         }
                     }
                     break;
