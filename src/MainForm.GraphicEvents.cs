@@ -109,10 +109,10 @@ namespace Zalvanix.ZMC.Client
                     break;
 
                 case "History":
-                    frmEmHistory h = new frmEmHistory(dataServer, projectServer, modulename, funcName);
+                    frmEmHistory historyForm = new frmEmHistory(dataServer, projectServer, modulename, funcName);
                     // ShowDialog is modal, so this handler returns only after the history window
                     // closes.
-                    h.ShowDialog();
+                    historyForm.ShowDialog();
                     break;
 
                 default:
