@@ -184,7 +184,7 @@ namespace Zalvanix.ZMC.Client
                 }
                 #endregion
                 string message = "";
-                bool existTexts = false;
+                bool hasCustomText = false;
                 if (currentGraphicView == null)
                     message = "Please open a floor drawing first.";
                 else if (currentGraphicView.SelectedObjects.Count == 0)
@@ -192,17 +192,17 @@ namespace Zalvanix.ZMC.Client
 
                 if (String.IsNullOrWhiteSpace(message))
                 {
-                    // existTexts is true only when both texts are non-null and differ after
+                    // hasCustomText is true only when both texts are non-null and differ after
                     // trimming; it tells a note polygon apart from a module polygon.
                     if (_estimationView.PolygonText != null && defaultModuleUsageText != null)
                     {
                         if (_estimationView.PolygonText.Trim() != defaultModuleUsageText.Trim())
                         {
-                            existTexts = true;
+                            hasCustomText = true;
                         }
                         else
                         {
-                            existTexts = false;
+                            hasCustomText = false;
                         }
                     }
                 }
@@ -221,7 +221,7 @@ namespace Zalvanix.ZMC.Client
                     // The selection is not a single valid module here. With custom polygon text,
                     // one selected object is still enough to start the polygon on that object's
                     // numeric id.
-                    if (existTexts)
+                    if (hasCustomText)
                     {
                         if (currentGraphicView.SelectedObjects.Count != 1)
                         {                            
@@ -477,17 +477,17 @@ namespace Zalvanix.ZMC.Client
         /// <summary>
         /// Asks the network view to assign an address to the module. A non-null result is a fault
         /// text and comes back as "FAULT=&lt;text&gt;"; otherwise the assigned address is returned,
-        /// for example insa 12 gives "SA=12".
+        /// for example short address 12 gives "SA=12".
         /// </summary>
         string graphic_addressingModeAddressDevice(string moduleName, int? deviceGroup)
         {
-            int insa;
-            var ret = NetworkView1.AddressingViewAssignAddress(moduleName, deviceGroup, out insa);
+            int shortAddress;
+            var ret = NetworkView1.AddressingViewAssignAddress(moduleName, deviceGroup, out shortAddress);
 
             if (ret != null)
                 return "FAULT=" + ret;
             else
-                return "SA=" + insa.ToString();
+                return "SA=" + shortAddress.ToString();
         }
 
         /// <summary>
@@ -727,14 +727,13 @@ namespace Zalvanix.ZMC.Client
             {
                 return;
             }
-            var lamps = e.LampsDeleted;
             //get the data tables with the lamps
             var lampRuntime = dataServer.GetRunTimeData(CurrentFloorID);
             var lampRuntimeExt = dataServer.GetRunTimeDataExt(CurrentFloorID);
 
             int xml_id = 0, runtime_id = 0;
-            int delIndex = 0;
-            List<int> lstIndex = new List<int>();
+            int extId = 0;
+            List<int> extIds = new List<int>();
 
             foreach (var lamp in e.LampsDeleted)
             {
@@ -746,7 +745,7 @@ namespace Zalvanix.ZMC.Client
                     Where(x => x.Field<int>("xml_id") == xml_id).FirstOrDefault();
                 if (foundRow != null)
                 {
-                    delIndex = (int)foundRow["id"];
+                    extId = (int)foundRow["id"];
                     runtime_id = (int)foundRow["runtime_id"];
                     string function = "";
                     // The runtime table names DALI groups "Group" where the drawing says "DaliGp",
@@ -767,14 +766,14 @@ namespace Zalvanix.ZMC.Client
                     // row stays in the table and is not queued for deletion.
                     if (foundRtRow == null)
                     {
-                        String strerrmess = "Unable to delete lamp from database for: " + lamp.modulename + "." + function + "." + lamp.id;
-                        MessageBox.Show(strerrmess);
-                        dataServer.AddEventLogEntry((int)LogEntryTypes.SERVER_APPLICATION, 0, "Error", strerrmess, 0, true);
+                        String errorMessage = "Unable to delete lamp from database for: " + lamp.modulename + "." + function + "." + lamp.id;
+                        MessageBox.Show(errorMessage);
+                        dataServer.AddEventLogEntry((int)LogEntryTypes.SERVER_APPLICATION, 0, "Error", errorMessage, 0, true);
                         continue;
                     }
                     // The ext id is queued before the lamp-mapping lookup, so it is still deleted
                     // from the database even if the mapping row below is missing.
-                    lstIndex.Add(delIndex);
+                    extIds.Add(extId);
                     lampRuntimeExt.Rows.Remove(foundRow);
                     // Lamp-mapping rows are matched on their ID text against the drawing id, with
                     // both sides trimmed.
@@ -782,20 +781,20 @@ namespace Zalvanix.ZMC.Client
                         Where(x => x["ID"].ToString().Trim() == lamp.id.Trim()).FirstOrDefault();
                     if (foundRtMapRow == null)
                     {
-                        String strerrmess = "Unable to delete lamp from LampMapping for: " + lamp.modulename + "." + function + "." + lamp.id;
-                        MessageBox.Show(strerrmess);
-                        dataServer.AddEventLogEntry((int)LogEntryTypes.SERVER_APPLICATION, 0, "Error", strerrmess, 0, true);
+                        String errorMessage = "Unable to delete lamp from LampMapping for: " + lamp.modulename + "." + function + "." + lamp.id;
+                        MessageBox.Show(errorMessage);
+                        dataServer.AddEventLogEntry((int)LogEntryTypes.SERVER_APPLICATION, 0, "Error", errorMessage, 0, true);
                         continue;
                     }
                     lampMapping.Tables["dtInsert"].Rows.Remove(foundRtMapRow);
-                    String strsuccmess = "Deleted runtime from database for: " + lamp.modulename + "." + function + "." + lamp.id;
-                    dataServer.AddEventLogEntry((int)LogEntryTypes.SERVER_APPLICATION, 0, "Success", strsuccmess, 0, true);
+                    String successMessage = "Deleted runtime from database for: " + lamp.modulename + "." + function + "." + lamp.id;
+                    dataServer.AddEventLogEntry((int)LogEntryTypes.SERVER_APPLICATION, 0, "Success", successMessage, 0, true);
 
                 }
             }
             // Only one database call is made, and only when at least one lamp passed the checks.
-            if (lstIndex.Count > 0)
-                dataServer.DeleteRuntimeDataExt(lstIndex);
+            if (extIds.Count > 0)
+                dataServer.DeleteRuntimeDataExt(extIds);
             return;
         }
 

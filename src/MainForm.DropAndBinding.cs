@@ -368,10 +368,10 @@ namespace Zalvanix.ZMC.Client
                                     // The returned tuple holds the template name, whether the
                                     // module is an emergency controller, and whether its template
                                     // supports emergency devices.
-                                    var tmpltResult = getModuleTemplateDetails(groupName);
-                                    string templateName = tmpltResult.Item1;
-                                    bool isEmController = tmpltResult.Item2;
-                                    bool templateSupportsEM = tmpltResult.Item3;
+                                    var templateDetails = getModuleTemplateDetails(groupName);
+                                    string templateName = templateDetails.Item1;
+                                    bool isEmController = templateDetails.Item2;
+                                    bool templateSupportsEM = templateDetails.Item3;
 
 
                                     //check the module summary table to get the referance count of EM device for this module
@@ -415,18 +415,18 @@ namespace Zalvanix.ZMC.Client
                                         else
                                         {
                                             //lets insert new Battery failure record
-                                            string fb = hubFullPath.Replace("Emergency Sensor ", "");
+                                            string sensorNumber = hubFullPath.Replace("Emergency Sensor ", "");
                                             // The battery column holds the lamp as
                                             // "module.object".
-                                            rows[0]["battery" + fb] = lampmodulename + "." + lampobject;
-                                            rows[0]["subsystem" + fb] = net.ReturnAppDeviceSubsystemPath(lampmodulename);
+                                            rows[0]["battery" + sensorNumber] = lampmodulename + "." + lampobject;
+                                            rows[0]["subsystem" + sensorNumber] = net.ReturnAppDeviceSubsystemPath(lampmodulename);
                                             // The appdevice and lonmarkobject columns are filled
                                             // only when empty, so an existing device entry for
                                             // this sensor number is kept.
-                                            if (rows[0].IsNull("appdevice" + fb) || string.IsNullOrEmpty(rows[0]["appdevice" + fb].ToString()))
+                                            if (rows[0].IsNull("appdevice" + sensorNumber) || string.IsNullOrEmpty(rows[0]["appdevice" + sensorNumber].ToString()))
                                             {
-                                                rows[0]["appdevice" + fb] = lampmodulename;
-                                                rows[0]["lonmarkobject" + fb] = lampobject;
+                                                rows[0]["appdevice" + sensorNumber] = lampmodulename;
+                                                rows[0]["lonmarkobject" + sensorNumber] = lampobject;
                                             }
                                             // GetChanges returns only the row edited above, so
                                             // just that row is sent to SetBatteryFailure.
@@ -505,11 +505,11 @@ namespace Zalvanix.ZMC.Client
                         }
 
                         //bind the hub to our new bind structure not based on sutype
-                        using (WaitForm wf1 = new WaitForm("Updating device bindings."))
+                        using (WaitForm wf = new WaitForm("Updating device bindings."))
                         {
-                            wf1.Show();
-                            wf1.TopMost = true;
-                            wf1.Refresh();
+                            wf.Show();
+                            wf.TopMost = true;
+                            wf.Refresh();
                             // The dragged type string, such as "SWITCH" or "PD", is passed to the
                             // binding engine unchanged.
                             BindingEngine.DoGroupBind(net, hubNode, draggedObject.Type);
@@ -530,7 +530,7 @@ namespace Zalvanix.ZMC.Client
                             }
                             // Hidden only on success; on an exception the using block still
                             // disposes the wait form.
-                            wf1.Hide();
+                            wf.Hide();
                         }
                     }
                     catch (Exception ex)

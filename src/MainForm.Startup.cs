@@ -509,19 +509,19 @@ namespace Zalvanix.ZMC.Client
                         splash.Invoke(new Action(
                             () =>
                             {
-                                using (var Login = new Login(projectServer))
+                                using (var loginDialog = new Login(projectServer))
                                 {
-                                    Login.UserLogged += delegate(object _, UserLogEventArgs e)
+                                    loginDialog.UserLogged += delegate(object _, UserLogEventArgs e)
                                                         {
                                                             userLoggedCalled = true;
                                                             userloggedArgs = e;
                                                         };
-                                    Login.SpecialAccess += delegate(object _, UserLogEventArgs e)
+                                    loginDialog.SpecialAccess += delegate(object _, UserLogEventArgs e)
                                                            {
                                                                specialAccessCalled = true;
                                                                specialAccessArgs = e;
                                                            };
-                                    ok = Login.ShowDialog(splash) == DialogResult.OK;
+                                    ok = loginDialog.ShowDialog(splash) == DialogResult.OK;
                                 }
                             })
                         );
@@ -634,11 +634,11 @@ namespace Zalvanix.ZMC.Client
                 Directory.CreateDirectory(Path.GetTempPath());
                 // Files that cannot be deleted, for example because they are still open, are
                 // reported on the console and skipped, so start-up carries on.
-                foreach (string dcCsv in Directory.GetFiles(Path.GetTempPath(), "DBC*"))
+                foreach (string tempFile in Directory.GetFiles(Path.GetTempPath(), "DBC*"))
                 {
                     try
                     {
-                        File.Delete(dcCsv);
+                        File.Delete(tempFile);
                     }
                     catch (Exception ex)
                     {
@@ -649,11 +649,11 @@ namespace Zalvanix.ZMC.Client
 
                 // delete temporary demand files
                 splash.Message("Removing temporary files...");
-                foreach (string dcCsv in Directory.GetFiles(Path.GetTempPath(), "~DF*"))
+                foreach (string tempFile in Directory.GetFiles(Path.GetTempPath(), "~DF*"))
                 {
                     try
                     {
-                        File.Delete(dcCsv);
+                        File.Delete(tempFile);
                     }
                     catch (Exception ex)
                     {
@@ -779,7 +779,7 @@ namespace Zalvanix.ZMC.Client
             {
                 bool updateRequired = false;
                 Int32 accessRightsLength = Enum.GetNames(typeof(AccessRights.Features)).Length;
-                string prevSecurityLevel;
+                string paddedSecurityLevel;
                 DataSet dsUser = dataServer.GetUserData();
                 dsUser.Tables[0].PrimaryKey = new DataColumn[] { dsUser.Tables[0].Columns["user_id"] };
                 if (dsUser.Tables[0] != null)
@@ -792,8 +792,8 @@ namespace Zalvanix.ZMC.Client
                             continue;
                         else if (securityLevel.Length < accessRightsLength)
                         {
-                            prevSecurityLevel = securityLevel.PadLeft(securityLevel.Length + (accessRightsLength - securityLevel.Length), '0');
-                            dr["securitylevel"] = prevSecurityLevel;
+                            paddedSecurityLevel = securityLevel.PadLeft(securityLevel.Length + (accessRightsLength - securityLevel.Length), '0');
+                            dr["securitylevel"] = paddedSecurityLevel;
                             updateRequired = true;
                         }
                         else
@@ -822,11 +822,11 @@ namespace Zalvanix.ZMC.Client
         {
             foreach (var item in moduleFileNames)
             {
-                var _item = BuildingView1.AllNodes.Cast<DisplayFloorArgs>().Where(x => x.LampDb == item.Key).FirstOrDefault();
-                if (_item == null)
+                var floor = BuildingView1.AllNodes.Cast<DisplayFloorArgs>().Where(x => x.LampDb == item.Key).FirstOrDefault();
+                if (floor == null)
                     continue;
                 else
-                    ShowView(null, _item);
+                    ShowView(null, floor);
                 if (currentGraphicView != null)
                 {
                     if (moduleFileNames.Count == 1)
@@ -851,8 +851,8 @@ namespace Zalvanix.ZMC.Client
                     foreach (var x in mod)
                     {
                         var lights = x.Split('.');
-                        var _obj = lights[2];
-                        currentGraphicView.SelectObject(_obj);
+                        var obj = lights[2];
+                        currentGraphicView.SelectObject(obj);
                     }
                     currentGraphicView.RefreshDisplay();
                 }
@@ -888,10 +888,10 @@ namespace Zalvanix.ZMC.Client
                 foreach (var x in objects)
                 {
                     var lights = x.Split('.');
-                    var dbname = lights[0];
+                    var module = lights[0];
                     var func = lights[1];
                     var obj = lights[2];
-                    if (dbname == deviceName)
+                    if (module == deviceName)
                     {
                         if (func == "" || func.StartsWith("DaliGp") || func.StartsWith("lamp", StringComparison.OrdinalIgnoreCase))
                         {
@@ -937,10 +937,10 @@ namespace Zalvanix.ZMC.Client
                 foreach (var x in objects)
                 {
                     var lights = x.Split('.');
-                    var dbname = lights[0];
+                    var module = lights[0];
                     var func = lights[1];
                     var obj = lights[2];
-                    if (dbname.Trim().Equals(deviceName.Trim(), StringComparison.OrdinalIgnoreCase))
+                    if (module.Trim().Equals(deviceName.Trim(), StringComparison.OrdinalIgnoreCase))
                     {
                         // Source is upper-cased, so "switches" and "Switches" both select the
                         // SWITCHES case.
