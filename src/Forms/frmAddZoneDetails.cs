@@ -86,7 +86,7 @@ namespace Zalvanix.ZMC.Client
             int zoneId = dataServer.InsertSummaryAlarmZones(zoneName, runtimeZone);
             foreach (var module in details.AsEnumerable().GroupBy(r => r.Field<string>("Module")))
             {
-                var sazm = new SummaryAlarmZoneModule()
+                var zoneModule = new SummaryAlarmZoneModule()
                 {
                     Module = BaseUtil.GetRouterNameFromChannel(net.GetAppDevicesChannel(module.Key)) + "." + module.Key,
                     ZoneId = zoneId,
@@ -95,8 +95,8 @@ namespace Zalvanix.ZMC.Client
                     SwitchMask = 0x0,
                 };
                 foreach (var row in module)
-                    sazm.SetMaskChannel(row.Field<int>("Channel"), row.Field<int>("Mask"), true);
-                dataServer.UpdateSummaryAlarmZonesModules(sazm);
+                    zoneModule.SetMaskChannel(row.Field<int>("Channel"), row.Field<int>("Mask"), true);
+                dataServer.UpdateSummaryAlarmZonesModules(zoneModule);
             }
             DialogResult = DialogResult.OK;
         }
