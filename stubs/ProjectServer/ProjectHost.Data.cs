@@ -17,7 +17,7 @@ namespace ProjectServer
         public bool IsSql2019OrBetter() => KeyInt("SQLServerVersion", 0) >= 15;
 
         public bool CheckDatabaseExists(string connectionString, string databaseName) =>
-            GetHeatMapDBList().Concat(Copy("databases").AsEnumerable().Select(r => S(r, "database_name"))).Contains(databaseName, StringComparer.OrdinalIgnoreCase);
+            GetHeatMapDBList().Concat(Copy("databases").AsEnumerable().Select(r => TextOf(r, "database_name"))).Contains(databaseName, StringComparer.OrdinalIgnoreCase);
 
         public DataTable GetProjectRoot() => Copy("projecttree", r => r.IsNull("parent"));
 
@@ -50,7 +50,7 @@ namespace ProjectServer
                         if (c.ColumnName != "projecttree_id" && dst.Table.Columns.Contains(c.ColumnName))
                             dst[c.ColumnName] = src[c];
                 }
-                T("projecttree").AcceptChanges();
+                TableNamed("projecttree").AcceptChanges();
             }
         }
 
@@ -108,8 +108,8 @@ namespace ProjectServer
             lock (ds)
             {
                 string realDevice = category == (int)DataServer.EventLogItemCategory.EmergencyTest ? text : "";
-                T("eventlog").Rows.Add(NextId("eventlog", "eventlog_id"), category, objectId, action, text, realDevice, level, alarm, DateTime.Now);
-                T("eventlog").AcceptChanges();
+                TableNamed("eventlog").Rows.Add(NextId("eventlog", "eventlog_id"), category, objectId, action, text, realDevice, level, alarm, DateTime.Now);
+                TableNamed("eventlog").AcceptChanges();
             }
         }
 
@@ -117,10 +117,10 @@ namespace ProjectServer
         {
             lock (ds)
             {
-                foreach (DataRow r in T("eventlog").Rows)
-                    if (r.Field<int>("category") == (int)DataServer.EventLogItemCategory.EmergencyTest && S(r, "action") != null && S(r, "action").Contains(oldText))
-                        r["action"] = S(r, "action").Replace(oldText, newText);
-                T("eventlog").AcceptChanges();
+                foreach (DataRow r in TableNamed("eventlog").Rows)
+                    if (r.Field<int>("category") == (int)DataServer.EventLogItemCategory.EmergencyTest && TextOf(r, "action") != null && TextOf(r, "action").Contains(oldText))
+                        r["action"] = TextOf(r, "action").Replace(oldText, newText);
+                TableNamed("eventlog").AcceptChanges();
             }
         }
 
@@ -140,9 +140,9 @@ namespace ProjectServer
         {
             lock (ds)
             {
-                foreach (DataRow r in T("runtimeext").Rows.Cast<DataRow>().Where(r => ids.Contains(r.Field<int>("id"))).ToList())
+                foreach (DataRow r in TableNamed("runtimeext").Rows.Cast<DataRow>().Where(r => ids.Contains(r.Field<int>("id"))).ToList())
                     r.Delete();
-                T("runtimeext").AcceptChanges();
+                TableNamed("runtimeext").AcceptChanges();
             }
         }
 
@@ -150,8 +150,8 @@ namespace ProjectServer
         {
             lock (ds)
             {
-                T("offsetlog").Rows.Add(floorId, device, pointset, oldOffset, newOffset, DateTime.Now);
-                T("offsetlog").AcceptChanges();
+                TableNamed("offsetlog").Rows.Add(floorId, device, pointset, oldOffset, newOffset, DateTime.Now);
+                TableNamed("offsetlog").AcceptChanges();
             }
         }
 
@@ -160,9 +160,9 @@ namespace ProjectServer
             lock (ds)
             {
                 DataRow r = Find("ceilinglevels", x => Same(x["appdevice"], module));
-                if (r == null) T("ceilinglevels").Rows.Add(module, levels);
+                if (r == null) TableNamed("ceilinglevels").Rows.Add(module, levels);
                 else r["levels"] = levels;
-                T("ceilinglevels").AcceptChanges();
+                TableNamed("ceilinglevels").AcceptChanges();
             }
         }
 
@@ -182,12 +182,12 @@ namespace ProjectServer
                 foreach (DataRow src in changes.Rows)
                 {
                     if (src.RowState == DataRowState.Deleted) continue;
-                    DataRow dst = Find("batteryfailure", r => Same(r["appdevice"], S(src, "appdevice")));
-                    if (dst == null) { dst = T("batteryfailure").NewRow(); T("batteryfailure").Rows.Add(dst); }
+                    DataRow dst = Find("batteryfailure", r => Same(r["appdevice"], TextOf(src, "appdevice")));
+                    if (dst == null) { dst = TableNamed("batteryfailure").NewRow(); TableNamed("batteryfailure").Rows.Add(dst); }
                     foreach (DataColumn c in changes.Columns)
                         if (dst.Table.Columns.Contains(c.ColumnName)) dst[c.ColumnName] = src.IsNull(c) && c.DataType == typeof(string) ? "" : src[c];
                 }
-                T("batteryfailure").AcceptChanges();
+                TableNamed("batteryfailure").AcceptChanges();
             }
         }
 
@@ -197,7 +197,7 @@ namespace ProjectServer
         {
             DataRow r = Find("batteryfailure", x => Same(x["appdevice"], module));
             string column = "description" + SensorNo(funcBlock);
-            return r == null || !r.Table.Columns.Contains(column) ? "" : S(r, column) ?? "";
+            return r == null || !r.Table.Columns.Contains(column) ? "" : TextOf(r, column) ?? "";
         }
 
         public void UpdateDescInBatteryFailure(string module, string funcBlock, string description)
@@ -208,7 +208,7 @@ namespace ProjectServer
                 string column = "description" + SensorNo(funcBlock);
                 if (r == null || !r.Table.Columns.Contains(column)) return;
                 r[column] = description;
-                T("batteryfailure").AcceptChanges();
+                TableNamed("batteryfailure").AcceptChanges();
             }
         }
 
@@ -230,9 +230,9 @@ namespace ProjectServer
             lock (ds)
             {
                 int id = NextId("emergencydevices", "em_device_id");
-                T("emergencydevices").Rows.Add(id, (int)type, module, device_name, description ?? device_name, associated_lamp_module, associated_lamp_name,
+                TableNamed("emergencydevices").Rows.Add(id, (int)type, module, device_name, description ?? device_name, associated_lamp_module, associated_lamp_name,
                     raw_daliaddress, (object)dali_short_address ?? DBNull.Value);
-                T("emergencydevices").AcceptChanges();
+                TableNamed("emergencydevices").AcceptChanges();
                 return id;
             }
         }
@@ -252,7 +252,7 @@ namespace ProjectServer
                 if (associated_lamp_name != null) r["associated_lamp_name"] = associated_lamp_name;
                 if (raw_daliaddress != null) r["raw_daliaddress"] = raw_daliaddress;
                 if (dali_short_address != null) r["dali_short_address"] = dali_short_address.Value;
-                T("emergencydevices").AcceptChanges();
+                TableNamed("emergencydevices").AcceptChanges();
             }
         }
 
@@ -261,7 +261,7 @@ namespace ProjectServer
             lock (ds)
             {
                 Find("emergencydevices", x => x.Field<int>("em_device_id") == em_device_id)?.Delete();
-                T("emergencydevices").AcceptChanges();
+                TableNamed("emergencydevices").AcceptChanges();
             }
         }
 
@@ -272,18 +272,18 @@ namespace ProjectServer
             result.Columns.Add("ENHANCED_CONFIGURED", typeof(int));
             DataTable devices = GetEmergencyDeviceByType(EmergencyDeviceType.EmergencySensor);
             foreach (DataRow m in Copy("modules").Rows)
-                result.Rows.Add(S(m, "appdevice"), m.Field<bool>("em_enabled") ? devices.AsEnumerable().Count(d => Same(d["module"], S(m, "appdevice"))) + 1 : 0);
+                result.Rows.Add(TextOf(m, "appdevice"), m.Field<bool>("em_enabled") ? devices.AsEnumerable().Count(d => Same(d["module"], TextOf(m, "appdevice"))) + 1 : 0);
             return result;
         }
 
-        public DataTable GetEMTestResultsForModules(string[] modules) => Copy("emtestresults", r => modules.Contains(S(r, "MODULE"), StringComparer.OrdinalIgnoreCase));
+        public DataTable GetEMTestResultsForModules(string[] modules) => Copy("emtestresults", r => modules.Contains(TextOf(r, "MODULE"), StringComparer.OrdinalIgnoreCase));
 
-        public DataTable GetEmergencyTestResultsForModules(string[] modules) => Copy("emergencytestresults", r => modules.Contains(S(r, "MODULE"), StringComparer.OrdinalIgnoreCase));
+        public DataTable GetEmergencyTestResultsForModules(string[] modules) => Copy("emergencytestresults", r => modules.Contains(TextOf(r, "MODULE"), StringComparer.OrdinalIgnoreCase));
 
         public DataTable GetEmTestLogDetailFrmEventLog(string device)
         {
             DataTable log = Copy("eventlog", r => r.Field<int>("category") == (int)DataServer.EventLogItemCategory.EmergencyTest
-                && (S(r, "realDevice") ?? "").Contains(".") && (string.IsNullOrEmpty(device) || S(r, "realDevice").StartsWith(device + ".", StringComparison.OrdinalIgnoreCase)));
+                && (TextOf(r, "realDevice") ?? "").Contains(".") && (string.IsNullOrEmpty(device) || TextOf(r, "realDevice").StartsWith(device + ".", StringComparison.OrdinalIgnoreCase)));
             return log.DefaultView.ToTable("emtesteventlog", false, "eventlog_id", "realDevice", "action", "logtime");
         }
 
@@ -295,10 +295,10 @@ namespace ProjectServer
             lock (ds)
             {
                 DataRow r = Find("emtestlog", x => x.Field<int>("EventLogID") == eventLogId && Same(x["Device"], device) && Same(x["FuncBlock"], funcBlock));
-                if (r == null) T("emtestlog").Rows.Add(eventLogId, device, funcBlock, (short)result);
+                if (r == null) TableNamed("emtestlog").Rows.Add(eventLogId, device, funcBlock, (short)result);
                 else r["Result"] = (short)result;
                 DataRow legacy = Find("emergencytestresults", x => Same(x["MODULE"], device) && Same(x["DEVICE_NAME"], funcBlock));
-                if (legacy == null) T("emergencytestresults").Rows.Add(device, funcBlock, (short)result);
+                if (legacy == null) TableNamed("emergencytestresults").Rows.Add(device, funcBlock, (short)result);
                 else legacy["test_status"] = (short)result;
                 ds.AcceptChanges();
             }
@@ -306,13 +306,13 @@ namespace ProjectServer
 
         // Output rules.
         public List<OutputRule_Rule> GetAllOutputRules() =>
-            Copy("outputrules").AsEnumerable().Select(r => new OutputRule_Rule { Id = r.Field<int>("id"), Name = S(r, "name") }).ToList();
+            Copy("outputrules").AsEnumerable().Select(r => new OutputRule_Rule { Id = r.Field<int>("id"), Name = TextOf(r, "name") }).ToList();
 
         public List<Tuple<string, string>> GetOutputRulesByModules(List<string> modules)
         {
             var names = GetAllOutputRules().ToDictionary(r => r.Id, r => r.Name);
-            return Copy("outputrulefbs", r => modules.Contains(S(r, "device"), StringComparer.OrdinalIgnoreCase) && names.ContainsKey(r.Field<int>("rule_id")))
-                .AsEnumerable().Select(r => Tuple.Create(S(r, "device") + "." + S(r, "fb"), names[r.Field<int>("rule_id")])).ToList();
+            return Copy("outputrulefbs", r => modules.Contains(TextOf(r, "device"), StringComparer.OrdinalIgnoreCase) && names.ContainsKey(r.Field<int>("rule_id")))
+                .AsEnumerable().Select(r => Tuple.Create(TextOf(r, "device") + "." + TextOf(r, "fb"), names[r.Field<int>("rule_id")])).ToList();
         }
 
         public void InsertOrUpdateOutputRuleFB(string device, string funcBlock, int ruleId)
@@ -321,9 +321,9 @@ namespace ProjectServer
             {
                 DataRow r = Find("outputrulefbs", x => Same(x["device"], device) && Same(x["fb"], funcBlock));
                 if (ruleId < 0) r?.Delete();
-                else if (r == null) T("outputrulefbs").Rows.Add(device, funcBlock, ruleId);
+                else if (r == null) TableNamed("outputrulefbs").Rows.Add(device, funcBlock, ruleId);
                 else r["rule_id"] = ruleId;
-                T("outputrulefbs").AcceptChanges();
+                TableNamed("outputrulefbs").AcceptChanges();
             }
         }
 
@@ -332,8 +332,8 @@ namespace ProjectServer
             lock (ds)
             {
                 int id = NextId("outputrules", "id");
-                T("outputrules").Rows.Add(id, name);
-                T("outputrules").AcceptChanges();
+                TableNamed("outputrules").Rows.Add(id, name);
+                TableNamed("outputrules").AcceptChanges();
                 return id;
             }
         }
@@ -343,7 +343,7 @@ namespace ProjectServer
             lock (ds)
             {
                 foreach (var t in new[] { ("outputrules", "id"), ("outputruleattrs", "rule_id"), ("outputrulefbs", "rule_id") })
-                    foreach (DataRow r in T(t.Item1).Rows.Cast<DataRow>().Where(x => x.Field<int>(t.Item2) == ruleId).ToList())
+                    foreach (DataRow r in TableNamed(t.Item1).Rows.Cast<DataRow>().Where(x => x.Field<int>(t.Item2) == ruleId).ToList())
                         r.Delete();
                 ds.AcceptChanges();
             }
@@ -354,9 +354,9 @@ namespace ProjectServer
             lock (ds)
             {
                 DataRow r = Find("outputruleattrs", x => x.Field<int>("rule_id") == ruleId && Same(x["name"], name));
-                if (r == null) T("outputruleattrs").Rows.Add(ruleId, name, value);
+                if (r == null) TableNamed("outputruleattrs").Rows.Add(ruleId, name, value);
                 else r["value"] = value;
-                T("outputruleattrs").AcceptChanges();
+                TableNamed("outputruleattrs").AcceptChanges();
             }
         }
 
@@ -370,8 +370,8 @@ namespace ProjectServer
             lock (ds)
             {
                 int id = NextId("alarmzones", "SAZ_Id");
-                T("alarmzones").Rows.Add(id, name, isRuntimeZone);
-                T("alarmzones").AcceptChanges();
+                TableNamed("alarmzones").Rows.Add(id, name, isRuntimeZone);
+                TableNamed("alarmzones").AcceptChanges();
                 return id;
             }
         }
@@ -381,9 +381,9 @@ namespace ProjectServer
             lock (ds)
             {
                 DataRow r = Find("alarmzonemodules", x => x.Field<int>("SAZ_Id") == module.ZoneId && Same(x["Module"], module.Module));
-                if (r == null) T("alarmzonemodules").Rows.Add(module.ZoneId, module.Module, module.LampMask, module.SensorMask, module.SwitchMask);
+                if (r == null) TableNamed("alarmzonemodules").Rows.Add(module.ZoneId, module.Module, module.LampMask, module.SensorMask, module.SwitchMask);
                 else { r["LampMask"] = module.LampMask; r["SensorMask"] = module.SensorMask; r["SwitchMask"] = module.SwitchMask; }
-                T("alarmzonemodules").AcceptChanges();
+                TableNamed("alarmzonemodules").AcceptChanges();
             }
         }
 
@@ -392,7 +392,7 @@ namespace ProjectServer
             lock (ds)
             {
                 foreach (var t in new[] { "alarmzones", "alarmzonemodules" })
-                    foreach (DataRow r in T(t).Rows.Cast<DataRow>().Where(x => x.Field<int>("SAZ_Id") == zoneId).ToList())
+                    foreach (DataRow r in TableNamed(t).Rows.Cast<DataRow>().Where(x => x.Field<int>("SAZ_Id") == zoneId).ToList())
                         r.Delete();
                 ds.AcceptChanges();
             }
@@ -430,12 +430,12 @@ namespace ProjectServer
                 foreach (DataRow src in rows.Rows)
                 {
                     if (src.RowState == DataRowState.Deleted) continue;
-                    DataRow dst = Find("addressing", r => Same(r["appdevice"], S(src, "appdevice")) && Same(r["lonmarkobject"], S(src, "lonmarkobject")));
-                    if (dst == null) { dst = T("addressing").NewRow(); T("addressing").Rows.Add(dst); }
+                    DataRow dst = Find("addressing", r => Same(r["appdevice"], TextOf(src, "appdevice")) && Same(r["lonmarkobject"], TextOf(src, "lonmarkobject")));
+                    if (dst == null) { dst = TableNamed("addressing").NewRow(); TableNamed("addressing").Rows.Add(dst); }
                     foreach (DataColumn c in rows.Columns)
                         if (dst.Table.Columns.Contains(c.ColumnName)) dst[c.ColumnName] = src[c];
                 }
-                T("addressing").AcceptChanges();
+                TableNamed("addressing").AcceptChanges();
             }
         }
 
@@ -445,10 +445,10 @@ namespace ProjectServer
             foreach (string c in new[] { "point_name", "object_type", "instance", "appdevice", "lonmarkobject", "nv" })
                 result.Columns.Add(c, c == "instance" ? typeof(int) : typeof(string));
             int instance = 1;
-            foreach (DataRow r in Copy("nvs", x => Same(x["kind"], "nv") && !string.IsNullOrEmpty(S(x, "lonmarkobject"))).Rows)
+            foreach (DataRow r in Copy("nvs", x => Same(x["kind"], "nv") && !string.IsNullOrEmpty(TextOf(x, "lonmarkobject"))).Rows)
             {
-                string type = S(r, "nvtype") == "SNVT_switch" || S(r, "nvtype") == "SNVT_occupancy" ? "BinaryValue" : "AnalogValue";
-                result.Rows.Add(S(r, "appdevice") + "." + S(r, "lonmarkobject") + "." + S(r, "name"), type, instance++, S(r, "appdevice"), S(r, "lonmarkobject"), S(r, "name"));
+                string type = TextOf(r, "nvtype") == "SNVT_switch" || TextOf(r, "nvtype") == "SNVT_occupancy" ? "BinaryValue" : "AnalogValue";
+                result.Rows.Add(TextOf(r, "appdevice") + "." + TextOf(r, "lonmarkobject") + "." + TextOf(r, "name"), type, instance++, TextOf(r, "appdevice"), TextOf(r, "lonmarkobject"), TextOf(r, "name"));
             }
             return result;
         }
@@ -458,9 +458,9 @@ namespace ProjectServer
             lock (ds)
             {
                 DataRow r = Find("ledcompensation", x => Same(x["appdevice"], appDevice));
-                if (r == null) T("ledcompensation").Rows.Add(appDevice, start);
+                if (r == null) TableNamed("ledcompensation").Rows.Add(appDevice, start);
                 else r["start"] = start;
-                T("ledcompensation").AcceptChanges();
+                TableNamed("ledcompensation").AcceptChanges();
             }
         }
 
@@ -482,8 +482,8 @@ namespace ProjectServer
         {
             lock (ds)
             {
-                T("mergealerts").Rows.Add(NextId("mergealerts", "id"), mergeFile, device, alert, DateTime.Now);
-                T("mergealerts").AcceptChanges();
+                TableNamed("mergealerts").Rows.Add(NextId("mergealerts", "id"), mergeFile, device, alert, DateTime.Now);
+                TableNamed("mergealerts").AcceptChanges();
             }
         }
 
@@ -492,7 +492,7 @@ namespace ProjectServer
             lock (ds)
             {
                 Find("mergealerts", x => x.Field<int>("id") == id)?.Delete();
-                T("mergealerts").AcceptChanges();
+                TableNamed("mergealerts").AcceptChanges();
             }
         }
     }

@@ -39,7 +39,7 @@ namespace ProjectServer
 
         public bool IsNetAttached() => KeyBool("NetworkAttached");
 
-        public List<string> GetDbAggregatorList() => Copy("databases").AsEnumerable().Select(r => S(r, "database_name")).ToList();
+        public List<string> GetDbAggregatorList() => Copy("databases").AsEnumerable().Select(r => TextOf(r, "database_name")).ToList();
 
         public AutoCommissioningThreadStatus GetAutoCommissioningThreadStatus() =>
             Enum.TryParse(GetKeyValue("AutoCommissioningStatus"), out AutoCommissioningThreadStatus s) ? s : AutoCommissioningThreadStatus.NOTRUNNING;
@@ -56,8 +56,8 @@ namespace ProjectServer
         // One character per lamp block (Lamp1 first): "1" when its output is on, "0" when off.
         public Dictionary<string, string> GetLampStatuses()
         {
-            var lamps = Copy("nvs", r => Same(r["name"], "nvoLampValue") && S(r, "lonmarkobject").StartsWith("Lamp", StringComparison.OrdinalIgnoreCase)).AsEnumerable()
-                .Select(r => (m: S(r, "appdevice"), n: int.TryParse(S(r, "lonmarkobject").Substring(4), out int n) ? n : 0, on: IsOn(S(r, "value"))))
+            var lamps = Copy("nvs", r => Same(r["name"], "nvoLampValue") && TextOf(r, "lonmarkobject").StartsWith("Lamp", StringComparison.OrdinalIgnoreCase)).AsEnumerable()
+                .Select(r => (m: TextOf(r, "appdevice"), n: int.TryParse(TextOf(r, "lonmarkobject").Substring(4), out int n) ? n : 0, on: IsOn(TextOf(r, "value"))))
                 .Where(l => l.n > 0);
             return lamps.GroupBy(l => l.m).ToDictionary(g => g.Key, g =>
             {
@@ -77,7 +77,7 @@ namespace ProjectServer
         public List<(string Module, int Lamp, int Status)> GetLampFailures()
         {
             return Copy("failures", r => Same(r["failuretype"], "LampFailures") || Same(r["failuretype"], "BallastFailures")).AsEnumerable()
-                .Select(r => (S(r, "module"), int.TryParse(new string(S(r, "device").Where(char.IsDigit).ToArray()), out int n) ? n : 0, Same(r["failuretype"], "LampFailures") ? 1 : 2))
+                .Select(r => (TextOf(r, "module"), int.TryParse(new string(TextOf(r, "device").Where(char.IsDigit).ToArray()), out int n) ? n : 0, Same(r["failuretype"], "LampFailures") ? 1 : 2))
                 .ToList();
         }
 
@@ -89,16 +89,16 @@ namespace ProjectServer
                 string template = GetDeviceTemplateName(module);
                 DataRow model = Find("modules", r => Same(r["template"], template) && !Same(r["appdevice"], module));
                 if (model == null) return;
-                foreach (DataRow n in T("nvs").Rows.Cast<DataRow>().Where(r => Same(r["appdevice"], module)))
+                foreach (DataRow n in TableNamed("nvs").Rows.Cast<DataRow>().Where(r => Same(r["appdevice"], module)))
                 {
-                    DataRow m = Variable(S(model, "appdevice"), S(n, "lonmarkobject"), S(n, "name"));
+                    DataRow m = Variable(TextOf(model, "appdevice"), TextOf(n, "lonmarkobject"), TextOf(n, "name"));
                     if (m != null) n["nvtype"] = m["nvtype"];
                 }
-                T("nvs").AcceptChanges();
+                TableNamed("nvs").AcceptChanges();
             }
         }
 
-        public StringCollection GetAllAppDeviceNames() => Strings(Copy("modules").AsEnumerable().Select(r => S(r, "appdevice")));
+        public StringCollection GetAllAppDeviceNames() => Strings(Copy("modules").AsEnumerable().Select(r => TextOf(r, "appdevice")));
 
         public bool IsUniqueDeviceName(string name) => Find("modules", r => Same(r["appdevice"], name)) == null;
 
@@ -108,37 +108,37 @@ namespace ProjectServer
             {
                 if (!IsUniqueDeviceName(deviceName)) throw new LnsException("NS", 4031, "A device named " + deviceName + " already exists");
                 DataRow model = Find("modules", r => Same(r["template"], templateName)) ?? throw new LnsException("NS", 4032, "Unknown device template " + templateName);
-                string source = S(model, "appdevice");
-                T("modules").Rows.Add(deviceName, channel, model["programid"], templateName, model["subsystem"], model["features"], false, model["router"]);
-                foreach (DataRow f in T("fblocks").Rows.Cast<DataRow>().Where(r => Same(r["appdevice"], source)).ToList())
-                    T("fblocks").Rows.Add(deviceName, f["lonmarkobject"], f["typeindex"]);
-                foreach (DataRow n in T("nvs").Rows.Cast<DataRow>().Where(r => Same(r["appdevice"], source)).ToList())
-                    T("nvs").Rows.Add(deviceName, n["lonmarkobject"], n["name"], n["kind"], n["nvtype"], n["value"]);
+                string source = TextOf(model, "appdevice");
+                TableNamed("modules").Rows.Add(deviceName, channel, model["programid"], templateName, model["subsystem"], model["features"], false, model["router"]);
+                foreach (DataRow f in TableNamed("fblocks").Rows.Cast<DataRow>().Where(r => Same(r["appdevice"], source)).ToList())
+                    TableNamed("fblocks").Rows.Add(deviceName, f["lonmarkobject"], f["typeindex"]);
+                foreach (DataRow n in TableNamed("nvs").Rows.Cast<DataRow>().Where(r => Same(r["appdevice"], source)).ToList())
+                    TableNamed("nvs").Rows.Add(deviceName, n["lonmarkobject"], n["name"], n["kind"], n["nvtype"], n["value"]);
                 ds.AcceptChanges();
             }
         }
 
-        public string GetAppDeviceProgrammeID(string module) => S(Module(module), "programid");
+        public string GetAppDeviceProgrammeID(string module) => TextOf(Module(module), "programid");
 
-        public string GetAppDevicesChannel(string module) => S(Module(module), "channel");
+        public string GetAppDevicesChannel(string module) => TextOf(Module(module), "channel");
 
-        public string GetDeviceTemplateName(string module) => S(Module(module), "template");
+        public string GetDeviceTemplateName(string module) => TextOf(Module(module), "template");
 
-        public string ReturnAppDeviceSubsystemPath(string module) => S(Module(module), "subsystem");
+        public string ReturnAppDeviceSubsystemPath(string module) => TextOf(Module(module), "subsystem");
 
         // Items are (router, module, isRouter, channel); routers come first with an empty module name.
         public List<(string, string, bool, string)> ListofRoutersandModules(bool includeModules)
         {
             var modules = Copy("modules").AsEnumerable().ToList();
-            var result = modules.GroupBy(r => S(r, "router")).Select(g => (g.Key, "", true, S(g.First(), "channel"))).ToList();
+            var result = modules.GroupBy(r => TextOf(r, "router")).Select(g => (g.Key, "", true, TextOf(g.First(), "channel"))).ToList();
             if (includeModules)
-                result.AddRange(modules.Select(r => (S(r, "router"), S(r, "appdevice"), false, S(r, "channel"))));
+                result.AddRange(modules.Select(r => (TextOf(r, "router"), TextOf(r, "appdevice"), false, TextOf(r, "channel"))));
             return result;
         }
 
         public bool DaliGpExists(string module)
         {
-            bool exists = Find("fblocks", r => Same(r["appdevice"], module) && S(r, "lonmarkobject").StartsWith("DaliGp", StringComparison.OrdinalIgnoreCase)) != null;
+            bool exists = Find("fblocks", r => Same(r["appdevice"], module) && TextOf(r, "lonmarkobject").StartsWith("DaliGp", StringComparison.OrdinalIgnoreCase)) != null;
             daliGpCache[module] = exists;
             return exists;
         }
@@ -148,7 +148,7 @@ namespace ProjectServer
         public StringCollection GetFuncBlocks(string module)
         {
             Module(module);
-            return Strings(Copy("fblocks", r => Same(r["appdevice"], module)).AsEnumerable().Select(r => S(r, "lonmarkobject")));
+            return Strings(Copy("fblocks", r => Same(r["appdevice"], module)).AsEnumerable().Select(r => TextOf(r, "lonmarkobject")));
         }
 
         public int GetTypeIndex(string module, string funcBlock) => FunctionBlock(module, funcBlock).Field<int>("typeindex");
@@ -156,7 +156,7 @@ namespace ProjectServer
         private StringCollection Members(string module, string funcBlock, string kind)
         {
             FunctionBlock(module, funcBlock);
-            return Strings(Copy("nvs", r => Same(r["appdevice"], module) && Same(r["lonmarkobject"], funcBlock) && Same(r["kind"], kind)).AsEnumerable().Select(r => S(r, "name")));
+            return Strings(Copy("nvs", r => Same(r["appdevice"], module) && Same(r["lonmarkobject"], funcBlock) && Same(r["kind"], kind)).AsEnumerable().Select(r => TextOf(r, "name")));
         }
 
         public StringCollection GetNVs(string module, string funcBlock) => Members(module, funcBlock, "nv");
@@ -171,14 +171,14 @@ namespace ProjectServer
             {
                 DataRow m = Module(module);
                 foreach (var c in new[] { ("ProgrammeID", "programid"), ("Template", "template"), ("Channel", "channel"), ("Subsystem", "subsystem"), ("Features", "features") })
-                    props.Set(c.Item1, S(m, c.Item2));
+                    props.Set(c.Item1, TextOf(m, c.Item2));
                 return props;
             }
             DataRow r = Variable(module, funcBlock, nv) ?? throw NoSuchDevice("network variable " + module + "." + funcBlock + "." + nv);
-            props.Set("Name", S(r, "name"));
-            props.Set("Type", S(r, "nvtype"));
-            props.Set("Formatted Value", S(r, "value"));
-            props.Set("Direction", S(r, "name").StartsWith("nvi", StringComparison.OrdinalIgnoreCase) ? "Input" : "Output");
+            props.Set("Name", TextOf(r, "name"));
+            props.Set("Type", TextOf(r, "nvtype"));
+            props.Set("Formatted Value", TextOf(r, "value"));
+            props.Set("Direction", TextOf(r, "name").StartsWith("nvi", StringComparison.OrdinalIgnoreCase) ? "Input" : "Output");
             return props;
         }
 
@@ -186,7 +186,7 @@ namespace ProjectServer
         {
             Module(module);
             DataRow r = Variable(module, funcBlock, nv) ?? throw NoSuchDevice("network variable " + module + "." + funcBlock + "." + nv);
-            return S(r, "value");
+            return TextOf(r, "value");
         }
 
         private void Write(string module, string funcBlock, string name, string kind, string value)
@@ -195,9 +195,9 @@ namespace ProjectServer
             {
                 Module(module);
                 DataRow r = Variable(module, funcBlock, name);
-                if (r == null) T("nvs").Rows.Add(module, funcBlock ?? "", name, kind, "", value);
+                if (r == null) TableNamed("nvs").Rows.Add(module, funcBlock ?? "", name, kind, "", value);
                 else r["value"] = value;
-                T("nvs").AcceptChanges();
+                TableNamed("nvs").AcceptChanges();
             }
         }
 
@@ -208,15 +208,15 @@ namespace ProjectServer
             lock (ds)
             {
                 WriteInput(module, funcBlock, nv, value);
-                string type = S(Variable(module, funcBlock, nv), "nvtype");
+                string type = TextOf(Variable(module, funcBlock, nv), "nvtype");
                 foreach (DataRow b in Copy("bindings", r => Same(r["hub_device"], module) && Same(r["hub_fb"], funcBlock) && Same(r["hub_nv"], nv)).Rows)
                 {
-                    string target = S(b, "target_nv");
+                    string target = TextOf(b, "target_nv");
                     if (string.IsNullOrEmpty(target))
-                        target = Find("nvs", r => Same(r["appdevice"], S(b, "target_device")) && Same(r["lonmarkobject"], S(b, "target_fb"))
-                            && S(r, "name").StartsWith("nvi", StringComparison.OrdinalIgnoreCase) && Same(r["nvtype"], type))?["name"] as string;
-                    if (!string.IsNullOrEmpty(target) && Variable(S(b, "target_device"), S(b, "target_fb"), target) != null)
-                        WriteInput(S(b, "target_device"), S(b, "target_fb"), target, value);
+                        target = Find("nvs", r => Same(r["appdevice"], TextOf(b, "target_device")) && Same(r["lonmarkobject"], TextOf(b, "target_fb"))
+                            && TextOf(r, "name").StartsWith("nvi", StringComparison.OrdinalIgnoreCase) && Same(r["nvtype"], type))?["name"] as string;
+                    if (!string.IsNullOrEmpty(target) && Variable(TextOf(b, "target_device"), TextOf(b, "target_fb"), target) != null)
+                        WriteInput(TextOf(b, "target_device"), TextOf(b, "target_fb"), target, value);
                 }
             }
         }
@@ -240,7 +240,7 @@ namespace ProjectServer
         // A switch-typed property takes "<level> <0|1>"; other text is refused as LNS #40.
         private void CheckFormat(string module, string funcBlock, string cp, string value)
         {
-            string type = Variable(module, funcBlock, cp) is DataRow r ? S(r, "nvtype") : "";
+            string type = Variable(module, funcBlock, cp) is DataRow r ? TextOf(r, "nvtype") : "";
             string[] parts = (value ?? "").Split(' ');
             if ((type == "SCPTdefOutput" || type == "SNVT_switch") && !(parts.Length == 2 && double.TryParse(parts[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out _) && (parts[1] == "0" || parts[1] == "1")))
                 throw new LnsException("LNS", 40, "Invalid value format " + value);
@@ -250,7 +250,7 @@ namespace ProjectServer
         {
             lock (ds)
             {
-                var parts = (Variable(module, funcBlock, cp) is DataRow r ? S(r, "value") ?? "" : "").Split('|').ToList();
+                var parts = (Variable(module, funcBlock, cp) is DataRow r ? TextOf(r, "value") ?? "" : "").Split('|').ToList();
                 for (int i = 0; i < indexes.Length; i++)
                 {
                     while (parts.Count <= indexes[i]) parts.Add("");
@@ -276,9 +276,9 @@ namespace ProjectServer
                             && Same(r["target_device"], t.DeviceName) && Same(r["target_fb"], t.FbName) && Same(r["target_nv"], t.NvName ?? ""));
                         if (bind.Unbind) row?.Delete();
                         else if (row == null)
-                            T("bindings").Rows.Add(NextId("bindings", "binding_id"), h.DeviceName, h.FbName, h.NvName ?? "", t.DeviceName, t.FbName, t.NvName ?? "", bind.BindType ?? "");
+                            TableNamed("bindings").Rows.Add(NextId("bindings", "binding_id"), h.DeviceName, h.FbName, h.NvName ?? "", t.DeviceName, t.FbName, t.NvName ?? "", bind.BindType ?? "");
                     }
-                T("bindings").AcceptChanges();
+                TableNamed("bindings").AcceptChanges();
             }
         }
 
@@ -286,7 +286,7 @@ namespace ProjectServer
             Same(r[side + "_device"], module) && Same(r[side + "_fb"], funcBlock) && (string.IsNullOrEmpty(nv) || string.IsNullOrEmpty(r[side + "_nv"].ToString()) || Same(r[side + "_nv"], nv));
 
         private static string Point(DataRow r, string side) =>
-            string.Join(".", new[] { S(r, side + "_device"), S(r, side + "_fb"), S(r, side + "_nv") }.Where(s => !string.IsNullOrEmpty(s)));
+            string.Join(".", new[] { TextOf(r, side + "_device"), TextOf(r, side + "_fb"), TextOf(r, side + "_nv") }.Where(s => !string.IsNullOrEmpty(s)));
 
         public bool IsBound(string module, string funcBlock, string nv) =>
             Find("bindings", r => IsPoint(r, "hub", module, funcBlock, nv) || IsPoint(r, "target", module, funcBlock, nv)) != null;
@@ -307,36 +307,36 @@ namespace ProjectServer
         {
             foreach (DataRow b in Copy("bindings", r => IsPoint(r, "target", module, funcBlock, nv)).Rows)
             {
-                DataRow f = Find("fblocks", r => Same(r["appdevice"], S(b, "hub_device")) && Same(r["lonmarkobject"], S(b, "hub_fb")));
+                DataRow f = Find("fblocks", r => Same(r["appdevice"], TextOf(b, "hub_device")) && Same(r["lonmarkobject"], TextOf(b, "hub_fb")));
                 if (f != null && f.Field<int>("typeindex") == typeIndex)
-                    return new ArrayList { S(b, "hub_device"), S(b, "hub_fb") };
+                    return new ArrayList { TextOf(b, "hub_device"), TextOf(b, "hub_fb") };
             }
             return new ArrayList();
         }
 
-        public StringCollection GetMonitorSetNames() => Strings(Copy("monitorsets").AsEnumerable().Select(r => S(r, "name")));
+        public StringCollection GetMonitorSetNames() => Strings(Copy("monitorsets").AsEnumerable().Select(r => TextOf(r, "name")));
 
         public void AddNvPoint(string monitorSet, string module, string funcBlock, string nv)
         {
             lock (ds)
             {
                 FunctionBlock(module, funcBlock);
-                if (Find("monitorsets", r => Same(r["name"], monitorSet)) == null) T("monitorsets").Rows.Add(monitorSet, false, false);
+                if (Find("monitorsets", r => Same(r["name"], monitorSet)) == null) TableNamed("monitorsets").Rows.Add(monitorSet, false, false);
                 string point = monitorSet + "." + module + "." + funcBlock + "." + nv;
                 if (Find("monitorpoints", r => Same(r["monitorset"], monitorSet) && Same(r["pointname"], point)) == null)
-                    T("monitorpoints").Rows.Add(monitorSet, point, module, funcBlock, nv);
+                    TableNamed("monitorpoints").Rows.Add(monitorSet, point, module, funcBlock, nv);
                 ds.AcceptChanges();
             }
         }
 
         public StringCollection GetNvMonitorPointNames(string monitorSet) =>
-            Strings(Copy("monitorpoints", r => Same(r["monitorset"], monitorSet)).AsEnumerable().Select(r => S(r, "pointname")));
+            Strings(Copy("monitorpoints", r => Same(r["monitorset"], monitorSet)).AsEnumerable().Select(r => TextOf(r, "pointname")));
 
         public IProperties GetMonitorPointNvProperties(string monitorSet, string pointName)
         {
             DataRow p = Find("monitorpoints", r => Same(r["monitorset"], monitorSet) && Same(r["pointname"], pointName))
                 ?? throw new LnsException("LNS", (int)LnsError.LnsErrorValues.kLnsNoSuchDevice, "No monitor point " + pointName + " in " + monitorSet);
-            return GetNvProperties(S(p, "appdevice"), S(p, "lonmarkobject"), S(p, "nv"));
+            return GetNvProperties(TextOf(p, "appdevice"), TextOf(p, "lonmarkobject"), TextOf(p, "nv"));
         }
 
         private void SetMonitorSet(string monitorSet, bool enabled, bool? poll)
@@ -347,7 +347,7 @@ namespace ProjectServer
                     ?? throw new LnsException("LNS", (int)LnsError.LnsErrorValues.kLnsNoSuchDevice, "No monitor set " + monitorSet);
                 r["enabled"] = enabled;
                 if (poll.HasValue) r["poll"] = poll.Value;
-                T("monitorsets").AcceptChanges();
+                TableNamed("monitorsets").AcceptChanges();
             }
         }
 
@@ -362,7 +362,7 @@ namespace ProjectServer
                 DataRow p = Find("monitorpoints", r => Same(r["monitorset"], monitorSet) && Same(r["pointname"], pointName))
                     ?? throw new LnsException("LNS", (int)LnsError.LnsErrorValues.kLnsNoSuchDevice, "No monitor point " + pointName + " in " + monitorSet);
                 p.Delete();
-                T("monitorpoints").AcceptChanges();
+                TableNamed("monitorpoints").AcceptChanges();
             }
         }
 
@@ -373,18 +373,18 @@ namespace ProjectServer
 
         public string GetMasterDBName() => GetDbAggregatorList().FirstOrDefault();
 
-        public Dictionary<string, string> GetAllDatabases() => Copy("databases").AsEnumerable().ToDictionary(r => S(r, "database_name"), r => S(r, "levels"));
+        public Dictionary<string, string> GetAllDatabases() => Copy("databases").AsEnumerable().ToDictionary(r => TextOf(r, "database_name"), r => TextOf(r, "levels"));
 
         public List<string> CheckForDuplicates()
         {
-            var levels = Copy("databases").AsEnumerable().SelectMany(r => (S(r, "levels") ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries));
+            var levels = Copy("databases").AsEnumerable().SelectMany(r => (TextOf(r, "levels") ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries));
             return GetDbAggregatorList().Concat(levels).GroupBy(s => s.Trim(), StringComparer.OrdinalIgnoreCase).Where(g => g.Count() > 1).Select(g => g.Key).ToList();
         }
 
         public void SetCurrentDataServerFromLevelName(string levelName)
         {
-            DataRow r = Find("databases", x => (S(x, "levels") ?? "").Split(';').Contains(levelName, StringComparer.OrdinalIgnoreCase));
-            if (r != null) currentDatabase = S(r, "database_name");
+            DataRow r = Find("databases", x => (TextOf(x, "levels") ?? "").Split(';').Contains(levelName, StringComparer.OrdinalIgnoreCase));
+            if (r != null) currentDatabase = TextOf(r, "database_name");
         }
 
         // Emergency test controller: enhanced emergencies per module, status read from the sensor blocks.
@@ -395,7 +395,7 @@ namespace ProjectServer
             lock (ds)
             {
                 Module(module)["em_enabled"] = enabled;
-                T("modules").AcceptChanges();
+                TableNamed("modules").AcceptChanges();
             }
         }
 

@@ -24,10 +24,10 @@ namespace ProjectServer
         {
             this.dataDir = dataDir;
             ds.ReadXml(seedFile, XmlReadMode.ReadSchema);
-            foreach (DataColumn c in T("batteryfailure").Columns)
+            foreach (DataColumn c in TableNamed("batteryfailure").Columns)
             {
                 c.DefaultValue = "";
-                foreach (DataRow r in T("batteryfailure").Rows)
+                foreach (DataRow r in TableNamed("batteryfailure").Rows)
                     if (r.IsNull(c)) r[c] = "";
             }
             var resources = new DataTable("resources");
@@ -43,9 +43,9 @@ namespace ProjectServer
 
         public override object InitializeLifetimeService() => null;
 
-        private DataTable T(string name) => ds.Tables[name];
+        private DataTable TableNamed(string name) => ds.Tables[name];
 
-        private static string S(DataRow r, string column) => r.IsNull(column) ? null : r[column].ToString();
+        private static string TextOf(DataRow r, string column) => r.IsNull(column) ? null : r[column].ToString();
 
         private static bool Same(object value, string text) => value != DBNull.Value && string.Equals(value.ToString(), text, StringComparison.OrdinalIgnoreCase);
 
@@ -53,7 +53,7 @@ namespace ProjectServer
         {
             lock (ds)
             {
-                DataTable src = T(name), result = src.Clone();
+                DataTable src = TableNamed(name), result = src.Clone();
                 foreach (DataRow r in src.Rows)
                     if (where == null || where(r))
                         result.ImportRow(r);
@@ -66,7 +66,7 @@ namespace ProjectServer
         {
             lock (ds)
             {
-                DataTable dst = T(name);
+                DataTable dst = TableNamed(name);
                 dst.Rows.Clear();
                 foreach (DataRow r in rows.Rows)
                 {
@@ -85,20 +85,20 @@ namespace ProjectServer
         private int NextId(string table, string column)
         {
             lock (ds)
-                return T(table).Rows.Cast<DataRow>().Select(r => r.IsNull(column) ? 0 : Convert.ToInt32(r[column])).DefaultIfEmpty(0).Max() + 1;
+                return TableNamed(table).Rows.Cast<DataRow>().Select(r => r.IsNull(column) ? 0 : Convert.ToInt32(r[column])).DefaultIfEmpty(0).Max() + 1;
         }
 
         private DataRow Find(string table, Func<DataRow, bool> where)
         {
             lock (ds)
-                return T(table).Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted).FirstOrDefault(where);
+                return TableNamed(table).Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted).FirstOrDefault(where);
         }
 
         // Keys: one table behind IProjectServer.GetKeyValue and IDataServer.GetKeyValue.
         public string GetKeyValue(string key)
         {
             DataRow r = Find("keys", x => Same(x["name"], key));
-            return r == null ? null : S(r, "value");
+            return r == null ? null : TextOf(r, "value");
         }
 
         public void SetKeyValue(string key, string value)
@@ -106,9 +106,9 @@ namespace ProjectServer
             lock (ds)
             {
                 DataRow r = Find("keys", x => Same(x["name"], key));
-                if (r == null) T("keys").Rows.Add(key, value);
+                if (r == null) TableNamed("keys").Rows.Add(key, value);
                 else r["value"] = (object)value ?? DBNull.Value;
-                T("keys").AcceptChanges();
+                TableNamed("keys").AcceptChanges();
             }
         }
 
@@ -122,7 +122,7 @@ namespace ProjectServer
 
         public INetworkEngine GetNetworkEngine() => this;
 
-        public IDbAggregator GetDbAggregator => T("databases").Rows.Count > 1 ? this : null;
+        public IDbAggregator GetDbAggregator => TableNamed("databases").Rows.Count > 1 ? this : null;
 
         // No licence is ever valid on this server.
         public bool IsLicenseValid(LicenseTypes license) => false;
@@ -130,7 +130,7 @@ namespace ProjectServer
         public List<License> GetLicenses()
         {
             return Copy("licenses").AsEnumerable()
-                .Select(r => new License(S(r, "name"), S(r, "licensekey")) { LicenseType = r.IsNull("licensetype") ? LicenseTypes.None : (LicenseTypes)r.Field<long>("licensetype") })
+                .Select(r => new License(TextOf(r, "name"), TextOf(r, "licensekey")) { LicenseType = r.IsNull("licensetype") ? LicenseTypes.None : (LicenseTypes)r.Field<long>("licensetype") })
                 .ToList();
         }
 
@@ -141,10 +141,10 @@ namespace ProjectServer
                 foreach (License l in licenses ?? new List<License>())
                 {
                     DataRow r = Find("licenses", x => Same(x["name"], l.LicenseName));
-                    if (r == null) T("licenses").Rows.Add(l.LicenseName, l.LicenseKey, (long)l.LicenseType);
+                    if (r == null) TableNamed("licenses").Rows.Add(l.LicenseName, l.LicenseKey, (long)l.LicenseType);
                     else { r["licensekey"] = l.LicenseKey; r["licensetype"] = (long)l.LicenseType; }
                 }
-                T("licenses").AcceptChanges();
+                TableNamed("licenses").AcceptChanges();
             }
         }
 
@@ -227,7 +227,7 @@ namespace ProjectServer
 
         // Client portal: projects from the portalprojects table, the link held in Portal* keys.
         private ClientPortalProject ToPortalProject(DataRow r) =>
-            new ClientPortalProject { Id = r.Field<int>("id"), Name = S(r, "name"), Customer = S(r, "customer") };
+            new ClientPortalProject { Id = r.Field<int>("id"), Name = TextOf(r, "name"), Customer = TextOf(r, "customer") };
 
         public ClientPortalProjectViewModel GetClientPortalProject()
         {
@@ -247,7 +247,7 @@ namespace ProjectServer
             ClientPortalProjectViewModel model = GetClientPortalProject();
             if (model == null) return null;
             DataRow r = Find("portalprojects", x => x.Field<int>("id") == model.ClientPortalProject.Id);
-            string db = S(r, "database_name");
+            string db = TextOf(r, "database_name");
             model.ClientPortalProjectDatabase = string.IsNullOrEmpty(db) ? null : new ClientPortalProjectDatabase { Id = model.ClientPortalProject.Id, DatabaseName = db, IsCommissioningModule = KeyBool("PortalCommissioning") };
             return model;
         }
@@ -257,7 +257,7 @@ namespace ProjectServer
         public bool ClientPortalProjectContainsDatabase(ClientPortalProject project)
         {
             DataRow r = Find("portalprojects", x => x.Field<int>("id") == project.Id);
-            return r != null && !string.IsNullOrEmpty(S(r, "database_name"));
+            return r != null && !string.IsNullOrEmpty(TextOf(r, "database_name"));
         }
 
         public bool SynchroniseWithProject(ClientPortalProject project, DataSet projectManagement, DataTable floors, bool isCommissioningModule)
@@ -267,9 +267,9 @@ namespace ProjectServer
                 DataRow r = Find("portalprojects", x => x.Field<int>("id") == project.Id);
                 if (r == null) return false;
                 DataTable details = projectManagement?.Tables["dbo.tb_projects"];
-                string db = details != null && details.Rows.Count > 0 ? S(details.Rows[0], "database_name") : GetProjectName();
+                string db = details != null && details.Rows.Count > 0 ? TextOf(details.Rows[0], "database_name") : GetProjectName();
                 r["database_name"] = db;
-                T("portalprojects").AcceptChanges();
+                TableNamed("portalprojects").AcceptChanges();
                 SetKeyValue("PortalProjectId", project.Id.ToString());
                 SetKeyValue("PortalDatabaseName", db);
                 SetKeyValue("PortalCommissioning", isCommissioningModule.ToString());
@@ -303,7 +303,7 @@ namespace ProjectServer
         }
 
         // Heatmap databases: names in heatmapdbs, occupancy samples (one per occupied 20 s) in occupancy.
-        public List<string> GetHeatMapDBList() => Copy("heatmapdbs").AsEnumerable().Select(r => S(r, "name")).ToList();
+        public List<string> GetHeatMapDBList() => Copy("heatmapdbs").AsEnumerable().Select(r => TextOf(r, "name")).ToList();
 
         public string PerformHeatMapBackup(string folder, List<string> databases)
         {
@@ -312,7 +312,7 @@ namespace ProjectServer
             {
                 string file = Path.Combine(folder, string.Format("{0}_{1:yyyy-MM-dd}.BAK", db.Trim(), DateTime.Now));
                 var doc = new XElement("HeatmapBackup", new XAttribute("database", db.Trim()), new XAttribute("logicalName", db.Trim() + "_Data"),
-                    occupancy.AsEnumerable().Select(r => new XElement("sample", new XAttribute("module", S(r, "module")), new XAttribute("channel", r["channel"]),
+                    occupancy.AsEnumerable().Select(r => new XElement("sample", new XAttribute("module", TextOf(r, "module")), new XAttribute("channel", r["channel"]),
                         new XAttribute("sensor", r["sensor"]), new XAttribute("time", r.Field<DateTime>("time")))));
                 doc.Save(file);
             }
@@ -331,8 +331,8 @@ namespace ProjectServer
             lock (ds)
             {
                 if (!GetHeatMapDBList().Contains(newDatabaseName, StringComparer.OrdinalIgnoreCase))
-                    T("heatmapdbs").Rows.Add(newDatabaseName);
-                T("heatmapdbs").AcceptChanges();
+                    TableNamed("heatmapdbs").Rows.Add(newDatabaseName);
+                TableNamed("heatmapdbs").AcceptChanges();
             }
             return "Restored " + databaseName + " as " + newDatabaseName + " (" + root.Elements("sample").Count() + " samples)";
         }
@@ -340,7 +340,7 @@ namespace ProjectServer
         public SensorSlice[] StartHeatmapQuery(Guid queryKey, List<(string ModuleId, int ChannelId, int SensorId)> sensorKeys, DateTime startUtc, uint sliceBlocks, uint noSlices)
         {
             var samples = Copy("occupancy").AsEnumerable()
-                .Select(r => (m: S(r, "module"), c: r.Field<int>("channel"), s: r.Field<int>("sensor"), t: DateTime.SpecifyKind(r.Field<DateTime>("time"), DateTimeKind.Utc)))
+                .Select(r => (m: TextOf(r, "module"), c: r.Field<int>("channel"), s: r.Field<int>("sensor"), t: DateTime.SpecifyKind(r.Field<DateTime>("time"), DateTimeKind.Utc)))
                 .ToList();
             TimeSpan slice = TimeSpan.FromMinutes(5 * Math.Max(1u, sliceBlocks));
             var result = new List<SensorSlice>();
@@ -379,10 +379,10 @@ namespace ProjectServer
             {
                 DataRow r = Resource(name);
                 if (r == null) return false;
-                string holder = S(r, "lockedby");
+                string holder = TextOf(r, "lockedby");
                 if (!string.IsNullOrEmpty(holder) && !string.Equals(holder, machine, StringComparison.OrdinalIgnoreCase)) return false;
                 r["lockedby"] = machine;
-                T("resources").AcceptChanges();
+                TableNamed("resources").AcceptChanges();
                 return true;
             }
         }
@@ -393,7 +393,7 @@ namespace ProjectServer
             {
                 DataRow r = Resource(name);
                 if (r != null && Same(r["lockedby"], machine)) r["lockedby"] = "";
-                T("resources").AcceptChanges();
+                TableNamed("resources").AcceptChanges();
             }
         }
 
@@ -402,13 +402,13 @@ namespace ProjectServer
             lock (ds)
             {
                 DataRow r = Resource(name);
-                if (r != null && !string.IsNullOrEmpty(S(r, "lockedby")) && !Same(r["lockedby"], machine))
-                    throw new InvalidOperationException(name + " is checked out by " + S(r, "lockedby"));
+                if (r != null && !string.IsNullOrEmpty(TextOf(r, "lockedby")) && !Same(r["lockedby"], machine))
+                    throw new InvalidOperationException(name + " is checked out by " + TextOf(r, "lockedby"));
                 Directory.CreateDirectory(dataDir);
                 File.WriteAllBytes(ResourcePath(name), data);
-                if (r == null) T("resources").Rows.Add(Path.GetFileName(name), 1, "");
+                if (r == null) TableNamed("resources").Rows.Add(Path.GetFileName(name), 1, "");
                 else r["version"] = r.Field<int>("version") + 1;
-                T("resources").AcceptChanges();
+                TableNamed("resources").AcceptChanges();
             }
         }
     }

@@ -264,9 +264,9 @@ namespace Zalvanix.ZMC.Graphics
             foreach (var l in doc.Root.Elements("Layer"))
                 Layers.Add((string)l.Attribute("Name"), ((string)l.Attribute("State") ?? "true") != "false", ParseColour((string)l.Attribute("Color"), Color.Gray), true);
             foreach (var l in doc.Root.Elements("Line"))
-                cadLines.Add((CadLayer(l), new PointF(F(l, "X1"), F(l, "Y1")), new PointF(F(l, "X2"), F(l, "Y2"))));
+                cadLines.Add((CadLayer(l), new PointF(FloatOf(l, "X1"), FloatOf(l, "Y1")), new PointF(FloatOf(l, "X2"), FloatOf(l, "Y2"))));
             foreach (var t in doc.Root.Elements("Text"))
-                cadTexts.Add((CadLayer(t), new PointF(F(t, "X"), F(t, "Y")), t.Attribute("Height") == null ? 100 : F(t, "Height"), t.Value));
+                cadTexts.Add((CadLayer(t), new PointF(FloatOf(t, "X"), FloatOf(t, "Y")), t.Attribute("Height") == null ? 100 : FloatOf(t, "Height"), t.Value));
         }
 
         private string CadLayer(XElement e)
@@ -276,7 +276,7 @@ namespace Zalvanix.ZMC.Graphics
             return name;
         }
 
-        private static float F(XElement e, string attribute)
+        private static float FloatOf(XElement e, string attribute)
         {
             return float.Parse((string)e.Attribute(attribute) ?? "0", CultureInfo.InvariantCulture);
         }
